@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class GladiatorResidence : Building
+{
+    [SerializeField]
+    public int[] maxGladiatorsAllowed;
+    public static int AVAILABLE_GLADIATORS_TO_HIRE = 3;
+
+	protected override void Start()
+	{
+		base.Start();
+	}
+
+	/// <summary>
+	/// Out of range levels return 0 rather than throwing, so a missing level means no gladiators
+	/// allowed.
+	/// </summary>
+	public int GetMaxGladiatorsAllowed(int _level)
+    {
+		if (_level >= maxGladiatorsAllowed.Length || _level < 0)
+        {
+			return 0;
+        }
+		return maxGladiatorsAllowed[_level];
+    }
+
+	public int GetMaxGladiatorsAllowed()
+    {
+		// Building levels start at 1; the array index is zero-based.
+		return GetMaxGladiatorsAllowed(GetLevel() -1);
+	}
+
+	public int GetMaxCapacity()
+    {
+		return GetMaxGladiatorsAllowed(maxGladiatorsAllowed.Length-1);
+	}
+}

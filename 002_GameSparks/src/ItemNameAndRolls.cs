@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class ItemNameAndRolls
+{
+    public int rolls;
+
+    public string ItemName;
+}
