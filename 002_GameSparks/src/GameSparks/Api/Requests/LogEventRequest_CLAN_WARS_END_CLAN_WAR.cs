@@ -1,0 +1,30 @@
+using GameSparks.Core;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+
+namespace GameSparks.Api.Requests{
+	public class LogEventRequest_CLAN_WARS_END_CLAN_WAR : GSTypedRequest<LogEventRequest_CLAN_WARS_END_CLAN_WAR, LogEventResponse>
+	{
+		public LogEventRequest_CLAN_WARS_END_CLAN_WAR() : base("LogEventRequest")
+		{
+			request.AddString("eventKey", "CLAN_WARS_END_CLAN_WAR");
+		}
+
+		protected override GSTypedResponse BuildResponse(GSObject response)
+		{
+			return new LogEventResponse(response as GSData);
+		}
+
+		public LogEventRequest_CLAN_WARS_END_CLAN_WAR Set_ownerTeamId( string value )
+		{
+			request.AddString("ownerTeamId", value);
+			return this;
+		}
+
+		public LogEventRequest_CLAN_WARS_END_CLAN_WAR Set_force( long value )
+		{
+			request.AddNumber("force", value);
+			return this;
+		}
+	}
+}
