@@ -508,7 +508,7 @@ public class ClanChestChallengeController : MonoBehaviour
 
     private void CheckIfEndByDate(string challengeID)
     {
-        FENLAREXOnlineManager.Instance.HasChallengeFinished(challengeID, (success, state) =>
+        FENLAREXOnlineManager.Instance.IsChallengeClanChestFinished(challengeID, (success, state) =>
         {
             if (!success)
                 return;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-public partial class GameSparksManager : MonoBehaviour
+public partial class FENLAREXOnlineManager : MonoBehaviour
 {
 
 	public void ClanWarsFindEnemyPlayers(string teamId, int playerPower, int maxPowerDelta, Action<List<ClanWarDetails.WarPlayer>, bool> callback)

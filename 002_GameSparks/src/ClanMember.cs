@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ClanMember
+{
+	public string id;
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Sends the game's analytics events; here each event goes to the log.
+/// </summary>
+public class EventTracker
+{
+	private static EventTracker instance;
+
+	public static EventTracker Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = new EventTracker();
+			return instance;
+		}
+	}
+
+	public void ClanChestChallengeEnd(int userScore, int clanScore, string result, string squadID, string challengeID)
+	{
+		Debug.Log(string.Format("Event clanChestChallengeEnd: userScore={0} clanScore={1} result={2} squadID={3} challengeID={4}",
+			userScore, clanScore, result, squadID, challengeID));
+	}
+}

@@ -1,0 +1,4 @@
+public enum OnlineMessageTarget
+{
+	TARGET_INDIVIDUAL
+}

@@ -1,0 +1,4 @@
+public enum OnlineMessageType
+{
+	TYPE_INFO
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds the online messages that arrived and are not shown yet.
+/// </summary>
+public class OnlineMessagesController
+{
+	private static OnlineMessagesController instance;
+
+	public List<OnlineMessage> newOnlineMessages = new List<OnlineMessage>();
+
+	public static OnlineMessagesController Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = new OnlineMessagesController();
+			return instance;
+		}
+	}
+
+	public void AddNewClanChestChallengeLeaderBoardMessage(OnlineMessage message)
+	{
+		newOnlineMessages.Add(message);
+	}
+}
