@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The game's start and its top state machine. It lives on the boot scene's first object, survives
+/// scene loads, runs the start-up sequence and then moves between the city, the world map and
+/// combat, each its own scene.
+/// </summary>
+public class GameFSM : MonoBehaviour
+{
+    public enum GameStates
+    {
+        None,
+        City,
+        WorldMap,
+        Combat,
+    }
+
+    public const string BOOT_SCENE = "Boot";
+    public const string CITY_SCENE = "City";
+    public const string WORLD_MAP_SCENE = "WorldMap";
+    public const string COMBAT_SCENE = "Combat";
+
+    public static GameFSM Instance { get; private set; }
+
+    public static GameData gameData;
+    public static UserSaveGame userSaveGame;
+    public static bool useScrambledData = true;
+
+    /// <summary>
+    /// Raised when a scene state is left, before the next scene loads.
+    /// </summary>
+    public static event Action SceneExit;
+
+    [NonSerialized]
+    public FSM fsm;
+
+    public LoadingState loadingState = new LoadingState();
+    public SceneState cityState = new SceneState(CITY_SCENE);
+    public SceneState mapState = new SceneState(WORLD_MAP_SCENE);
+    public SceneState combatState = new SceneState(COMBAT_SCENE);
+
+    public bool IsInitializationDone { get; private set; }
+
+    [Serializable]
+    public class LoadingState : FSM.FSMState
+    {
+    }
+
+    [Serializable]
+    public class SceneState : FSM.FSMState
+    {
+        public string sceneName;
+
+        public SceneState(string _sceneName)
+        {
+            sceneName = _sceneName;
+        }
+
+        public override void Enter(Hashtable _parameters)
+        {
+            base.Enter(_parameters);
+            Debug.Log("GameFSM: entering " + sceneName);
+            SceneManager.LoadScene(sceneName);
+        }
+
+        public override void Exit(FSM.FSMState _nextState)
+        {
+            base.Exit(_nextState);
+            if (SceneExit != null)
+            {
+                SceneExit();
+            }
+        }
+    }
+
+    private void Awake()
+    {
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+        fsm = FSM.CreateFSM(this);
+        fsm.AddFSMState(loadingState, cityState, mapState, combatState);
+    }
+
+    private void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    private IEnumerator Start()
+    {
+        fsm.ChangeState(loadingState);
+        Debug.Log("GameFSM: start-up");
+        yield return StartCoroutine(Initialize());
+        IsInitializationDone = true;
+        Debug.Log("GameFSM: start-up done");
+        fsm.ChangeState(cityState);
+    }
+
+    /// <summary>
+    /// The start-up sequence: the player's data, then the managers, then going online.
+    /// </summary>
+    private IEnumerator Initialize()
+    {
+        userSaveGame = new UserSaveGame();
+        gameData = new GameData();
+        yield return null;
+    }
+
+    public void GoToCityScene()
+    {
+        fsm.ChangeState(cityState);
+    }
+
+    public GameStates ActualGameStateBasedOnCurrentScene()
+    {
+        switch (SceneManager.GetActiveScene().name)
+        {
+            case CITY_SCENE:
+                return GameStates.City;
+            case WORLD_MAP_SCENE:
+                return GameStates.WorldMap;
+            case COMBAT_SCENE:
+                return GameStates.Combat;
+            default:
+                return GameStates.None;
+        }
+    }
+}

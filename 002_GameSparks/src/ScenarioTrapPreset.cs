@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The traps of one combat round, set up as an asset.
+/// </summary>
+public class ScenarioTrapPreset : ScriptableObject
+{
+}

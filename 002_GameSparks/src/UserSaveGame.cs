@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The player's account data, saved apart from the game state.
+/// </summary>
+[Serializable]
+public class UserSaveGame
+{
+}

@@ -1,0 +1,27 @@
+// The start: does the engine's part for the game's first scene. It creates the boot object with
+// GameFSM, as the scene holds it, runs the stand-in's player loop until the start-up has reached
+// the city, and prints the game's log on the way (Debug.Log writes to the console).
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    const int MaxFrames = 30 * 60;
+
+    public static int Main(string[] args)
+    {
+        Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "game-host");
+        Directory.CreateDirectory(Application.persistentDataPath);
+
+        var boot = new GameObject("GameFSM");
+        boot.AddComponent<GameFSM>();
+
+        bool started = EngineLoop.RunUntil(() => GameFSM.Instance.fsm.GetCurrentState() == GameFSM.Instance.cityState, MaxFrames);
+        EngineLoop.Run(30);
+        Console.WriteLine(started
+            ? "host: the game started and reached the city after " + Time.frameCount + " frames"
+            : "host: the game did not reach the city within " + MaxFrames + " frames");
+        return started ? 0 : 1;
+    }
+}

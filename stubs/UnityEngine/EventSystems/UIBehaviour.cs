@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.EventSystems.UIBehaviour (Unity UI): the base of UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void OnDisable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnRectTransformDimensionsChange() { }
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+}

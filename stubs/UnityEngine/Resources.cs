@@ -1,0 +1,70 @@
+// Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
+// 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
+// file of its serialized fields, a TextAsset any file; art that is not shipped is a blank asset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        /// <summary>The folder of shipped assets; the host or a test may point it elsewhere.</summary>
+        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static Object Load(string path, Type type)
+        {
+            if (loaded.TryGetValue((path, type), out Object cached) && cached) return cached;
+            string file = FindFile(path);
+            Object asset = null;
+            if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                ScriptableObject so = ScriptableObject.CreateInstance(type);
+                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                asset = so;
+            }
+            else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+            {
+                asset = new TextAsset(File.ReadAllBytes(file));
+            }
+            else if (file == null && !typeof(ScriptableObject).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
+                && type != typeof(GameObject) && type != typeof(TextAsset) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                asset = (Object)Activator.CreateInstance(type);
+            }
+            if (asset == null) return null;
+            asset.name = Path.GetFileName(path);
+            loaded[(path, type)] = asset;
+            return asset;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            string folder = Path.Combine(root, path);
+            if (!Directory.Exists(folder)) return new T[0];
+            return Directory.GetFiles(folder).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(a => a != null).ToArray();
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
+        public static void UnloadAsset(Object asset) { }
+
+        static string FindFile(string path)
+        {
+            string folder = Path.GetDirectoryName(Path.Combine(root, path));
+            if (!Directory.Exists(folder)) return null;
+            string name = Path.GetFileName(path);
+            return Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
+        }
+
+        internal static void Reset() { loaded.Clear(); }
+    }
+}
