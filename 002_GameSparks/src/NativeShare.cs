@@ -35,7 +35,7 @@ public class NativeShare : MonoBehaviour {
     //Share method
     public void Share(string shareText, string imagePath, string url, string subject = "") {
         var imagePaths = new[] { imagePath };
-        ShareAndroid(shareText, imagePaths, url, subject);
+        ShareAndroid(shareText, imagePaths, url, subject, "image/png");
     }
 
     //Android share logic

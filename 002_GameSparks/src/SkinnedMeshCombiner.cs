@@ -157,8 +157,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 _boneWeightsBoneIndex0 = _tempWeight.boneIndex0;
                 _boneWeightsboneIndex1 = _tempWeight.boneIndex1;
                 // Maps weight indices from the renderer's own bone list to combined indices by
-                // name. Only boneIndex0 and boneIndex1 are remapped. Indices 2 and 3 keep their
-                // local values.
+                // name.
                 if (_boneWeightsBoneIndex0 < tempBonesLength)
                 {
                     _tempWeight.boneIndex0 = _boneNamesBoneIndexDic[_tempBonesNames[_boneWeightsBoneIndex0]];
@@ -166,6 +165,14 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 if (_boneWeightsboneIndex1 < tempBonesLength)
                 {
                     _tempWeight.boneIndex1 = _boneNamesBoneIndexDic[_tempBonesNames[_boneWeightsboneIndex1]];
+                }
+                if (_tempWeight.boneIndex2 < tempBonesLength)
+                {
+                    _tempWeight.boneIndex2 = _boneNamesBoneIndexDic[_tempBonesNames[_tempWeight.boneIndex2]];
+                }
+                if (_tempWeight.boneIndex3 < tempBonesLength)
+                {
+                    _tempWeight.boneIndex3 = _boneNamesBoneIndexDic[_tempBonesNames[_tempWeight.boneIndex3]];
                 }
                 _boneWeights[boneInsertIndex] = _tempWeight;
                 boneInsertIndex++;
