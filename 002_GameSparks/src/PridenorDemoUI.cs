@@ -67,7 +67,7 @@ void Start()
         Pridenor.instance.contentListener = new PridenorContentListenerImpl();
         Pridenor.instance.setUserId("1234");
         
-        string pridenorVoucher = "{your voucher TRC, e.g. pridenor_cmp_12345}";
+        string pridenorVoucher = "{\"campaign\":\"your voucher TRC, e.g. pridenor_cmp_12345\"}";
         Pridenor.instance.RedeemForAdjust(pridenorVoucher);
 
         // AppsFlyer gets a JSON object built with JSONClass; Kochava below gets the same shape as

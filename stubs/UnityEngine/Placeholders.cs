@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in: what a prefab would supply. When a component is added, each
 // null serialized reference gets a blank stand-in (a child GameObject carrying the component, or a
-// blank asset), and null arrays and lists become empty, as Unity's deserializer leaves them.
+// blank asset), and null strings, arrays and lists become empty, as Unity's deserializer leaves them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +48,7 @@ namespace UnityEngine
         {
             object empty = Collection(type);
             if (empty != null) return empty;
+            if (type == typeof(string)) return "";
             if (type == typeof(GameObject)) return Child(name, owner);
             if (typeof(Component).IsAssignableFrom(type))
             {

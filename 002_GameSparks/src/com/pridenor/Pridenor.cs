@@ -239,7 +239,7 @@ public class Pridenor : MonoBehaviour {
 				var redeemedVoucherCodesJsonParsed = JSON.Parse(redeemedVoucherCodesJson).AsArray;
 				redeemedVoucherCodes = new List<string>();
 				foreach (var voucherCodeNode in redeemedVoucherCodesJsonParsed) {
-                    redeemedVoucherCodes.Add (voucherCodeNode.ToString ());
+                    redeemedVoucherCodes.Add (voucherCodeNode.Value);
 				}
 				contentListener.redeemComplete(redeemedVoucherCodes);
 			}
