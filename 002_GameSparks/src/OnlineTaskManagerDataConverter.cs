@@ -1,0 +1,29 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+/// <summary>
+/// Writes the task manager's save through its OnlineResource members (its fields are private);
+/// the modified flag belongs to the running game and is not kept
+/// </summary>
+public class OnlineTaskManagerDataConverter : JsonConverter {
+    public override bool CanConvert(Type objectType) {
+        return objectType == typeof(OnlineTaskManagerData);
+    }
+
+    public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) {
+        OnlineTaskManagerData data = (OnlineTaskManagerData)value;
+        new JObject { { "uploadId", data.GetUploadId() }, { "lastDeviceNameModifier", data.GetLastDeviceNameModifier() } }.WriteTo(writer);
+    }
+
+    public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
+        if (reader.TokenType == JsonToken.Null) {
+            return null;
+        }
+        JObject o = JObject.Load(reader);
+        OnlineTaskManagerData data = new OnlineTaskManagerData();
+        data.SetUploadId((string)o["uploadId"]);
+        data.SetLastDeviceNameModifier((string)o["lastDeviceNameModifier"]);
+        return data;
+    }
+}
