@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -23,11 +24,19 @@ public class GameFSM : MonoBehaviour
     public const string WORLD_MAP_SCENE = "WorldMap";
     public const string COMBAT_SCENE = "Combat";
 
+    public const string GAME_DATA_FILE = "GameData";
+    public const string USER_SAVE_GAME_FILE = "UserSaveGame";
+
     public static GameFSM Instance { get; private set; }
 
     public static GameData gameData;
     public static UserSaveGame userSaveGame;
     public static bool useScrambledData = true;
+
+    /// <summary>
+    /// How the local saves are written.
+    /// </summary>
+    public ConversionMode writeMode = ConversionMode.CompressedAndEncrypted;
 
     /// <summary>
     /// Raised when a scene state is left, before the next scene loads.
@@ -43,6 +52,8 @@ public class GameFSM : MonoBehaviour
     public SceneState combatState = new SceneState(COMBAT_SCENE);
 
     public bool IsInitializationDone { get; private set; }
+
+    private Dictionary<Type, Action> pendingSaves = new Dictionary<Type, Action>();
 
     [Serializable]
     public class LoadingState : FSM.FSMState
@@ -107,9 +118,35 @@ public class GameFSM : MonoBehaviour
     /// </summary>
     private IEnumerator Initialize()
     {
-        userSaveGame = new UserSaveGame();
-        gameData = new GameData();
+        userSaveGame = SaveGame<UserSaveGame>.Load(USER_SAVE_GAME_FILE, writeMode, true);
+        gameData = SaveGame<GameData>.Load(GAME_DATA_FILE, writeMode, true);
+        gameObject.AddComponent<OrbManager>().Initialize(gameData);
+        gameObject.AddComponent<SaveGameManager>().SaveGame();
         yield return null;
+    }
+
+    /// <summary>
+    /// Runs a save job at the next frame, off the caller's; a newer job for the same type replaces one
+    /// still waiting, as it holds the newer state.
+    /// </summary>
+    public void SaveGameAsync(Type _type, Action _save)
+    {
+        if (pendingSaves.Count == 0)
+        {
+            StartCoroutine(RunPendingSaves());
+        }
+        pendingSaves[_type] = _save;
+    }
+
+    private IEnumerator RunPendingSaves()
+    {
+        yield return null;
+        List<Action> saves = new List<Action>(pendingSaves.Values);
+        pendingSaves.Clear();
+        foreach (Action save in saves)
+        {
+            save();
+        }
     }
 
     public void GoToCityScene()

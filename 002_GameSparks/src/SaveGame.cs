@@ -159,6 +159,7 @@ public class SaveGame<T> where T : new() {
 
                 s = Deserialize(objBytes);
             } catch (Exception) {
+                throw;
             }
         }
         return s;
@@ -178,6 +179,7 @@ public class SaveGame<T> where T : new() {
 
                 s = Deserialize(objBytes);
             } catch (Exception) {
+                throw;
             }
         }
         return s;

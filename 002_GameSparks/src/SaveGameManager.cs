@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Writes the player's local saves: the game state with the managers' live data, and the account data.
+/// </summary>
+public class SaveGameManager : MonoBehaviour
+{
+    public static SaveGameManager Instance { get; private set; }
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public void SaveGame()
+    {
+        if (OrbManager.Instance != null)
+        {
+            GameFSM.gameData.orbs = OrbManager.Instance.GetAllOrbs();
+            GameFSM.gameData.scrambledOrbs = OrbManager.Instance.GetAllOrbsScrambled();
+        }
+        SaveGame<GameData>.Save(GameFSM.GAME_DATA_FILE, GameFSM.gameData, GameFSM.Instance.writeMode);
+        SaveGame<UserSaveGame>.Save(GameFSM.USER_SAVE_GAME_FILE, GameFSM.userSaveGame, GameFSM.Instance.writeMode);
+    }
+}
