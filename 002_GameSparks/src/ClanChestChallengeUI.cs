@@ -91,6 +91,9 @@ public class ClanChestChallengeUI : MonoBehaviour
     /// </summary>
     private void SetTiersStatusAndText(int totalScore, int tier1, int tier2, int tier3)
     {
+        m_tier1Complete = false;
+        m_tier2Complete = false;
+        m_tier3Complete = false;
         m_tier1Text.gameObject.SetActive(true);
         m_tier2Text.gameObject.SetActive(true);
         m_tier3Text.gameObject.SetActive(true);
@@ -203,10 +206,6 @@ public class ClanChestChallengeUI : MonoBehaviour
         ClanChestChallengeController.Instance.FinishClanChest(true);
     }
 
-    /// <summary>
-    /// The tier flags are never reset to false, so a completed tier stays marked after a new, lower
-    /// score is shown.
-    /// </summary>
     private void Refresh()
     {
         m_noParticipateError.SetActive(false);

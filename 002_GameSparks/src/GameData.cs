@@ -12,4 +12,52 @@ public class GameData
     /// </summary>
     public Dictionary<string, int> orbs = new Dictionary<string, int>();
     public Dictionary<string, ScrambledInt> scrambledOrbs = new Dictionary<string, ScrambledInt>();
+
+    // The clan chest challenge, the online messages log and the pending rewards.
+    public ClanChestChallengeParticipation m_currentClanChestChallenge;
+    public List<OnlineMessage> onlineMessagesLog = new List<OnlineMessage>();
+    public List<RewardsRegistry> pendingRewards = new List<RewardsRegistry>();
+
+    public void SetCurrentChallengeId(string _id)
+    {
+        m_currentClanChestChallenge = new ClanChestChallengeParticipation();
+        m_currentClanChestChallenge.ID = _id;
+    }
+
+    public void MarkCurrentChallengeAsPlayed()
+    {
+        if (m_currentClanChestChallenge != null)
+        {
+            m_currentClanChestChallenge.Participed = true;
+        }
+    }
+
+    public void ConsumeCurrentClanChestChallenge()
+    {
+        m_currentClanChestChallenge = null;
+    }
+
+    /// <summary>
+    /// No fighters are kept in this build yet, so chests are sized for the first level.
+    /// </summary>
+    public int GetFightersTweakedMetalevel()
+    {
+        return 1;
+    }
+
+    /// <summary>
+    /// A message is logged once, however often it is registered.
+    /// </summary>
+    public void RegisterSingleOnlineMessageInLog(OnlineMessage _message)
+    {
+        if (!onlineMessagesLog.Exists(_logged => _logged.id == _message.id))
+        {
+            onlineMessagesLog.Add(_message);
+        }
+    }
+
+    public void StorePendingReward(RewardsRegistry _reward)
+    {
+        pendingRewards.Add(_reward);
+    }
 }

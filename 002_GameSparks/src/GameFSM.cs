@@ -31,6 +31,7 @@ public class GameFSM : MonoBehaviour
 
     public static GameData gameData;
     public static UserSaveGame userSaveGame;
+    public static LiveData liveData;
     public static bool useScrambledData = true;
 
     /// <summary>
@@ -122,6 +123,26 @@ public class GameFSM : MonoBehaviour
         gameData = SaveGame<GameData>.Load(GAME_DATA_FILE, writeMode, true);
         gameObject.AddComponent<OrbManager>().Initialize(gameData);
         gameObject.AddComponent<SaveGameManager>().SaveGame();
+        gameObject.AddComponent<FENLAREXOnlineManager>();
+        gameObject.AddComponent<ClanChestChallengeController>();
+        bool online = false;
+        bool loginAnswered = false;
+        FENLAREXOnlineManager.Instance.Login(_success =>
+        {
+            online = _success;
+            loginAnswered = true;
+        });
+        yield return new WaitUntil(() => loginAnswered);
+        if (online)
+        {
+            Clan.GetMyClan(_success =>
+            {
+                if (_success)
+                {
+                    ClanChestChallengeController.Instance.Initialize();
+                }
+            }, true);
+        }
         yield return null;
     }
 

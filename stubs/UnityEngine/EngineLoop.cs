@@ -128,6 +128,7 @@ namespace UnityEngine
             RenderTexture.active = null;
             AndroidJavaObject.calls.Clear();
             SceneManagement.SceneManager.Reset();
+            GameSparks.Core.GSServer.Reset();
         }
     }
 }

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.SystemInfo (Unity engine): the device's id, settable by the host or a test.
+namespace UnityEngine
+{
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get; set; } = System.Environment.MachineName;
+    }
+}
