@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A chest's reward: what the chest holds, from which the reward is generated.
@@ -9,5 +10,17 @@ public class ChestReward
 	public class ChestRewardInfo
 	{
 		public int hardCoinsContent;
+		public List<ItemOrLootTable> guaranteeStatues = new List<ItemOrLootTable>();
+	}
+
+	/// <summary>
+	/// An item (or a loot table to roll) by its resource path, with its quantity (or rolls) and rarity.
+	/// </summary>
+	[Serializable]
+	public class ItemOrLootTable
+	{
+		public string itemOrPath;
+		public int quantityOrRolls;
+		public Rarity rarity;
 	}
 }

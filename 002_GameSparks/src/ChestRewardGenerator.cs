@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Turns a chest's contents into the rewards the player gets from it. The level and the two options
-/// size and pick generated items; the contents kept here (hard coins) do not depend on them.
+/// size and pick generated items; the contents kept here (hard coins, guaranteed statues) do not
+/// depend on them.
 /// </summary>
 public class ChestRewardGenerator : MonoBehaviour
 {
@@ -11,6 +12,7 @@ public class ChestRewardGenerator : MonoBehaviour
 		RewardsRegistry reward = new RewardsRegistry();
 		reward.chestModelPath = _chestModelPath;
 		reward.hardCoins = _chestReward.hardCoinsContent;
+		reward.statues.AddRange(_chestReward.guaranteeStatues);
 		return reward;
 	}
 }

@@ -25,9 +25,10 @@ public class Clan
 	{
 		get
 		{
-			if (Current == null || FENLAREXOnlineManager.Instance == null)
+			if (Current == null)
 				return null;
-			return Current.members.Find(member => member.id == FENLAREXOnlineManager.Instance.PlayerId);
+			string userId = GameFSM.userSaveGame.GetUserInfo().GetUserId(false);
+			return Current.members.Find(member => member.id == userId);
 		}
 	}
 

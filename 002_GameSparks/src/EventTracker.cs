@@ -22,4 +22,14 @@ public class EventTracker
 		Debug.Log(string.Format("Event clanChestChallengeEnd: userScore={0} clanScore={1} result={2} squadID={3} challengeID={4}",
 			userScore, clanScore, result, squadID, challengeID));
 	}
+
+	public void AbTest(string groupName, string experimentName)
+	{
+		Debug.Log(string.Format("Event abTest: group={0} experiment={1}", groupName, experimentName));
+	}
+
+	public void EngageCustom(GameOfferProperties offer)
+	{
+		Debug.Log(string.Format("Event engageCustom: offer={0} consumeId={1}", offer.id, offer.consumeId));
+	}
 }

@@ -1,6 +1,8 @@
 using System;
 using GameSparks.Api.Messages;
 using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+using GameSparks.Core;
 using UnityEngine;
 
 /// <summary>
@@ -16,11 +18,6 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 	private Action<ClanWarDetails.WarOrder> clanWarOrderCallback;
 
 	public static FENLAREXOnlineManager Instance { get { return instance; } }
-
-	/// <summary>
-	/// The logged-in player's id; null until the login succeeds.
-	/// </summary>
-	public string PlayerId { get; private set; }
 
 	private void Awake()
 	{
@@ -41,7 +38,8 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Logs in with the device id. The server's script data carries the player's live flags.
+	/// Logs in with the device id and keeps the player's id in the account data. The server's script
+	/// data carries the player's live flags.
 	/// </summary>
 	public void Login(Action<bool> callback)
 	{
@@ -51,11 +49,34 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 		{
 			if (!response.HasErrors)
 			{
-				PlayerId = response.UserId;
+				GameFSM.userSaveGame.GetUserInfo().userId = response.UserId;
 				if (response.ScriptData != null)
 					GameFSM.liveData = JsonUtility.FromJson<LiveData>(response.ScriptData.JSON);
 			}
 			if (callback != null) { callback(!response.HasErrors); }
+		});
+	}
+
+	/// <summary>
+	/// Reads one entry of a server data collection into the game's type; the entry is null when the
+	/// request fails or the collection has no such entry.
+	/// </summary>
+	public void GetCollectionEntry<T>(string collection, string id, Action<LogEventResponse, T> callback) where T : class
+	{
+		LogEventRequest request = new LogEventRequest();
+		request.SetEventKey("GET_COLLECTION_ENTRY");
+		request.SetEventAttribute("collection", collection);
+		request.SetEventAttribute("id", id);
+		request.Send(response =>
+		{
+			T entry = null;
+			if (!response.HasErrors && response.ScriptData != null)
+			{
+				GSData data = response.ScriptData.GetGSData("entry");
+				if (data != null)
+					entry = JsonUtility.FromJson<T>(data.JSON);
+			}
+			if (callback != null) { callback(response, entry); }
 		});
 	}
 }

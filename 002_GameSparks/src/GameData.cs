@@ -60,4 +60,37 @@ public class GameData
     {
         pendingRewards.Add(_reward);
     }
+
+    // The store's offers (the weekly special offer, the starter pack, the attribution gift).
+    public DateTime m_createUserDate = DateTime.UtcNow;
+    public bool isSpecialOfferSet;
+    public bool isStarterPackSet;
+    public bool isClaimedAttributionGift;
+    public GameOfferProperties specialOfferProperties;
+
+    public void SetSpecialOfferInfo(GameOfferProperties _properties)
+    {
+        specialOfferProperties = _properties;
+    }
+
+    /// <summary>
+    /// Properties without an id stand for "no offer this time".
+    /// </summary>
+    public bool ThereIsASpecialOffer()
+    {
+        return specialOfferProperties != null && !string.IsNullOrEmpty(specialOfferProperties.id);
+    }
+
+    public GameOfferProperties GetSpecialOfferProperties()
+    {
+        return specialOfferProperties;
+    }
+
+    /// <summary>
+    /// No city buildings are kept in this build yet, so the HQ is at its first level.
+    /// </summary>
+    public int GetHqLevel()
+    {
+        return 1;
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Rewards given to the player, kept as pending until the player collects them.
@@ -10,6 +11,7 @@ public class RewardsRegistry
 	public string msg;
 	public string chestModelPath;
 	public int hardCoins;
+	public List<ChestReward.ItemOrLootTable> statues = new List<ChestReward.ItemOrLootTable>();
 
 	public void StoreInPendingRewards()
 	{

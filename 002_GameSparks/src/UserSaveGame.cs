@@ -6,4 +6,10 @@ using System;
 [Serializable]
 public class UserSaveGame
 {
+    public UserInfo userInfo = new UserInfo();
+
+    public UserInfo GetUserInfo()
+    {
+        return userInfo;
+    }
 }

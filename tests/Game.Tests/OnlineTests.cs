@@ -60,7 +60,7 @@ public class OnlineTests : EngineTest
         Boot();
 
         Assert.Equal("""{"deviceId":"device-1"}""", sent["DeviceAuthenticationRequest"]);
-        Assert.Equal("p1", online.PlayerId);
+        Assert.Equal("p1", GameFSM.userSaveGame.GetUserInfo().GetUserId(false));
         Assert.Equal("QuarantineRanking", FENLAREXOnlineManager.GetQuarantineKeyIfRequired("GENERAL_RANKING_LB"));
         Assert.Equal("UpdateLeagueScoresQuarantine", FENLAREXOnlineManager.GetQuarantineKeyIfRequired("UpdateLeagueScores"));
         GameFSM.liveData = null;

@@ -13,6 +13,15 @@ namespace VALVAVEL.Utils
 			return from.Date.AddDays(days);
 		}
 
+		/// <summary>
+		/// The enum value the text names, or the default when it names none.
+		/// </summary>
+		public static T ToEnum<T>(this string value, T defaultValue) where T : struct
+		{
+			T result;
+			return Enum.TryParse(value, out result) ? result : defaultValue;
+		}
+
 		public static void InvokeSafe(this Action action)
 		{
 			if (action != null)
