@@ -86,10 +86,10 @@ namespace VacuumShaders.MeshMaterializer
           int[] inds = _originalMesh.GetTriangles(k);
           for (int t = 0; t < inds.Length; t += 3)
           {
-            // Pixel keeps each corner's colour; any other sampling averages the three so the face
+            // Smooth keeps each corner's colour; any other sampling averages the three so the face
             // gets one colour. Example: 0.3, 0.6 and 0.9 give 0.6 on all corners. Color addition
             // includes alpha, so alpha is averaged too.
-            if (mmIndirectLighting.samplingType == MMData_MeshTextureAndColor.SAMPLING.Pixel)
+            if (mmIndirectLighting.samplingType == MMData_IndirectLighting.SAMPLING_TYPE.Smooth)
             {
               indirectLightingFlat.Add(indirectLightingColors[inds[t]]);
               indirectLightingFlat.Add(indirectLightingColors[inds[t + 1]]);
@@ -582,11 +582,11 @@ namespace VacuumShaders.MeshMaterializer
                 if (processed[vid] == 0)
                 {
                   // Values are normalised by the largest displacement. Example: 0.3 with a maximum
-                  // of 1.2 stores 0.25. Channel R scales RGB and leaves alpha; otherwise only
+                  // of 1.2 stores 0.25. Channel RGB scales RGB and leaves alpha; otherwise only
                   // alpha is scaled.
                   var val = displaceData[vid] / displaceDataMax;
 
-                  if (mmMeshDisplace.saveChannel == MMData_MeshDisplace.SAVE_CHANNEL.R)
+                  if (mmMeshDisplace.saveChannel == MMData_MeshDisplace.SAVE_CHANNEL.RGB)
                   {
                     newColors[vid] *= new Color(val, val, val, 1);
                   }

@@ -678,7 +678,7 @@ namespace VacuumShaders.MeshMaterializer
 
             // The skirt vertex and triangle indices below are listed in ascending order, so
             // removing them from last to first keeps earlier indices valid.
-            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Mesh)
+            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Original)
             {
                 // Use Vertices
                 vertexRemoveIndices = new int[2 * mmTerrainToMesh.vertexCountHorizontal + 2 * mmTerrainToMesh.vertexCountVertical + 4];
@@ -823,7 +823,7 @@ namespace VacuumShaders.MeshMaterializer
 
             //Reassign triangles
 
-            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Mesh)
+            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Original)
             {
                 // Shared-vertex mode: inner indices are shifted down by the skirt vertices that
                 // come before them. This is one padded row plus one left skirt vertex to start,
