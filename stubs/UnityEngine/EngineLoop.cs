@@ -126,6 +126,9 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Input.Reset();
             RenderTexture.active = null;
+            LightmapSettings.lightmaps = new LightmapData[0];
+            RenderSettings.Reset();
+            QualitySettings.activeColorSpace = ColorSpace.Gamma;
             AndroidJavaObject.calls.Clear();
             SceneManagement.SceneManager.Reset();
         }

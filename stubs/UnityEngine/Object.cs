@@ -21,6 +21,8 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
+        public HideFlags hideFlags { get; set; }
+
         public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }

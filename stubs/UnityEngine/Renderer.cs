@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer, MeshFilter, SkinnedMeshRenderer and Cloth (Unity
-// engine): they hold their mesh and materials; nothing is drawn.
+// engine): they hold their mesh, materials and lightmap slot; nothing is drawn.
 using UnityEngine.Rendering;
 
 namespace UnityEngine
@@ -12,6 +12,8 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public LightProbeUsage lightProbeUsage { get; set; }
         public ReflectionProbeUsage reflectionProbeUsage { get; set; }
+        public int lightmapIndex { get; set; } = -1;
+        public Vector4 lightmapScaleOffset { get; set; } = new Vector4(1f, 1f, 0f, 0f);
         public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
         public Matrix4x4 worldToLocalMatrix { get { return transform.worldToLocalMatrix; } }
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Texture, Texture2D and RenderTexture (Unity engine): pixels held in
-// memory (row 0 at the bottom, as in Unity); nothing is drawn on a GPU.
+// Stand-in for UnityEngine.Texture, Texture2D, Cubemap and RenderTexture (Unity engine): pixels held in
+// memory (row 0 at the bottom, as in Unity), read through the wrap mode; nothing is drawn on a GPU.
 using System;
 
 namespace UnityEngine
@@ -37,11 +37,27 @@ namespace UnityEngine
             Allocate(width, height);
         }
 
+        /// <summary>Coordinates outside the texture repeat or clamp, as its wrap mode says.</summary>
         public Color GetPixel(int x, int y)
         {
+            if (wrapMode == TextureWrapMode.Repeat)
+            {
+                x = (x % width + width) % width;
+                y = (y % height + height) % height;
+            }
             x = Mathf.Clamp(x, 0, width - 1);
             y = Mathf.Clamp(y, 0, height - 1);
             return pixels[y * width + x];
+        }
+
+        /// <summary>Filtered colour at uv (texel centres at (i + 0.5) / size), neighbours read through the wrap mode.</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
+            Color bottom = Color.LerpUnclamped(GetPixel(x0, y0), GetPixel(x0 + 1, y0), x - x0);
+            Color top = Color.LerpUnclamped(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), x - x0);
+            return Color.LerpUnclamped(bottom, top, y - y0);
         }
 
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
@@ -70,6 +86,8 @@ namespace UnityEngine
         /// <summary>A real PNG file of the pixels (RGB for RGB24, else RGBA).</summary>
         public byte[] EncodeToPNG() { return PngEncoder.Encode(this, format != TextureFormat.RGB24); }
     }
+
+    public class Cubemap : Texture { }
 
     public class RenderTexture : Texture
     {
