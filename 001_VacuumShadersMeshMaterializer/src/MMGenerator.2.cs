@@ -311,7 +311,7 @@ namespace VacuumShaders.MeshMaterializer
 								if (displaceSavedVertexIndex[vertexIndex] == 0)
 								{
 									//Read data
-									float displaceVertexStrength = generatedMeshDisplaceArray[vertexIndex];
+									float displaceVertexStrength = generatedMeshDisplaceArray[vertexIndex] / generatedMeshDisplaceArrayMaxValue;
 					
 									//Save into rgb
 									if (mmMeshDisplace.saveChannel == MMData_MeshDisplace.SAVE_CHANNEL.RGB)

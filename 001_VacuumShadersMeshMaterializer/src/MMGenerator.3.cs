@@ -544,7 +544,7 @@ namespace VacuumShaders.MeshMaterializer
           //------------------INDIRECT LIGHTING
           if (mmIndirectLighting.isEnabled == true)
           {
-            GetSampledColor((int)mmAmbientOcclusion.samplingType, indirectLightingColors[sUV_1], indirectLightingColors[sUV_2], indirectLightingColors[sUV_3], out sIndirect[0], out sIndirect[1], out sIndirect[2]);
+            GetSampledColor((int)mmIndirectLighting.samplingType, indirectLightingColors[sUV_1], indirectLightingColors[sUV_2], indirectLightingColors[sUV_3], out sIndirect[0], out sIndirect[1], out sIndirect[2]);
           }
 
           //-------------------AMBIENT OCCLUSION

@@ -173,9 +173,8 @@ namespace VacuumShaders.MeshMaterializer
 
 
 
-            // Colour saving follows the saveUV flag, not a separate colour flag.
             bool saveColor = true;
-            if (mmOptimize.isEnabled && mmOptimize.saveUV == false)
+            if (mmOptimize.isEnabled && mmOptimize.saveColor == false)
                 saveColor = false;
 
             if (saveColor)
@@ -195,7 +194,8 @@ namespace VacuumShaders.MeshMaterializer
                     ProgressFunction tempCallback = callback; callback = null;
 
                     int numChunks = mmTerrainToMesh.chunkCountHorizontal * mmTerrainToMesh.chunkCountVertical;
-                    tempCallback("Generating Indirect Lighting [chunk " + _meshIndex + " of " + numChunks + "] ", _meshIndex / (float) numChunks);
+                    if (tempCallback != null)
+                        tempCallback("Generating Indirect Lighting [chunk " + _meshIndex + " of " + numChunks + "] ", _meshIndex / (float) numChunks);
 
                     indirectLightingColors = GenerateIndirectLighting(_orgMesh.vertices, _orgMesh.normals, terrain.transform, mmIndirectLighting);
 
