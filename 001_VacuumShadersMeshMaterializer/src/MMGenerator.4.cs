@@ -237,9 +237,9 @@ namespace VacuumShaders.MeshMaterializer
                         }
 
 
-                        // The Alpha channel mode writes the shadow tint into RGB and sets alpha to
-                        // 1; the other mode keeps RGB white and writes occlusion into alpha.
-                        if (mmAmbientOcclusion.saveChannel == MMData_AmbientOcclusion.SAVE_CHANNEL.Alpha)
+                        // The RGB channel mode writes the shadow tint into RGB and sets alpha to
+                        // 1; the Alpha mode keeps RGB white and writes occlusion into alpha.
+                        if (mmAmbientOcclusion.saveChannel == MMData_AmbientOcclusion.SAVE_CHANNEL.RGB)
                         {
                             if (aoDirtTextureCanBeBaked)
                             {

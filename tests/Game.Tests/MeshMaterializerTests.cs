@@ -248,6 +248,16 @@ public class MeshMaterializerTests : EngineTest
         Color[] alpha = Bake(renderer, SURFACE.Original, ao).colors;
         Same(new Color(1, 1, 1, rgb[0].r), alpha[0]);
         Same(new Color(1, 1, 1, rgb[1].r), alpha[1]);
+
+        // A terrain valley along z: its floor (x = 50) is darker than its rims.
+        var data = new TerrainData { size = new Vector3(100, 50, 100), heightmapResolution = 3 };
+        data.SetHeights(0, 0, new float[,] { { 1, 0, 1 }, { 1, 0, 1 }, { 1, 0, 1 } });
+        Terrain valley = new GameObject("Valley").AddComponent<Terrain>();
+        valley.terrainData = data;
+        ao.saveChannel = MMData_AmbientOcclusion.SAVE_CHANNEL.RGB;
+        Color[] chunk = Chunks(valley, SURFACE.Original, 2, 3, ao)[0].colors;
+        Assert.InRange(chunk[2].r, 0.3f, chunk[0].r - 0.2f);
+        Assert.Equal(1f, chunk[2].a);
     }
 
     [Fact]
