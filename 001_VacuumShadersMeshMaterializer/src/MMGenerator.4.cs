@@ -173,9 +173,8 @@ namespace VacuumShaders.MeshMaterializer
 
 
 
-            // Colour saving follows the saveUV flag, not a separate colour flag.
             bool saveColor = true;
-            if (mmOptimize.isEnabled && mmOptimize.saveUV == false)
+            if (mmOptimize.isEnabled && mmOptimize.saveColor == false)
                 saveColor = false;
 
             if (saveColor)
@@ -195,7 +194,8 @@ namespace VacuumShaders.MeshMaterializer
                     ProgressFunction tempCallback = callback; callback = null;
 
                     int numChunks = mmTerrainToMesh.chunkCountHorizontal * mmTerrainToMesh.chunkCountVertical;
-                    tempCallback("Generating Indirect Lighting [chunk " + _meshIndex + " of " + numChunks + "] ", _meshIndex / (float) numChunks);
+                    if (tempCallback != null)
+                        tempCallback("Generating Indirect Lighting [chunk " + _meshIndex + " of " + numChunks + "] ", _meshIndex / (float) numChunks);
 
                     indirectLightingColors = GenerateIndirectLighting(_orgMesh.vertices, _orgMesh.normals, terrain.transform, mmIndirectLighting);
 
@@ -237,9 +237,9 @@ namespace VacuumShaders.MeshMaterializer
                         }
 
 
-                        // The Alpha channel mode writes the shadow tint into RGB and sets alpha to
-                        // 1; the other mode keeps RGB white and writes occlusion into alpha.
-                        if (mmAmbientOcclusion.saveChannel == MMData_AmbientOcclusion.SAVE_CHANNEL.Alpha)
+                        // The RGB channel mode writes the shadow tint into RGB and sets alpha to
+                        // 1; the Alpha mode keeps RGB white and writes occlusion into alpha.
+                        if (mmAmbientOcclusion.saveChannel == MMData_AmbientOcclusion.SAVE_CHANNEL.RGB)
                         {
                             if (aoDirtTextureCanBeBaked)
                             {
@@ -678,7 +678,7 @@ namespace VacuumShaders.MeshMaterializer
 
             // The skirt vertex and triangle indices below are listed in ascending order, so
             // removing them from last to first keeps earlier indices valid.
-            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Mesh)
+            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Original)
             {
                 // Use Vertices
                 vertexRemoveIndices = new int[2 * mmTerrainToMesh.vertexCountHorizontal + 2 * mmTerrainToMesh.vertexCountVertical + 4];
@@ -823,7 +823,7 @@ namespace VacuumShaders.MeshMaterializer
 
             //Reassign triangles
 
-            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Mesh)
+            if (mmSurfaceInfo.surfaceType == MMData_SurfaceInfo.SURFACE_TYPE.Original)
             {
                 // Shared-vertex mode: inner indices are shifted down by the skirt vertices that
                 // come before them. This is one padded row plus one left skirt vertex to start,
