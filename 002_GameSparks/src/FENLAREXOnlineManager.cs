@@ -6,8 +6,9 @@ using GameSparks.Core;
 using UnityEngine;
 
 /// <summary>
-/// The online manager's main part: the singleton, login, the clan-war callbacks and the server
-/// message listeners. The requests are in GameSparksManager.cs.
+/// The online manager's main part: the singleton, login, the clan-war callbacks, the server
+/// message listeners and the cloud backup's uploads and downloads. The other requests are in
+/// GameSparksManager.cs.
 /// </summary>
 public partial class FENLAREXOnlineManager : MonoBehaviour
 {
@@ -17,7 +18,35 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 	private Action clanWarConfigChangeCallback;
 	private Action<ClanWarDetails.WarOrder> clanWarOrderCallback;
 
+	private bool available;
+	private bool logged;
+
 	public static FENLAREXOnlineManager Instance { get { return instance; } }
+
+	/// <summary>
+	/// The answer handed on when there is nothing to send.
+	/// </summary>
+	public LogEventResponse ResponseOK { get { return new LogEventResponse(new GSData()); } }
+
+	public bool InternetAvailable { get { return Application.internetReachability != NetworkReachability.NotReachable; } }
+
+	/// <summary>
+	/// Set by the server at login while it is being maintained.
+	/// </summary>
+	public bool PerformingMaintenance { get { return GameFSM.liveData != null && GameFSM.liveData.maintenance; } }
+
+	/// <summary>
+	/// The server has answered the login.
+	/// </summary>
+	public bool IsAvailable()
+	{
+		return available;
+	}
+
+	public bool IsLogged()
+	{
+		return logged;
+	}
 
 	private void Awake()
 	{
@@ -47,6 +76,8 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 		request.SetDeviceId(SystemInfo.deviceUniqueIdentifier);
 		request.Send(response =>
 		{
+			available = true;
+			logged = !response.HasErrors;
 			if (!response.HasErrors)
 			{
 				GameFSM.userSaveGame.GetUserInfo().userId = response.UserId;
@@ -77,6 +108,93 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 					entry = JsonUtility.FromJson<T>(data.JSON);
 			}
 			if (callback != null) { callback(response, entry); }
+		});
+	}
+
+	/// <summary>
+	/// Uploads a save under the given name, written as the local saves are. The server reports the
+	/// stored file to the UploadCompleteMessage listeners, the callback among them; a refused upload
+	/// address is reported to the callback as a failed upload.
+	/// </summary>
+	public void UploadSaveGameByName<T>(string fileName, T saveGame, Action<UploadCompleteMessage> callback) where T : new()
+	{
+		byte[] bytes = SaveGame<T>.SerializedAndConvert(saveGame, GameFSM.Instance.writeMode);
+		UploadCompleteMessage.Listener += callback;
+		new GetUploadUrlRequest().Send(response =>
+		{
+			if (!response.HasErrors)
+			{
+				GSServer.PostFile(response.Url, fileName, bytes);
+			}
+			else if (callback != null)
+			{
+				callback(new UploadCompleteMessage(new GSRequestData().AddObject("error", response.Errors)));
+			}
+		});
+	}
+
+	/// <summary>
+	/// Sends the player's progress (or that of playerIdTarget's account).
+	/// </summary>
+	public void UploadUserInfo(UserInfo userInfo, Action<LogEventResponse> callback, string playerIdTarget)
+	{
+		LogEventRequest request = new LogEventRequest();
+		request.SetEventKey("UPLOAD_USER_INFO");
+		request.SetEventAttribute("userInfo", JsonUtility.ToJson(userInfo));
+		if (playerIdTarget != null)
+			request.SetEventAttribute("playerIdTarget", playerIdTarget);
+		request.Send(callback);
+	}
+
+	/// <summary>
+	/// Makes the batch's uploads the player's current files.
+	/// </summary>
+	public void ReplaceBatchUpload(string batchId, Action<LogEventResponse> callback)
+	{
+		LogEventRequest_REPLACE_BATCH_UPLOAD request = new LogEventRequest_REPLACE_BATCH_UPLOAD();
+		request.Set_batchId(batchId);
+		request.Send(callback);
+	}
+
+	/// <summary>
+	/// Deletes the player's uploads that no replaced batch holds.
+	/// </summary>
+	public void DeleteOrphanFiles(Action<LogEventResponse> callback)
+	{
+		LogEventRequest request = new LogEventRequest();
+		request.SetEventKey("DELETE_ORPHAN_FILES");
+		request.Send(callback);
+	}
+
+	/// <summary>
+	/// Downloads an uploaded file; the bytes are null when the server has no such upload.
+	/// </summary>
+	public void DownloadSaveGameByUploadId(string uploadId, Action<GetUploadedResponse, byte[]> callback)
+	{
+		GetUploadedRequest request = new GetUploadedRequest();
+		request.SetUploadId(uploadId);
+		request.Send(response =>
+		{
+			byte[] bytes = response.HasErrors ? null : GSServer.GetFile(response.Url);
+			if (callback != null) { callback(response, bytes); }
+		});
+	}
+
+	/// <summary>
+	/// Downloads the player's current file of that name (or playerIdTarget's): the server names its
+	/// upload id. Without one the download fails, and the callback gets that failure.
+	/// </summary>
+	public void DownloadSaveGameByName(string fileName, Action<GetUploadedResponse, byte[]> callback, string playerIdTarget)
+	{
+		LogEventRequest request = new LogEventRequest();
+		request.SetEventKey("GET_UPLOAD_ID_BY_NAME");
+		request.SetEventAttribute("fileName", fileName);
+		if (playerIdTarget != null)
+			request.SetEventAttribute("playerIdTarget", playerIdTarget);
+		request.Send(response =>
+		{
+			string uploadId = !response.HasErrors && response.ScriptData != null ? response.ScriptData.GetString("uploadId") : null;
+			DownloadSaveGameByUploadId(uploadId, callback);
 		});
 	}
 }

@@ -5,8 +5,13 @@ using System.Collections.Generic;
 /// The player's game state, kept in the local save and backed up online.
 /// </summary>
 [Serializable]
-public class GameData
+public class GameData : OnlineResource
 {
+    /// <summary>
+    /// The resources by ResourceTypes name (FENLAREXResourcesManager reads them).
+    /// </summary>
+    public Dictionary<string, int> resources = new Dictionary<string, int>();
+
     /// <summary>
     /// The orbs by "COLOR_SIZE" key, plain and scrambled (OrbManager keeps both in step).
     /// </summary>
@@ -92,5 +97,41 @@ public class GameData
     public int GetHqLevel()
     {
         return 1;
+    }
+
+    // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are
+    // kept in the save; the modified flag belongs to the running game.
+    public string uploadId = string.Empty;
+    public string lastDeviceNameModifier = string.Empty;
+    private bool isModified;
+
+    public string GetUploadId()
+    {
+        return uploadId;
+    }
+
+    public void SetUploadId(string _uploadId)
+    {
+        uploadId = _uploadId;
+    }
+
+    public bool IsModified()
+    {
+        return isModified;
+    }
+
+    public void SetIsModified(bool _bIsModified)
+    {
+        isModified = _bIsModified;
+    }
+
+    public string GetLastDeviceNameModifier()
+    {
+        return lastDeviceNameModifier;
+    }
+
+    public void SetLastDeviceNameModifier(string _deviceName)
+    {
+        lastDeviceNameModifier = _deviceName;
     }
 }

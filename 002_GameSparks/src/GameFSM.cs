@@ -26,11 +26,13 @@ public class GameFSM : MonoBehaviour
 
     public const string GAME_DATA_FILE = "GameData";
     public const string USER_SAVE_GAME_FILE = "UserSaveGame";
+    public const string TASK_SAVE_GAME_FILE = "TaskManager";
 
     public static GameFSM Instance { get; private set; }
 
     public static GameData gameData;
     public static UserSaveGame userSaveGame;
+    public static OnlineTaskManagerData TaskSaveGame;
     public static LiveData liveData;
     public static bool useScrambledData = true;
 
@@ -53,6 +55,11 @@ public class GameFSM : MonoBehaviour
     public SceneState combatState = new SceneState(COMBAT_SCENE);
 
     public bool IsInitializationDone { get; private set; }
+
+    /// <summary>
+    /// True while the start-up goes online (login, clan); the cloud backup waits meanwhile.
+    /// </summary>
+    public bool OnlineInitBoostrapRunning { get; private set; }
 
     private Dictionary<Type, Action> pendingSaves = new Dictionary<Type, Action>();
 
@@ -121,10 +128,13 @@ public class GameFSM : MonoBehaviour
     {
         userSaveGame = SaveGame<UserSaveGame>.Load(USER_SAVE_GAME_FILE, writeMode, true);
         gameData = SaveGame<GameData>.Load(GAME_DATA_FILE, writeMode, true);
+        TaskSaveGame = SaveGame<OnlineTaskManagerData>.Load(TASK_SAVE_GAME_FILE, writeMode, true);
         gameObject.AddComponent<OrbManager>().Initialize(gameData);
         gameObject.AddComponent<SaveGameManager>().SaveGame();
         gameObject.AddComponent<FENLAREXOnlineManager>();
+        gameObject.AddComponent<OnlineSaveManager>().Initialize();
         gameObject.AddComponent<ClanChestChallengeController>();
+        OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
         FENLAREXOnlineManager.Instance.Login(_success =>
@@ -143,7 +153,24 @@ public class GameFSM : MonoBehaviour
                 }
             }, true);
         }
+        OnlineInitBoostrapRunning = false;
         yield return null;
+    }
+
+    /// <summary>
+    /// Writes the account data to its local save; with _withGameData the game state and the task
+    /// manager's save too (after a cloud backup they hold the new upload ids).
+    /// </summary>
+    public void SaveUserLocalData(bool _withGameData)
+    {
+        if (_withGameData)
+        {
+            SaveGameManager.Instance.SaveGame();
+        }
+        else
+        {
+            SaveGame<UserSaveGame>.Save(USER_SAVE_GAME_FILE, userSaveGame, writeMode);
+        }
     }
 
     /// <summary>

@@ -183,8 +183,8 @@ public class OnlineSaveManager : MonoBehaviour {
                     }
                 }
             } else {
-                ReescheduleBatch(3);
                 IsUploading = false;
+                ReescheduleBatch(3);
             }
         };
 

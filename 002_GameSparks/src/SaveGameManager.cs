@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Writes the player's local saves: the game state with the managers' live data, and the account data.
+/// Writes the player's local saves: the game state with the managers' live data, the account data and
+/// the task manager's save.
 /// </summary>
 public class SaveGameManager : MonoBehaviour
 {
@@ -29,5 +30,6 @@ public class SaveGameManager : MonoBehaviour
         }
         SaveGame<GameData>.Save(GameFSM.GAME_DATA_FILE, GameFSM.gameData, GameFSM.Instance.writeMode);
         SaveGame<UserSaveGame>.Save(GameFSM.USER_SAVE_GAME_FILE, GameFSM.userSaveGame, GameFSM.Instance.writeMode);
+        SaveGame<OnlineTaskManagerData>.Save(GameFSM.TASK_SAVE_GAME_FILE, GameFSM.TaskSaveGame, GameFSM.Instance.writeMode);
     }
 }

@@ -6,10 +6,10 @@ using System;
 [Serializable]
 public class UserSaveGame
 {
-    public UserInfo userInfo = new UserInfo();
+    public UserInfo user = new UserInfo();
 
     public UserInfo GetUserInfo()
     {
-        return userInfo;
+        return user;
     }
 }
