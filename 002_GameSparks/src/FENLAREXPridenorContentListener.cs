@@ -40,6 +40,10 @@ public class FENLAREXPridenorContentListener : MonoBehaviour, Pridenor.ContentLi
     
     private void GameFSM_OnOnlineInitialized()
     {
+        if (Pridenor.instance != null)
+        {
+            Initialize(Pridenor.instance, GameFSM.userSaveGame.GetUserInfo().GetUserId(false));
+        }
     }
 
 
@@ -48,6 +52,8 @@ public class FENLAREXPridenorContentListener : MonoBehaviour, Pridenor.ContentLi
 	{
 		//foreach instance of the app in store, update content
 		List<String> _redeemableCodes = new List<String>();
+		// Gifts are granted only once every voucher has been read, so a failed redeem grants nothing.
+		List<Action> _grants = new List<Action>();
 
 		foreach (string voucherCode in _app["vouchers"].Keys)
 		{
@@ -76,11 +82,12 @@ public class FENLAREXPridenorContentListener : MonoBehaviour, Pridenor.ContentLi
 				gifts [i] = new GiftManager.Gift (type, displayName, quantity);
 			}
 
-            GiftManager.Instance.RegisterGifts(description, gifts);
+            _grants.Add(() => GiftManager.Instance.RegisterGifts(description, gifts));
 
             _redeemableCodes.Add(voucherCode);
 		}
 
+		_grants.ForEach(_grant => _grant());
 		return _redeemableCodes;
 	}
 

@@ -38,11 +38,15 @@ public class GameData
     }
 
     /// <summary>
-    /// No fighters are kept in this build yet, so chests are sized for the first level.
+    /// The fighters' level as rewards are sized for it, and the headquarters' level; the city keeps
+    /// both up to date.
     /// </summary>
+    public int fightersTweakedMetalevel = 1;
+    public int hqLevel = 1;
+
     public int GetFightersTweakedMetalevel()
     {
-        return 1;
+        return fightersTweakedMetalevel;
     }
 
     /// <summary>
@@ -86,11 +90,8 @@ public class GameData
         return specialOfferProperties;
     }
 
-    /// <summary>
-    /// No city buildings are kept in this build yet, so the HQ is at its first level.
-    /// </summary>
     public int GetHqLevel()
     {
-        return 1;
+        return hqLevel;
     }
 }

@@ -44,6 +44,11 @@ public class GameFSM : MonoBehaviour
     /// </summary>
     public static event Action SceneExit;
 
+    /// <summary>
+    /// Raised once the start-up has logged in.
+    /// </summary>
+    public static event Action OnOnlineInitialized;
+
     [NonSerialized]
     public FSM fsm;
 
@@ -142,6 +147,10 @@ public class GameFSM : MonoBehaviour
                     ClanChestChallengeController.Instance.Initialize();
                 }
             }, true);
+            if (OnOnlineInitialized != null)
+            {
+                OnOnlineInitialized();
+            }
         }
         yield return null;
     }

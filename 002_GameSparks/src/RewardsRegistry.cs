@@ -12,6 +12,7 @@ public class RewardsRegistry
 	public string chestModelPath;
 	public int hardCoins;
 	public List<ChestReward.ItemOrLootTable> statues = new List<ChestReward.ItemOrLootTable>();
+	public List<Com.EvriNor.Common.Base.GiftManager.Gift> gifts = new List<Com.EvriNor.Common.Base.GiftManager.Gift>();
 
 	public void StoreInPendingRewards()
 	{

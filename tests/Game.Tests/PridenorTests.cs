@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using com.pridenor;
+using com.pridenor.SimpleJSON;
+using GameSparks.Core;
 using UnityEngine;
 using Xunit;
 
@@ -77,5 +79,62 @@ public class PridenorTests : EngineTest
 
         Assert.Equal(new[] { "setUserId", "redeemForAdjust", "redeemForAppsFlyer", "redeemForKochava" }, PluginCalls().Select(c => c.Substring(0, c.IndexOf('('))));
         Assert.Contains("redeemForAppsFlyer(Quick, {\"campaign\":\"{your voucher TRC, e.g. pridenor_cmp_12345}\"})", PluginCalls());
+    }
+
+    static string Content(string secondQuantity)
+    {
+        return "{\"app\":{\"commitUrl\":\"https://redeem.test/commit\",\"vouchers\":{"
+            + "\"V1\":{\"description\":\"Welcome\",\"values\":[{\"displayName\":\"Gems\",\"type\":\"HARD_COIN#store\",\"quantity\":\"50\"}]},"
+            + "\"V2\":{\"description\":\"Bonus\",\"values\":[{\"displayName\":\"Orb\",\"type\":\"ORB\",\"quantity\":\"" + secondQuantity + "\"}]}}},"
+            + "\"device\":{}}";
+    }
+
+    [Fact]
+    public void TheStartJoinsTheListenerAndVouchersBecomePendingGifts()
+    {
+        GSServer.On("DeviceAuthenticationRequest", _ => "{\"userId\":\"p7\"}");
+        Pridenor sdk = Sdk("shared-key", "");
+        sdk.gameObject.AddComponent<FENLAREXPridenorContentListener>();
+        new GameObject("GameFSM").AddComponent<GameFSM>();
+        Assert.True(EngineLoop.RunUntil(() => GameFSM.Instance.IsInitializationDone, 300));
+        Assert.Same(FENLAREXPridenorContentListener.Instance, sdk.contentListener);
+        Assert.Contains("setUserId(p7)", PluginCalls());
+
+        sdk.onEnableContent(Content("2"));
+
+        Assert.Equal(new[] { "Welcome", "Bonus" }, GameFSM.gameData.pendingRewards.Select(r => r.msg));
+        var gems = GameFSM.gameData.pendingRewards[0].gifts.Single();
+        Assert.Equal(("HARD_COIN", "Gems", 50), (gems.type, gems.displayName, gems.quantity));
+        Assert.True(GameFSM.gameData.pendingRewards.All(r => r.isAGift));
+        Assert.Equal("commit(https://redeem.test/commit, [\"V1\",\"V2\"])", PluginCalls().Last());
+
+        // A voucher that can't be read fails the whole redeem: nothing is granted and nothing committed.
+        int calls = PluginCalls().Count;
+        sdk.onEnableContent(Content("two"));
+        Assert.Equal(2, GameFSM.gameData.pendingRewards.Count);
+        Assert.Equal(calls, PluginCalls().Count);
+    }
+
+    class Recorder : Pridenor.ContentListener
+    {
+        public readonly List<string> log = new List<string>();
+        public List<string> enableContent(JSONNode app, JSONNode device) { return app["vouchers"].Keys.ToList(); }
+        public void redeemComplete(List<string> codes) { log.Add("complete " + (codes == null ? "none" : string.Join(",", codes))); }
+        public void redeemFailed(string message) { log.Add("failed " + message); }
+    }
+
+    [Fact]
+    public void RedeemAnswersReachTheListener()
+    {
+        Pridenor sdk = Sdk("shared-key", "");
+        var recorder = new Recorder();
+        sdk.contentListener = recorder;
+
+        sdk.onRedeemComplete("[\"V1\",\"V2\"]");
+        sdk.onRedeemFailed("expired");
+        sdk.onEnableContent("{\"device\":{}}");
+        sdk.onEnableContent("{\"app\":{\"vouchers\":{\"V3\":{}}},\"device\":{}}");
+
+        Assert.Equal(new[] { "complete V1,V2", "failed expired", "failed Unexpected invalid content: app data", "complete V3" }, recorder.log);
     }
 }
