@@ -43,11 +43,15 @@ public class GameData : OnlineResource
     }
 
     /// <summary>
-    /// No fighters are kept in this build yet, so chests are sized for the first level.
+    /// The fighters' level as rewards are sized for it, and the headquarters' level; the city keeps
+    /// both up to date.
     /// </summary>
+    public int fightersTweakedMetalevel = 1;
+    public int hqLevel = 1;
+
     public int GetFightersTweakedMetalevel()
     {
-        return 1;
+        return fightersTweakedMetalevel;
     }
 
     /// <summary>
@@ -91,12 +95,9 @@ public class GameData : OnlineResource
         return specialOfferProperties;
     }
 
-    /// <summary>
-    /// No city buildings are kept in this build yet, so the HQ is at its first level.
-    /// </summary>
     public int GetHqLevel()
     {
-        return 1;
+        return hqLevel;
     }
 
     // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are
