@@ -19,7 +19,6 @@ public class GameFSM : MonoBehaviour
         Combat,
     }
 
-    public const string BOOT_SCENE = "Boot";
     public const string CITY_SCENE = "City";
     public const string WORLD_MAP_SCENE = "WorldMap";
     public const string COMBAT_SCENE = "Combat";

@@ -124,6 +124,7 @@ namespace UnityEngine
             posted.Clear();
             Time.Reset();
             PlayerPrefs.DeleteAll();
+            Resources.Reset();
             Input.Reset();
             RenderTexture.active = null;
             LightmapSettings.lightmaps = new LightmapData[0];
