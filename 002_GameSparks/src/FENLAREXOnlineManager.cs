@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameSparks.Api.Messages;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
@@ -108,6 +109,24 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 					entry = JsonUtility.FromJson<T>(data.JSON);
 			}
 			if (callback != null) { callback(response, entry); }
+		});
+	}
+
+	/// <summary>
+	/// Reads all the entries of a server data collection, as the server sends them; the list is null
+	/// when the request fails.
+	/// </summary>
+	public void GetCollection(string collection, Action<LogEventResponse, List<GSData>> callback)
+	{
+		LogEventRequest request = new LogEventRequest();
+		request.SetEventKey("GET_COLLECTION");
+		request.SetEventAttribute("collection", collection);
+		request.Send(response =>
+		{
+			List<GSData> entries = null;
+			if (!response.HasErrors && response.ScriptData != null)
+				entries = response.ScriptData.GetGSDataList("entries") ?? new List<GSData>();
+			if (callback != null) { callback(response, entries); }
 		});
 	}
 

@@ -135,4 +135,42 @@ public class GameData : OnlineResource
     {
         lastDeviceNameModifier = _deviceName;
     }
+
+    // The live events (issue 13): the player's progress in each event run by the event's data id, the
+    // run of the current event, and the tutorials completed (an event may require one).
+    public Dictionary<string, LiveEventData> liveEventsData = new Dictionary<string, LiveEventData>();
+    public string currentLiveEventDataId;
+    public List<string> completedTutorials = new List<string>();
+
+    public LiveEventData GetLiveEventData(string _eventDataId)
+    {
+        LiveEventData data;
+        liveEventsData.TryGetValue(_eventDataId, out data);
+        return data;
+    }
+
+    /// <summary>
+    /// The progress in the current event's run (null before the player has one).
+    /// </summary>
+    public LiveEventData GetLiveEventData()
+    {
+        return currentLiveEventDataId != null ? GetLiveEventData(currentLiveEventDataId) : null;
+    }
+
+    public void SetCurrentLiveEventData(string _eventDataId, LiveEventData _data)
+    {
+        liveEventsData[_eventDataId] = _data;
+        currentLiveEventDataId = _eventDataId;
+    }
+
+    public bool IsEventCompleted(string _eventDataId)
+    {
+        LiveEventData data = GetLiveEventData(_eventDataId);
+        return data != null && data.completed;
+    }
+
+    public bool IsTutorialCompleted(string _tutorial)
+    {
+        return completedTutorials.Contains(_tutorial);
+    }
 }

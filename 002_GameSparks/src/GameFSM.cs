@@ -67,6 +67,18 @@ public class GameFSM : MonoBehaviour
 
     private Dictionary<Type, Action> pendingSaves = new Dictionary<Type, Action>();
 
+    /// <summary>
+    /// Whether the tutorial runs; without it the tutorials count as completed.
+    /// </summary>
+    public bool enableTutorial = true;
+
+    public GameVarsDataDownloader gameVarsDownloader;
+
+    /// <summary>
+    /// The game's remote variables: the downloaded ones once they have come, else the defaults.
+    /// </summary>
+    public GameVarsData GameVars { get { return gameVarsDownloader.GetFile(0); } }
+
     [Serializable]
     public class LoadingState : FSM.FSMState
     {
@@ -138,6 +150,9 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<FENLAREXOnlineManager>();
         gameObject.AddComponent<OnlineSaveManager>().Initialize();
         gameObject.AddComponent<ClanChestChallengeController>();
+        gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
+        gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
+        gameObject.AddComponent<LiveEventManager>();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
@@ -156,6 +171,8 @@ public class GameFSM : MonoBehaviour
                     ClanChestChallengeController.Instance.Initialize();
                 }
             }, true);
+            gameVarsDownloader.Download(null);
+            LiveEventManager.Instance.Initialize(null);
             if (OnOnlineInitialized != null)
             {
                 OnOnlineInitialized();

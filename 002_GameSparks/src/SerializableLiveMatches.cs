@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Newtonsoft.Json;
+using Reborn;
 
 [Serializable]
 public class SerializableLiveMatches : CollectionEntry

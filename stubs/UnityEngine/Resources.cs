@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
 // 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
-// file of its serialized fields, a TextAsset any file; art that is not shipped is a blank asset.
+// file of its serialized fields, a TextAsset any file, a prefab a blank object; art that is not shipped
+// is a blank asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +34,14 @@ namespace UnityEngine
             else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
             {
                 asset = new TextAsset(File.ReadAllBytes(file));
+            }
+            else if (file != null && type == typeof(GameObject))
+            {
+                // A prefab is not written: a shipped placeholder file stands for it, loaded as a blank,
+                // inactive object.
+                GameObject prefab = new GameObject();
+                prefab.SetActive(false);
+                asset = prefab;
             }
             else if (file == null && !typeof(ScriptableObject).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
                 && type != typeof(GameObject) && type != typeof(TextAsset) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)

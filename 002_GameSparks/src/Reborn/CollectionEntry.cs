@@ -8,5 +8,6 @@ namespace Reborn
     [Serializable]
     public class CollectionEntry
     {
+        public string id;
     }
 }
