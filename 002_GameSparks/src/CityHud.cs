@@ -24,4 +24,20 @@ public class CityHud : MonoBehaviour
 	{
 		pendingRewardsWindow.Open(_rewardsRegistry);
 	}
+
+	// The live event screen (issue 13): its modules show the current event, and a season event (random
+	// daily combats) its combat frame.
+	public SinglePlayerEventTitleModule liveEventTitle;
+	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
+	public SinglePlayerEventLivesModule liveEventLives;
+	public SinglePlayerEventRewardsScrollModule liveEventRewards;
+
+	public void OpenLiveEventScreen()
+	{
+		SerializableLiveEvent liveEvent = LiveEventManager.Instance.currentEvent;
+		liveEventTitle.Initialize(liveEvent);
+		liveEventXp.Initialize(liveEvent);
+		liveEventLives.Initialize(liveEvent);
+		liveEventRewards.Initialize(liveEvent);
+	}
 }

@@ -7,7 +7,7 @@ public class GameVarsDataDownloader : FileDownloader<GameVarsData, FileBundle> {
             return "json";
         }
         set {
-            FileExtension = value;
+            base.FileExtension = value;
         }
     }
 

@@ -28,7 +28,7 @@ public class LiveEventManager : MonoBehaviour
 
     public List<SerializableLiveEvent> previewEvents = new List<SerializableLiveEvent>();
     public List<SerializableLiveEvent> activeEvents = new List<SerializableLiveEvent>();
-    public SerializableLiveEvent currentEvent;
+    public SerializableLiveEvent currentEvent { get; private set; }
 
     private void Awake()
     {

@@ -388,7 +388,7 @@ public class SerializableLiveEvent : CollectionEntry
 
     public SerializableChainedMatch.Stage GetStage(int _stageIndex)
     {
-        LiveEventData eventData = GameFSM.gameData.GetLiveEventData(id);
+        LiveEventData eventData = GameFSM.gameData.GetLiveEventData(GetEventDataID());
         // Stage choice depends on the headquarters level saved when the player joined, so later
         // level-ups do not change the stages of this run.
         SerializableChainedMatch.Stage stage = m_chainedMatch.GetStage(_stageIndex, eventData.playerHqLevelWhenJoined);
@@ -403,7 +403,7 @@ public class SerializableLiveEvent : CollectionEntry
             return null;
         }
 
-        LiveEventData eventData = GameFSM.gameData.GetLiveEventData(id);
+        LiveEventData eventData = GameFSM.gameData.GetLiveEventData(GetEventDataID());
         MatchSnapshot snapshot = m_chainedMatch.GenerateMatchSnapshot(_stageIndex, eventData.playerHqLevelWhenJoined, _generationData);
         return snapshot;
     }

@@ -50,12 +50,9 @@ public class SerializableLiveMatchesFixed : SerializableLiveMatches
         return m_eventSkinColorOverride;
     }
 
-    /// <summary>
-    /// Returns the flag set by IsConfigured, despite the name.
-    /// </summary>
     public bool HasToConfigure()
     {
-        return m_isConfigure;
+        return !m_isConfigure;
     }
 
     public void IsConfigured(bool configured)

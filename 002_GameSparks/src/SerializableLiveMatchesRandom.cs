@@ -227,9 +227,8 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
         // The remainder is taken against time to the end, so resets line up backwards from the end
         // date, not from the start.
         TimeSpan timeSpan = liveEvent.EndDateTime - TimeManager.Instance.GetServerTime();
-        // Whole days here are always 24-hour days, but the subtraction uses the reset length, so
-        // the result is only a true remainder when the reset is 24 hours.
-        int days = (int)timeSpan.TotalDays;
+        // Whole reset periods.
+        int days = (int)(timeSpan.TotalHours / m_hoursToResetDaylyCombats);
         // Despite the name, the value is in seconds.
         double hours = timeSpan.TotalSeconds;
         hours -= days * (3600 * m_hoursToResetDaylyCombats);

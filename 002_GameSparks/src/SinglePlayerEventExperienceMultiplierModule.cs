@@ -10,6 +10,6 @@ public class SinglePlayerEventExperienceMultiplierModule : MonoBehaviour
 
         // A multiplier of 1.5 shows as "+50%".
         float multiplier = ((liveEvent.XpMultiplier - 1) * 100);
-        m_value.text = string.Format("+{0}%", multiplier.ToString());
+        m_value.text = string.Format("+{0}%", multiplier.ToString("G7"));
     }
 }

@@ -19,9 +19,8 @@ public class SinglePlayerEventRewardsScrollModule : MonoBehaviour
             if (!chain.stages[i].hasSpecialReward)
                 continue;
 
-            // A reward counts as earned once the current stageIndex has reached its stage, the
-            // current stage included.
-            bool isEarned = data.stageIndex >= i;
+            // A reward counts as earned once the current stageIndex has passed its stage.
+            bool isEarned = data.stageIndex > i;
             templates[index].gameObject.SetActive(true);
             templates[index].Initialize(chain.stages[i].specialReward, i, isEarned);
 
