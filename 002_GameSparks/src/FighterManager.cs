@@ -19,4 +19,24 @@ public class FighterManager : MonoBehaviour
         if (Instance == this)
             Instance = null;
     }
+
+    /// <summary>
+    /// A fighter object with the parts asked for (its city behaviour); with _inCity it is one of the
+    /// city's gladiators.
+    /// </summary>
+    public GameObject InstantiateFighter(FighterData _data, bool _inCity, Transform _parent, FIGHTER_PREFABS[] _prefabs)
+    {
+        GameObject go = new GameObject(_data.name);
+        go.SetActive(false);
+        go.transform.SetParent(_parent, false);
+        if (System.Array.IndexOf(_prefabs, FIGHTER_PREFABS.CITY) >= 0)
+        {
+            CityFighter fighter = go.AddComponent<CityFighter>();
+            fighter.Data = _data;
+            if (_inCity)
+                CityManager.Instance.fighterEntities.Add(fighter);
+        }
+        go.SetActive(true);
+        return go;
+    }
 }

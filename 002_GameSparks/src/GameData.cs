@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The player's game state, kept in the local save and backed up online.
@@ -43,15 +44,16 @@ public class GameData : OnlineResource
     }
 
     /// <summary>
-    /// The fighters' level as rewards are sized for it, and the headquarters' level; the city keeps
-    /// both up to date.
+    /// The fighters' level as rewards are sized for it: the mean meta level of the gladiators
+    /// (1 without any).
     /// </summary>
-    public int fightersTweakedMetalevel = 1;
-    public int hqLevel = 1;
-
     public int GetFightersTweakedMetalevel()
     {
-        return fightersTweakedMetalevel;
+        if (fighters.Count == 0)
+        {
+            return 1;
+        }
+        return Math.Max(1, (int)Math.Round(fighters.ConvertAll(_fighter => _fighter.GetMetaLevel()).Average(), MidpointRounding.AwayFromZero));
     }
 
     /// <summary>
@@ -95,9 +97,75 @@ public class GameData : OnlineResource
         return specialOfferProperties;
     }
 
+    /// <summary>
+    /// The headquarters' level in the city (1 before it is built).
+    /// </summary>
     public int GetHqLevel()
     {
-        return hqLevel;
+        BuildingData hq = buildings.Find(_building => _building.id == CityManager.HQ_ID);
+        return hq != null ? hq.level : 1;
+    }
+
+    // The city (issue 10): its buildings and gladiators, the gladiators on offer for hire, the armory
+    // and the forge's wildcards, the clan donations' timed bonuses and the general bonuses (VIP).
+    public List<BuildingData> buildings = new List<BuildingData>();
+    public List<FighterData> fighters = new List<FighterData>();
+    public List<FighterData> fightersToHire = new List<FighterData>();
+    public ItemInventory armory = new ItemInventory();
+    public ItemInventory forgeWildcards = new ItemInventory();
+    public List<BonusData> clanDonationsBonuses = new List<BonusData>();
+    public List<GeneralBonusData> generalBonuses = new List<GeneralBonusData>();
+
+    public void AddArmorySlots(int _slots)
+    {
+        for (int i = 0; i < _slots; i++)
+        {
+            armory.standardInventory.Add(null);
+        }
+    }
+
+    public void RemoveArmoryItem(EquipableItemData _item, bool _removeSlot)
+    {
+        armory.RemoveItem(_item, _removeSlot);
+    }
+
+    public void RemoveForgeWildCard(EquipableItemData _item, bool _removeSlot)
+    {
+        forgeWildcards.RemoveItem(_item, _removeSlot);
+    }
+
+    public bool HasSomeDonationActive()
+    {
+        return clanDonationsBonuses.Exists(_bonus => _bonus.expirationDate > TimeManager.Instance.GetServerTime());
+    }
+
+    public BonusData GetDonationBonusData(string _id)
+    {
+        return clanDonationsBonuses.Find(_bonus => _bonus.bonusId == _id);
+    }
+
+    /// <summary>
+    /// Keeps a donation's bonus under the donation's id; the entries of an earlier donation under the
+    /// same id (another expiry) give way to it.
+    /// </summary>
+    public void AddDonationsBonus(BonusData _bonus, string _id, float _value, ResourceTypes _resource, DateTime _expiration)
+    {
+        clanDonationsBonuses.RemoveAll(_old => _old.bonusId == _id && _old.expirationDate != _expiration);
+        _bonus.bonusId = _id;
+        _bonus.cachedValue = _value;
+        _bonus.associatedResource = _resource;
+        _bonus.SetExpirationDate(_expiration);
+        clanDonationsBonuses.Add(_bonus);
+    }
+
+    public void RemoveDonation(string _id)
+    {
+        clanDonationsBonuses.RemoveAll(_bonus => _bonus.bonusId == _id);
+    }
+
+    public GeneralBonusData GetGeneralBonus(GeneralBonusReason _reason, BonusTypes _type)
+    {
+        return generalBonuses.Find(_bonus => _bonus.bonusReason == _reason && _bonus.bonusType == _type);
     }
 
     // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Reborn.TaskManaging;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -61,6 +62,11 @@ public class GameFSM : MonoBehaviour
     public bool IsInitializationDone { get; private set; }
 
     /// <summary>
+    /// The game's tuning values (the hire roster's free refresh time...).
+    /// </summary>
+    public GameVarsData GameVars = new GameVarsData();
+
+    /// <summary>
     /// True while the start-up goes online (login, clan); the cloud backup waits meanwhile.
     /// </summary>
     public bool OnlineInitBoostrapRunning { get; private set; }
@@ -87,6 +93,10 @@ public class GameFSM : MonoBehaviour
             base.Enter(_parameters);
             Debug.Log("GameFSM: entering " + sceneName);
             SceneManager.LoadScene(sceneName);
+            if (sceneName == CITY_SCENE)
+            {
+                CityManager.Create(gameData);
+            }
         }
 
         public override void Exit(FSM.FSMState _nextState)
@@ -133,6 +143,8 @@ public class GameFSM : MonoBehaviour
         userSaveGame = SaveGame<UserSaveGame>.Load(USER_SAVE_GAME_FILE, writeMode, true);
         gameData = SaveGame<GameData>.Load(GAME_DATA_FILE, writeMode, true);
         TaskSaveGame = SaveGame<OnlineTaskManagerData>.Load(TASK_SAVE_GAME_FILE, writeMode, true);
+        gameObject.AddComponent<TaskManager<TaskTypes>>().Initialize(TaskSaveGame.tasks);
+        gameObject.AddComponent<FighterManager>();
         gameObject.AddComponent<OrbManager>().Initialize(gameData);
         gameObject.AddComponent<SaveGameManager>().SaveGame();
         gameObject.AddComponent<FENLAREXOnlineManager>();

@@ -1,3 +1,4 @@
+using Reborn.TaskManaging;
 using UnityEngine;
 
 public class GladiatorResidence : Building
@@ -33,5 +34,17 @@ public class GladiatorResidence : Building
 	public int GetMaxCapacity()
     {
 		return GetMaxGladiatorsAllowed(maxGladiatorsAllowed.Length-1);
+	}
+
+	/// <summary>
+	/// New gladiators on offer for hire; the countdown to the next free renewal starts again.
+	/// </summary>
+	public void ForceRenovateFightersRoster()
+	{
+		Task<TaskTypes> running = TaskManager<TaskTypes>.Instance.GetFirstActiveTask(this, TaskTypes.HIRING);
+		if (running != null)
+			running.ChangeStatus(Status.CANCELLED, true);
+		GameFSM.gameData.fightersToHire = CityManager.Instance.CreateFightersToHire(AVAILABLE_GLADIATORS_TO_HIRE);
+		TaskManager<TaskTypes>.Instance.CreateTask(GetComponent<HiringGladiatorsEntity>(), GameFSM.Instance.GameVars.secondsToRefreshHireWindow, TaskTypes.HIRING, true, null, true, this);
 	}
 }

@@ -1,7 +1,15 @@
+using System.Collections.Generic;
+using Reborn.TaskManaging;
+
 /// <summary>
 /// The task manager's uploadable save (GameFSM.TaskSaveGame); OnlineTaskManagerDataConverter writes it
 /// </summary>
 public class OnlineTaskManagerData : OnlineResource {
+    /// <summary>
+    /// The city's timed tasks; the task manager works on this list.
+    /// </summary>
+    public List<Task<TaskTypes>> tasks = new List<Task<TaskTypes>>();
+
     private string uploadId = string.Empty;
     private bool isModified;
     private string lastDeviceNameModifier = string.Empty;

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
+using Reborn.TaskManaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// Writes the task manager's save through its OnlineResource members (its fields are private);
-/// the modified flag belongs to the running game and is not kept
+/// the modified flag belongs to the running game and is not kept, nor are tasks made not to be kept
 /// </summary>
 public class OnlineTaskManagerDataConverter : JsonConverter {
     public override bool CanConvert(Type objectType) {
@@ -13,7 +15,8 @@ public class OnlineTaskManagerDataConverter : JsonConverter {
 
     public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) {
         OnlineTaskManagerData data = (OnlineTaskManagerData)value;
-        new JObject { { "uploadId", data.GetUploadId() }, { "lastDeviceNameModifier", data.GetLastDeviceNameModifier() } }.WriteTo(writer);
+        new JObject { { "uploadId", data.GetUploadId() }, { "lastDeviceNameModifier", data.GetLastDeviceNameModifier() },
+            { "tasks", JArray.FromObject(data.tasks.FindAll(_task => _task.persistent), serializer) } }.WriteTo(writer);
     }
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
@@ -24,6 +27,9 @@ public class OnlineTaskManagerDataConverter : JsonConverter {
         OnlineTaskManagerData data = new OnlineTaskManagerData();
         data.SetUploadId((string)o["uploadId"]);
         data.SetLastDeviceNameModifier((string)o["lastDeviceNameModifier"]);
+        if (o["tasks"] != null) {
+            data.tasks = o["tasks"].ToObject<List<Task<TaskTypes>>>(serializer);
+        }
         return data;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using GameSparks.Core;
 
 /// <summary>
 /// The clock that online timings are measured with.
@@ -17,7 +18,18 @@ public class TimeManager
 		}
 	}
 
+	/// <summary>
+	/// The backend's time, which the city's timed tasks and bonuses run on.
+	/// </summary>
 	public DateTime GetServerTime()
+	{
+		return GSServer.Now;
+	}
+
+	/// <summary>
+	/// This device's clock, in UTC.
+	/// </summary>
+	public DateTime GetUTCNow()
 	{
 		return DateTime.UtcNow;
 	}

@@ -36,6 +36,7 @@ namespace UnityEngine
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static int targetFrameRate = -1;
         public static bool runInBackground;
+        public static bool isPlaying = true;
 
         /// <summary>Recorded, not followed: there is no browser here.</summary>
         public static string lastOpenedURL;

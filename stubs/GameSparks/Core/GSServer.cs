@@ -6,6 +6,7 @@
 // upload url is answered without a handler (a handler set for it is used instead), a file posted to it
 // is stored under the url's last part as its upload id and reported by an UploadCompleteMessage, and
 // GetUploadedRequest answers the address to read it back from.
+// The server's clock runs with this machine's UTC clock; a test moves it on (AdvanceClock).
 using System;
 using System.Collections.Generic;
 using GameSparks.Api.Messages;
@@ -36,6 +37,16 @@ namespace GameSparks.Core
 				} },
 		};
 
+		private static TimeSpan clockOffset;
+
+		/// The server's time (UTC).
+		public static DateTime Now { get { return DateTime.UtcNow + clockOffset; } }
+
+		public static void AdvanceClock(TimeSpan time)
+		{
+			clockOffset += time;
+		}
+
 		public static void On(string eventKeyOrRequestType, Func<GSData, string> handler)
 		{
 			handlers[eventKeyOrRequestType] = handler;
@@ -46,6 +57,7 @@ namespace GameSparks.Core
 			handlers.Clear();
 			uploads.Clear();
 			uploadIdsByName.Clear();
+			clockOffset = TimeSpan.Zero;
 		}
 
 		public static void Send(string requestType, GSData request, Action<GSObject> callback)

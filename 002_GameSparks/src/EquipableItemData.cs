@@ -1,0 +1,34 @@
+using System;
+
+/// <summary>
+/// An item the player owns: its prefab's path, its forge level and the XP gathered inside that
+/// level.
+/// </summary>
+[Serializable]
+public class EquipableItemData
+{
+	public string id;
+	public string objPath;
+	public int forgeLevel;
+	public int xp;
+
+	public int GetForgeLevel()
+	{
+		return forgeLevel;
+	}
+
+	public int GetXpCurrentLevel()
+	{
+		return xp;
+	}
+
+	public void SetLevel(int _level)
+	{
+		forgeLevel = _level;
+	}
+
+	public void SetExp(int _xp)
+	{
+		xp = _xp;
+	}
+}

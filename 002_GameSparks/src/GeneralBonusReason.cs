@@ -1,0 +1,7 @@
+/// <summary>
+/// Why the player has a general bonus.
+/// </summary>
+public enum GeneralBonusReason
+{
+	VIPPLAYER,
+}
