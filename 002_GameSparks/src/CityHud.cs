@@ -9,9 +9,19 @@ public class CityHud : MonoBehaviour
 
 	public PendingRewardsWindow pendingRewardsWindow;
 
+	// The buildings' windows: a residence's hire window, the forge with its pick lists, covering
+	// missing resources with hard coins, and the error messages.
+	public FENLAREXGladiatorHireWindow gladiatorHireWindow;
+	public FENLAREXForgeWindow forgeWindow;
+	public FENLAREXForgeMainItemWindow forgeMainItemWindow;
+	public FENLAREXForgeItemForgedWindow forgeSecondaryItemWindow;
+	public FENLAREXBuyHardWindow buyHardWindow;
+	public ErrorMessageManager errorMessageManager;
+
 	private void Awake()
 	{
 		Instance = this;
+		forgeMainItemWindow.forgeWindow = forgeWindow;
 	}
 
 	private void OnDestroy()
@@ -23,5 +33,16 @@ public class CityHud : MonoBehaviour
 	public void OpenPendingRewardsWindow(RewardsRegistry _rewardsRegistry)
 	{
 		pendingRewardsWindow.Open(_rewardsRegistry);
+	}
+
+	public void OpenGladiatorHireWindow(GladiatorResidence _residence)
+	{
+		gladiatorHireWindow.myBuilding = _residence;
+		gladiatorHireWindow.Open();
+	}
+
+	public void OpenForgeWindow(Forge _forge)
+	{
+		forgeWindow.Open(_forge);
 	}
 }

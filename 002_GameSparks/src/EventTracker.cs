@@ -32,4 +32,24 @@ public class EventTracker
 	{
 		Debug.Log(string.Format("Event engageCustom: offer={0} consumeId={1}", offer.id, offer.consumeId));
 	}
+
+	public enum ResourcesEventsTypes
+	{
+		Gladiator,
+		ForgeWeapon,
+	}
+
+	// The city's spending.
+	public void RemoveResource(ResourceTypes type, int quantity, ResourcesEventsTypes reason, string source)
+	{
+		Debug.Log(string.Format("Event removeResource: type={0} quantity={1} reason={2} source={3}", type, quantity, reason, source));
+	}
+
+	public void RemoveResources(FENLAREXResourcesCollection[] costs, ResourcesEventsTypes reason, string source)
+	{
+		foreach (FENLAREXResourcesCollection cost in costs)
+		{
+			RemoveResource(cost.type, cost.quantity, reason, source);
+		}
+	}
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Reborn.TaskManaging;
-using Pathfinding.Util;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
@@ -58,7 +57,7 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
     // methods
     public override void Open(){
         base.Open();
-        refreshInStr = LocalizationManager.getInstance().GetText("REFRESH_IN");
+        refreshInStr = RebornLocalization.Get("REFRESH_IN");
         RefreshPrices();
         RefreshGladiators();
 

@@ -41,14 +41,14 @@ public class FENLAREXResourcesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds (or with a negative quantity takes) a resource and tells the listeners.
+    /// Adds (or with a negative quantity takes) a resource and tells the listeners unless told not to.
     /// </summary>
-    public bool TryAdd(ResourceTypes _type, int _quantity, Transform _source = null)
+    public bool TryAdd(ResourceTypes _type, int _quantity, Transform _source = null, bool _notify = true)
     {
         int old = GetResource(_type);
         GameFSM.gameData.resources[_type.ToString()] = old + _quantity;
         GameFSM.gameData.SetIsModified(true);
-        if (OnResourcesModified != null)
+        if (_notify && OnResourcesModified != null)
         {
             OnResourcesModified(_type, old, old + _quantity, _source);
         }

@@ -107,7 +107,7 @@ public class GameData : OnlineResource
     }
 
     // The city (issue 10): its buildings and gladiators, the gladiators on offer for hire, the armory
-    // and the forge's wildcards, the clan donations' timed bonuses and the general bonuses (VIP).
+    // and the forge's wildcards, the clan donations' timed bonuses, the general bonuses (VIP) and the perks.
     public List<BuildingData> buildings = new List<BuildingData>();
     public List<FighterData> fighters = new List<FighterData>();
     public List<FighterData> fightersToHire = new List<FighterData>();
@@ -115,6 +115,7 @@ public class GameData : OnlineResource
     public ItemInventory forgeWildcards = new ItemInventory();
     public List<BonusData> clanDonationsBonuses = new List<BonusData>();
     public List<GeneralBonusData> generalBonuses = new List<GeneralBonusData>();
+    public List<PerkData> perks = new List<PerkData>();
 
     public void AddArmorySlots(int _slots)
     {

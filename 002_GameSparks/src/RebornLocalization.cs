@@ -7,4 +7,12 @@ public static class RebornLocalization
     {
         return _key;
     }
+
+    /// <summary>
+    /// The key's text with a placeholder replaced by a value.
+    /// </summary>
+    public static string GetAndReplace(string _key, string _placeholder, string _value)
+    {
+        return Get(_key).Replace(_placeholder, _value);
+    }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     internal static class Placeholders
     {
-        const int MaxDepth = 3;
+        const int MaxDepth = 5;
         static readonly List<Type> chain = new List<Type>();
 
         internal static void Fill(Component c)

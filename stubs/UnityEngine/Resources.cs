@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
 // 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
-// file of its serialized fields, a TextAsset any file; art that is not shipped is a blank asset.
+// file of its serialized fields (an asset of a subclass names it in "m_Script"), a TextAsset any file; art that is not shipped is a blank asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +26,9 @@ namespace UnityEngine
             Object asset = null;
             if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                ScriptableObject so = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                string json = File.ReadAllText(file);
+                ScriptableObject so = ScriptableObject.CreateInstance(AssetType(json, type));
+                JsonUtility.FromJsonOverwrite(json, so);
                 asset = so;
             }
             else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
@@ -56,6 +57,14 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
         public static void UnloadAsset(Object asset) { }
+
+        /// <summary>An asset of a subclass of the type asked for names its class in "m_Script", as Unity's asset files do.</summary>
+        static Type AssetType(string json, Type type)
+        {
+            string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
+            Type named = script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+            return named != null && type.IsAssignableFrom(named) ? named : type;
+        }
 
         static string FindFile(string path)
         {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The data of an item's prefab.
+/// </summary>
+public class EquipableItemPrefab : ScriptableObject
+{
+	public EquipmentInfo equipmentInfo;
+}

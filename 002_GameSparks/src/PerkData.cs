@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A perk the player owns, and its bonus.
+/// </summary>
+[Serializable]
+public class PerkData
+{
+	public PerkType type;
+	public float bonusValue;
+}
