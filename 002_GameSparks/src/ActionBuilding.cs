@@ -57,11 +57,8 @@ public abstract class ActionBuilding : Building
 	 */
 	public abstract void			DoAction(CityFighter _gladiator, string _context, Slider _taskBar = null);
 
-    protected override void Start()
+    public virtual void OnEnable()
     {
-        base.Start();
-        // Handlers are added only in Start, which runs once per object, so a building disabled and
-        // enabled again stays unsubscribed.
         TaskManager<TaskTypes>.Instance.OnTaskComplete += HandleOnTaskComplete;
         TaskManager<TaskTypes>.Instance.OnTaskCancel += HandleOnTaskCancel;
     }

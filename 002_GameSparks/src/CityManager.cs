@@ -64,9 +64,9 @@ public class CityManager : MonoBehaviour
 	/// </summary>
 	public static CityManager Create(GameData _data)
 	{
-		new GameObject("CityHud").AddComponent<CityHud>();
 		CityManager city = new GameObject("City").AddComponent<CityManager>();
 		city.Build(_data);
+		new GameObject("CityHud").AddComponent<CityHud>();
 		return city;
 	}
 

@@ -149,8 +149,7 @@ public class ClanBuilding : Building {
 			}
 		}
 
-		// Every entry from one donation shares one expiry, counted from server time, while
-		// GetBonusRemainingSeconds compares against TimeManager's UTC now.
+		// Every entry from one donation shares one expiry, counted from server time.
 		DateTime expirationBonusTime = TimeManager.Instance.GetServerTime().AddHours( donationsParams.bonusDurationInHours );
 		
 		int n = bonusDataList.Length;
@@ -260,7 +259,7 @@ public class ClanBuilding : Building {
 	public double GetBonusRemainingSeconds(BonusData _bonusData) {
 		double secondsUntilExpiration = 0;
 		// Negative once the expiry has passed; callers treat zero or less as expired.
-		secondsUntilExpiration = (_bonusData.expirationDate - TimeManager.Instance.GetUTCNow()).TotalSeconds;
+		secondsUntilExpiration = (_bonusData.expirationDate - TimeManager.Instance.GetServerTime()).TotalSeconds;
 
 		return secondsUntilExpiration;
 	}

@@ -275,9 +275,9 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
                  FENLAREXBuyHardWindow.Instance.Open("BUY_RESOURCES_SIMPLE_MESSAGE", PaidWithHardCoins, null, diff);
             }
         }
-        else
+        else if (FENLAREXResourcesManager.Instance.TrySubstract(new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, specialCalculatedCost)))
         {
-            Refresh(null, false);
+            Refresh(new FENLAREXResourcesCollection[0], true);
         }
     }
 
@@ -300,7 +300,7 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
     {
         // Only the completion of this building's hiring task triggers a rebuild, since the
         // server-side list changes then.
-        if (_task.type == TaskTypes.HIRING && _task.GetTarget() == myBuilding)
+        if (_task.type == TaskTypes.HIRING && _task.GetSource() == myBuilding)
         {
             // Force getting a new list
             Refresh(null, false);

@@ -377,8 +377,8 @@ public class Forge : Building
 	}
 
 	/// <summary>
-	/// Recomputes the level gain; the transmutation stone entry is built from the main item's
-	/// rarity, but the returned array holds only the gold and forge stone entries.
+	/// Recomputes the level gain; a transmutation stone of the main item's rarity is added for
+	/// each level gained.
 	/// </summary>
 	public FENLAREXResourcesCollection[] GetFinalCost(FENLAREXResourcesCollection[] _cost, EquipableItemData _mainItem, List<EquipableItemData> _secondaryWeapons)
 	{
@@ -410,8 +410,7 @@ public class Forge : Building
 					break;
 			}
 			
-			// transmutationStones is not included in this array.
-			FENLAREXResourcesCollection[] _resultCost = { _cost[0], _cost[1] };
+			FENLAREXResourcesCollection[] _resultCost = { _cost[0], _cost[1], transmutationStones };
 			return _resultCost;
 		}
 		

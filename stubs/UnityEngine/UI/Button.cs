@@ -17,5 +17,8 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : Events.UnityEvent { }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        /// <summary>A copy gets its own click event: listeners added at run time are not copied.</summary>
+        internal override void OnCopied() { base.OnCopied(); onClick = new ButtonClickedEvent(); }
     }
 }
