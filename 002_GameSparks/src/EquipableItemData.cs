@@ -7,7 +7,6 @@ using System;
 [Serializable]
 public class EquipableItemData
 {
-	public string id;
 	public string objPath;
 	public int forgeLevel;
 	public int xp;

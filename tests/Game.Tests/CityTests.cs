@@ -172,7 +172,7 @@ public class CityTests : EngineTest
         Assert.Equal(0.15f, fighter.statBonuses["DEFENSE"]);
     }
 
-    static EquipableItemData Item(string path, int level) { return new EquipableItemData { id = Guid.NewGuid().ToString("N"), objPath = "City/Items/" + path, forgeLevel = level }; }
+    static EquipableItemData Item(string path, int level) { return new EquipableItemData { objPath = "City/Items/" + path, forgeLevel = level }; }
 
     [Fact]
     public void ForgeMeltsItemsIntoTheMainWeaponForGoldAndStones()
@@ -279,6 +279,17 @@ public class CityTests : EngineTest
 
         GameFSM.gameData.fighters.AddRange(GameFSM.gameData.fightersToHire.Take(2));
         Assert.NotNull(CityManager.Instance.CanHireFighter());
+    }
+
+    [Fact]
+    public void GameDataFollowsTheCitysHeadquartersAndGladiators()
+    {
+        StartGame();
+        CityManager.Instance.GetBuilding(CityManager.HQ_ID).BuildingData.level = 3;
+        GameFSM.gameData.fighters.Add(new FighterData { metaLevel = 5 });
+
+        Assert.Equal(3, GameFSM.gameData.GetHqLevel());
+        Assert.Equal(2, GameFSM.gameData.GetFightersTweakedMetalevel());
     }
 
     [Fact]
