@@ -97,6 +97,28 @@ public class CityTests : EngineTest
     }
 
     [Fact]
+    public void HealingStartsNeitherWithoutHardCoinsForTheShortfallNorBeyondTheInfirmarysPlaces()
+    {
+        StartGame();
+        SetResource(ResourceTypes.GOLD, 60);
+        Infirmary infirmary = Building<Infirmary>();
+        CityFighter first = Hurt(0.5f);
+        CityFighter second = CityManager.Instance.fighterEntities[1];
+        second.Data.normalizedHealth = 0.5f;
+
+        infirmary.DoAction(first, "test", TaskBar());
+        infirmary.DoAction(second, "test", TaskBar());
+        Assert.Null(second.GetCurrentTask());
+        Assert.Equal("_UPGRADE_INFIRMARY_TO_HEAL_MORE_GLADIATORS", CityHud.Instance.errorMessageManager.messageText.text);
+
+        first.GetCurrentTask().ChangeStatus(Status.CANCELLED, true);
+        infirmary.DoAction(second, "test", TaskBar());
+        Click(CityHud.Instance.buyHardWindow.hardButton.button);
+        Assert.Null(second.GetCurrentTask());
+        Assert.Equal(10, Resource(ResourceTypes.GOLD));
+    }
+
+    [Fact]
     public void InfirmaryStillHearsItsTasksAfterBeingDisabledAndEnabled()
     {
         StartGame();
