@@ -12,8 +12,11 @@ public class FENLAREXWindow : MonoBehaviour
 
 	public bool IsOpened { get; private set; }
 
+	public RebornButton closeButton;
+
 	protected virtual void Awake()
 	{
+		closeButton.OnClickEvent += _source => Close(true);
 	}
 
 	protected virtual void OnEnable()
