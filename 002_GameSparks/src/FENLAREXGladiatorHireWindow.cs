@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Reborn.TaskManaging;
-using Pathfinding.Util;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
@@ -58,7 +57,7 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
     // methods
     public override void Open(){
         base.Open();
-        refreshInStr = LocalizationManager.getInstance().GetText("REFRESH_IN");
+        refreshInStr = RebornLocalization.Get("REFRESH_IN");
         RefreshPrices();
         RefreshGladiators();
 
@@ -276,9 +275,9 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
                  FENLAREXBuyHardWindow.Instance.Open("BUY_RESOURCES_SIMPLE_MESSAGE", PaidWithHardCoins, null, diff);
             }
         }
-        else
+        else if (FENLAREXResourcesManager.Instance.TrySubstract(new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, specialCalculatedCost)))
         {
-            Refresh(null, false);
+            Refresh(new FENLAREXResourcesCollection[0], true);
         }
     }
 
@@ -301,7 +300,7 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
     {
         // Only the completion of this building's hiring task triggers a rebuild, since the
         // server-side list changes then.
-        if (_task.type == TaskTypes.HIRING && _task.GetTarget() == myBuilding)
+        if (_task.type == TaskTypes.HIRING && _task.GetSource() == myBuilding)
         {
             // Force getting a new list
             Refresh(null, false);

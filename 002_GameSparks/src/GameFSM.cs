@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Reborn.TaskManaging;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -99,6 +100,10 @@ public class GameFSM : MonoBehaviour
             base.Enter(_parameters);
             Debug.Log("GameFSM: entering " + sceneName);
             SceneManager.LoadScene(sceneName);
+            if (sceneName == CITY_SCENE)
+            {
+                CityManager.Create(gameData);
+            }
         }
 
         public override void Exit(FSM.FSMState _nextState)
@@ -145,6 +150,8 @@ public class GameFSM : MonoBehaviour
         userSaveGame = SaveGame<UserSaveGame>.Load(USER_SAVE_GAME_FILE, writeMode, true);
         gameData = SaveGame<GameData>.Load(GAME_DATA_FILE, writeMode, true);
         TaskSaveGame = SaveGame<OnlineTaskManagerData>.Load(TASK_SAVE_GAME_FILE, writeMode, true);
+        gameObject.AddComponent<TaskManager<TaskTypes>>().Initialize(TaskSaveGame.tasks);
+        gameObject.AddComponent<FighterManager>();
         gameObject.AddComponent<OrbManager>().Initialize(gameData);
         gameObject.AddComponent<SaveGameManager>().SaveGame();
         gameObject.AddComponent<FENLAREXOnlineManager>();
