@@ -138,6 +138,8 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<FENLAREXOnlineManager>();
         gameObject.AddComponent<OnlineSaveManager>().Initialize();
         gameObject.AddComponent<ClanChestChallengeController>();
+        gameObject.AddComponent<SoundManager>();
+        gameObject.AddComponent<RecordVideoManager>();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;

@@ -133,6 +133,8 @@ namespace UnityEngine
             AndroidJavaObject.calls.Clear();
             SceneManagement.SceneManager.Reset();
             GameSparks.Core.GSServer.Reset();
+            Apple.ReplayKit.ReplayKit.Reset();
+            XR.ARFoundation.ARSession.Reset();
         }
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// A skill that the fighter uses in its turn (the others are passive).
+/// </summary>
+public class ActiveSkillSO : SkillScriptableObject
+{
+}

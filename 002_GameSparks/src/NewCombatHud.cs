@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The combat scene's HUD. In AR the overlay's back button is the surrender button, so the HUD's
+/// own is hidden.
+/// </summary>
+public class NewCombatHud : MonoBehaviour
+{
+	public SurrenderButton surrenderButton;
+
+	public void StartCombat(bool _arMode)
+	{
+		surrenderButton.gameObject.SetActive(!_arMode);
+		CombatManager.Instance.StartCombat();
+	}
+}
