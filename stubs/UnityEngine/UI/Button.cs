@@ -17,5 +17,12 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : Events.UnityEvent { }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        /// <summary>A copy has listeners of its own: those added at run time are not copied, as in Unity.</summary>
+        internal override void OnCopied()
+        {
+            base.OnCopied();
+            onClick = new ButtonClickedEvent();
+        }
     }
 }
