@@ -64,6 +64,8 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                // The routine may have stopped itself (its object deactivated or destroyed).
+                if (done) return;
                 if (!more)
                 {
                     stack.Pop();

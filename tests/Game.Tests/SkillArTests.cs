@@ -63,4 +63,33 @@ public class SkillArTests : EngineTest
         Click(ui.backButton);
         Assert.Same(combat.surrenderedState, combat.Fsm.GetCurrentState());
     }
+
+    [Fact]
+    public void TheSkillSelectionListsTheSkillsAndReportsThePickedOneWithItsLevel()
+    {
+        Boot();
+        SkillSelectionView view = AddInactive<SkillSelectionView>("SkillSelection", out GameObject go);
+        var fire = ScriptableObject.CreateInstance<ActiveSkillSO>();
+        fire.name = "FIRE_STRIKE";
+        var ice = ScriptableObject.CreateInstance<ActiveSkillSO>();
+        ice.name = "ICE_WALL";
+        SkillScriptableObject picked = null;
+        int pickedLevel = 0, closes = 0;
+        view.OnClose += () => closes++;
+
+        view.Open(null, 3, (skill, level) => { picked = skill; pickedLevel = level; }, fire, ice);
+        SkillInfo[] shown = view.originalSkillInfo.transform.parent.GetComponentsInChildren<SkillInfo>();
+        Assert.Equal(new[] { "FIRE_STRIKE", "ICE_WALL" }, System.Array.ConvertAll(shown, info => info.skillName.text));
+        Assert.All(shown, info => Assert.Equal("3", info.levelText.text));
+        Assert.Equal("_SELECT_SKILL_ACTIVE", view.title.text);
+
+        Click(shown[1].selectButton);
+        Assert.Same(ice, picked);
+        Assert.Equal(3, pickedLevel);
+        EngineLoop.Run(2);
+        Assert.False(view.IsOpen);
+        Assert.False(go.activeSelf);
+        Assert.Equal(1, closes);
+        Assert.Same(view.originalSkillInfo, Assert.Single(go.GetComponentsInChildren<SkillInfo>(true)));
+    }
 }
