@@ -207,9 +207,24 @@ public class GameFSM : MonoBehaviour
         }
     }
 
-    public void GoToCityScene()
+    /// <summary>
+    /// _onSceneLoaded runs once the city scene has loaded.
+    /// </summary>
+    public void GoToCityScene(Hashtable _parameters = null, Action _onSceneLoaded = null)
     {
-        fsm.ChangeState(cityState);
+        fsm.ChangeState(cityState, _parameters);
+        if (_onSceneLoaded != null)
+        {
+            _onSceneLoaded();
+        }
+    }
+
+    /// <summary>
+    /// True while the game moves between its scenes (the start-up's loading).
+    /// </summary>
+    public bool IsTransitionAcitve()
+    {
+        return fsm.GetCurrentState() == loadingState;
     }
 
     public GameStates ActualGameStateBasedOnCurrentScene()
