@@ -65,6 +65,23 @@ public class SkillArTests : EngineTest
     }
 
     [Fact]
+    public void BackBeforeTheCombatLeavesArAndDiscardsTheRecording()
+    {
+        Boot();
+        ReplayKit.APIAvailable = true;
+        CombatManager combat = new GameObject("CombatManager").AddComponent<CombatManager>();
+        CombatArUi ui = RunningArScene<CombatArUi, ARCombatCustomSceneOperations>(out var ops);
+        Click(ui.recordCombatButton);
+
+        Click(ui.backButton);
+        Assert.False(ReplayKit.isRecording);
+        Assert.False(ReplayKit.recordingAvailable);
+        Assert.False(ops.gameObject.activeSelf);
+        Assert.Equal(ARSessionState.None, ARSession.state);
+        Assert.Same(combat.idleState, combat.Fsm.GetCurrentState());
+    }
+
+    [Fact]
     public void TheSkillSelectionListsTheSkillsAndReportsThePickedOneWithItsLevel()
     {
         Boot();
