@@ -24,4 +24,45 @@ public class CityHud : MonoBehaviour
 	{
 		pendingRewardsWindow.Open(_rewardsRegistry);
 	}
+
+	// The statues, the inbox, the social links and the gifts: their windows, and the HUD's buttons that
+	// open the statues, the inbox and the social links. Messages to show on arrival open as the city
+	// starts.
+	public GladiatorPresentationWindow gladiatorPresentationWindow;
+	public WriteTextWindow writeTextWindow;
+	public OnlineMessagesListWindow onlineMessagesListWindow;
+	public FENLAREXSocialWindow socialWindow;
+	public PendingGiftRewardsWindow pendingGiftRewardsWindow;
+	public Camera hudCamera;
+	public RebornButton statuesButton;
+	public RebornButton messagesButton;
+	public RebornButton socialButton;
+
+	private void Start()
+	{
+		messagesButton.OnClickEvent += _source => onlineMessagesListWindow.Open();
+		socialButton.OnClickEvent += _source => socialWindow.Open();
+
+		OnlineMessagesController.Instance.ProcessAndRetrieveNewOnlineMessages();
+		foreach (OnlineMessage message in GameFSM.gameData.GetOnlineMessagesLog().FindAll(_message => _message.hasToShowAutomatically))
+		{
+			onlineMessagesListWindow.Open(message);
+		}
+	}
+
+	public void OpenPendingGiftsRewardsWindow(RewardsRegistry _rewardsRegistry)
+	{
+		pendingGiftRewardsWindow.Open(_rewardsRegistry);
+	}
+
+	public void OpenGladiatorPresentationWindow(FighterData _data, bool _alreadyInCity, StatueSO _statue, bool _consumeStatue = true, bool _showStatue = true, bool _askName = true)
+	{
+		gladiatorPresentationWindow.Open(_data, _alreadyInCity, _statue, _consumeStatue, _showStatue, _askName);
+	}
+
+	public WriteTextWindow OpenWriteTextWindow(string _text, string _titleKey, int _maxLength)
+	{
+		writeTextWindow.Open(_text, _titleKey, _maxLength);
+		return writeTextWindow;
+	}
 }

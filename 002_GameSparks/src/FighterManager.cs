@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +14,8 @@ public class FighterManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        fighterTypeUnlockTable = Resources.Load<FighterTypeUnlockSO>(FIGHTER_TYPE_UNLOCK_PATH);
+        statueTypesAvailables = new List<StatueSO>(Resources.LoadAll<StatueSO>(STATUES_PATH));
     }
 
     private void OnDestroy()
@@ -38,5 +42,42 @@ public class FighterManager : MonoBehaviour
         }
         go.SetActive(true);
         return go;
+    }
+
+    // The statues: the kinds on offer, and the gladiators that they give.
+    public const int FIGHTER_NAME_MAX_LENGH = 16;
+    private const string FIGHTER_TYPE_UNLOCK_PATH = "Fighters/FighterTypeUnlock";
+    private const string STATUES_PATH = "Statues";
+    private const string CLASS_ICONS_PATH = "Fighters/ClassIcons/";
+
+    public List<StatueSO> statueTypesAvailables = new List<StatueSO>();
+
+    public Sprite GetClassSprite(FighterTypes _type)
+    {
+        return Resources.Load<Sprite>(CLASS_ICONS_PATH + _type);
+    }
+
+    /// <summary>
+    /// A new gladiator from a statue: of the statue's class group, or of any group that the HQ level
+    /// has unlocked, with one of the group's looks, of a rarity in the statue's range.
+    /// </summary>
+    public FighterData GetRandomStatueFighter(StatueSO _statue, int _hqLevel, System.Random _random = null)
+    {
+        System.Random random = _random ?? new System.Random();
+        FighterTypeUnlockSO.UnlockGroupSerializableContent group = _statue.GetUnlockGroupContent(_hqLevel);
+        if (group == null)
+        {
+            FighterTypeUnlockSO.UnlockGroupSerializableContent[] unlocked = Array.FindAll(fighterTypeUnlockTable.GetUnlocksGroups(), _group => _group.hqLevel <= _hqLevel);
+            group = unlocked[random.Next(unlocked.Length)];
+        }
+        FighterTypeUnlockSO.SerializableContent[] looks = Array.FindAll(fighterTypeUnlockTable.fighters, _look => _look.unlockGroup == group.unlockGroup);
+
+        FighterData fighter = new FighterData();
+        fighter.id = Guid.NewGuid().ToString();
+        fighter.type = group.fighterType;
+        fighter.rarity = (Rarity)random.Next((int)_statue.minRarity, (int)_statue.maxRarity + 1);
+        fighter.visualPrefab = looks[random.Next(looks.Length)].fighterPrefab;
+        fighter.name = RebornLocalization.Get(fighter.visualPrefab);
+        return fighter;
     }
 }

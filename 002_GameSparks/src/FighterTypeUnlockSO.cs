@@ -22,9 +22,42 @@ public class FighterTypeUnlockSO : ScriptableObject
     {
         public UnlockGroup unlockGroup;
         public int hqLevel;
+        public FighterTypes fighterType;
+        public Sprite sprite;
+    }
+
+    /// <summary>
+    /// A fighter's look (its visual prefab) and the group that unlocks it.
+    /// </summary>
+    [Serializable]
+    public class SerializableContent
+    {
+        public string fighterPrefab;
+        public UnlockGroup unlockGroup;
     }
 
     public UnlockGroupSerializableContent[] unlockGroups = new UnlockGroupSerializableContent[0];
+    public SerializableContent[] fighters = new SerializableContent[0];
+
+    public UnlockGroupSerializableContent[] GetUnlocksGroups()
+    {
+        return unlockGroups;
+    }
+
+    public UnlockGroupSerializableContent SearchUnlockGroup(UnlockGroup _group)
+    {
+        return Array.Find(unlockGroups, _content => _content.unlockGroup == _group);
+    }
+
+    public int RequiredHqLevel(UnlockGroup _group)
+    {
+        return SearchUnlockGroup(_group).hqLevel;
+    }
+
+    public SerializableContent SearchFighterUnlock(string _fighterPrefab)
+    {
+        return Array.Find(fighters, _content => _content.fighterPrefab == _fighterPrefab);
+    }
 
     /// <summary>
     /// The first group that the HQ level has not unlocked yet, or null when all are unlocked.

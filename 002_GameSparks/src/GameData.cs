@@ -72,6 +72,32 @@ public class GameData : OnlineResource
         pendingRewards.Add(_reward);
     }
 
+    public List<OnlineMessage> GetOnlineMessagesLog()
+    {
+        return onlineMessagesLog;
+    }
+
+    /// <summary>
+    /// The statues the player owns and has not opened yet, by statue id.
+    /// </summary>
+    public Dictionary<string, uint> statues = new Dictionary<string, uint>();
+
+    public uint GetOwnedStatues(StatueSO _statue)
+    {
+        uint owned;
+        return statues.TryGetValue(_statue.id, out owned) ? owned : 0;
+    }
+
+    public void AddStatue(StatueSO _statue)
+    {
+        statues[_statue.id] = GetOwnedStatues(_statue) + 1;
+    }
+
+    public void RemoveStatue(StatueSO _statue)
+    {
+        statues[_statue.id] = GetOwnedStatues(_statue) - 1;
+    }
+
     // The store's offers (the weekly special offer, the starter pack, the attribution gift).
     public DateTime m_createUserDate = DateTime.UtcNow;
     public bool isSpecialOfferSet;

@@ -1,4 +1,6 @@
 public enum OnlineMessageType
 {
-	TYPE_INFO
+	TYPE_INFO,
+	TYPE_URL,
+	TYPE_GIFT
 }

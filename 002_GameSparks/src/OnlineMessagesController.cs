@@ -23,4 +23,20 @@ public class OnlineMessagesController
 	{
 		newOnlineMessages.Add(message);
 	}
+
+	public bool ThereAreNewOnlineMessages()
+	{
+		return newOnlineMessages.Count > 0;
+	}
+
+	/// <summary>
+	/// Moves the new messages into the player's log (each once) and hands them back.
+	/// </summary>
+	public List<OnlineMessage> ProcessAndRetrieveNewOnlineMessages()
+	{
+		List<OnlineMessage> processed = new List<OnlineMessage>(newOnlineMessages);
+		newOnlineMessages.Clear();
+		processed.ForEach(GameFSM.gameData.RegisterSingleOnlineMessageInLog);
+		return processed;
+	}
 }

@@ -33,4 +33,23 @@ public class OrbsDefinition : ScriptableObject
 		OrbDefinition definition = GetDefinition(_color, _size);
 		return definition != null ? definition.rgbColor : Color.white;
 	}
+
+	/// <summary>
+	/// The orb's name as the player reads it: its colour's name and its size's.
+	/// </summary>
+	public string GetLocalizedName(OrbManager.OrbColor _color, OrbManager.OrbSize _size)
+	{
+		return OrbManager.GetLocalizedColor(_color) + " " + OrbManager.GetLoclaizedSize(_size);
+	}
+
+	/// <summary>
+	/// The orb's picture from the downloaded orb pack, by its "COLOR_SIZE" key; null when the pack
+	/// lacks it.
+	/// </summary>
+	public Texture2D LoadPackTexture(OrbManager.OrbColor _color, OrbManager.OrbSize _size)
+	{
+		return Resources.Load<Texture2D>(ORB_PACK_PATH + OrbManager.GetKey(_color, _size));
+	}
+
+	private const string ORB_PACK_PATH = "Orbs/";
 }

@@ -7,4 +7,12 @@ public static class RebornLocalization
     {
         return _key;
     }
+
+    /// <summary>
+    /// The key's text with its {0}, {1}... placeholders filled by the values in order.
+    /// </summary>
+    public static string Get(string _key, params string[] _values)
+    {
+        return string.Format(Get(_key), _values);
+    }
 }

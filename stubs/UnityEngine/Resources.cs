@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
 // 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
-// file of its serialized fields, a TextAsset any file; art that is not shipped is a blank asset.
+// file of its serialized fields ("m_Script" names a derived class), a TextAsset any file; art that is
+// not shipped is a blank asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +27,9 @@ namespace UnityEngine
             Object asset = null;
             if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                ScriptableObject so = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                string json = File.ReadAllText(file);
+                ScriptableObject so = ScriptableObject.CreateInstance(ScriptType(json) ?? type);
+                JsonUtility.FromJsonOverwrite(json, so);
                 asset = so;
             }
             else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
@@ -56,6 +58,13 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
         public static void UnloadAsset(Object asset) { }
+
+        /// <summary>An asset of a derived class names its class in "m_Script", as Unity's asset files do.</summary>
+        static Type ScriptType(string json)
+        {
+            string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
+            return script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+        }
 
         static string FindFile(string path)
         {

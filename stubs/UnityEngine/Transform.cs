@@ -68,6 +68,13 @@ namespace UnityEngine
             parentValue.children.Add(this);
         }
 
+        public void SetSiblingIndex(int index)
+        {
+            if (parentValue == null) return;
+            parentValue.children.Remove(this);
+            parentValue.children.Insert(System.Math.Min(index, parentValue.children.Count), this);
+        }
+
         public void SetAsFirstSibling()
         {
             if (parentValue == null) return;

@@ -1,0 +1,6 @@
+/// <summary>
+/// An inbox row that only informs: title, text and sender.
+/// </summary>
+public class OnlineMessageInfo : OnlineMessageAbstract
+{
+}
