@@ -118,6 +118,10 @@ namespace UnityEngine
         internal Object CopyFields()
         {
             Object copy = (Object)MemberwiseClone();
+            // Handlers added at run time (C# events) are not serialized, so a copy starts without them.
+            for (Type t = GetType(); t != typeof(Object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(copy, null);
             copy.instanceId = ++nextId;
             copy.destroyed = false;
             copy.OnCopied();

@@ -17,5 +17,12 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : Events.UnityEvent { }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        /// <summary>A copied button keeps no listeners added at run time.</summary>
+        internal override void OnCopied()
+        {
+            base.OnCopied();
+            onClick = new ButtonClickedEvent();
+        }
     }
 }
