@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
 // 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
-// file of its serialized fields ("m_Script" names a derived class), a TextAsset any file; art that is
-// not shipped is a blank asset.
+// file of its serialized fields (an asset of a subclass names it in "m_Script"), a TextAsset any file; art that is not shipped is a blank asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +27,7 @@ namespace UnityEngine
             if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 string json = File.ReadAllText(file);
-                ScriptableObject so = ScriptableObject.CreateInstance(ScriptType(json) ?? type);
+                ScriptableObject so = ScriptableObject.CreateInstance(AssetType(json, type));
                 JsonUtility.FromJsonOverwrite(json, so);
                 asset = so;
             }
@@ -59,11 +58,12 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object asset) { }
 
-        /// <summary>An asset of a derived class names its class in "m_Script", as Unity's asset files do.</summary>
-        static Type ScriptType(string json)
+        /// <summary>An asset of a subclass of the type asked for names its class in "m_Script", as Unity's asset files do.</summary>
+        static Type AssetType(string json, Type type)
         {
             string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
-            return script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+            Type named = script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+            return named != null && type.IsAssignableFrom(named) ? named : type;
         }
 
         static string FindFile(string path)
