@@ -17,11 +17,21 @@ public class CityHud : MonoBehaviour
 	public FENLAREXForgeItemForgedWindow forgeSecondaryItemWindow;
 	public FENLAREXBuyHardWindow buyHardWindow;
 	public ErrorMessageManager errorMessageManager;
+	// The store's buttons: the shop, VIP and hard coins buttons open the shop on their page, in the
+	// store that the remote settings pick; the offer buttons open their offer.
+	public RebornButton shopButton;
+	public RebornButton vipButton;
+	public RebornButton gemsButton;
+	public GameOffersButton starterPackButton;
+	public GameOffersButton specialOfferButton;
 
 	private void Awake()
 	{
 		Instance = this;
 		forgeMainItemWindow.forgeWindow = forgeWindow;
+		shopButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.REGULAR, "CityHud");
+		vipButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.VIP, "CityHud");
+		gemsButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.GEMS, "CityHud");
 	}
 
 	private void OnDestroy()

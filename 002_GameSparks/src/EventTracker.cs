@@ -37,6 +37,8 @@ public class EventTracker
 	{
 		Gladiator,
 		ForgeWeapon,
+		Purchase,
+		SeasonMerchant
 	}
 
 	// The city's spending.
@@ -51,5 +53,36 @@ public class EventTracker
 		{
 			RemoveResource(cost.type, cost.quantity, reason, source);
 		}
+	}
+
+	// The store's events.
+	public void ShopEntered(string context)
+	{
+		Debug.Log(string.Format("Event shopEntered: context={0}", context));
+	}
+
+	public void TabViewed(string tab)
+	{
+		Debug.Log(string.Format("Event tabViewed: tab={0}", tab));
+	}
+
+	public void purchaseVerification(string message, string transactionId)
+	{
+		Debug.Log(string.Format("Event purchaseVerification: message={0} transaction={1}", message, transactionId));
+	}
+
+	public void InAppReceived(string item)
+	{
+		Debug.Log(string.Format("Event inAppReceived: item={0}", item));
+	}
+
+	public void AddResource(ResourceTypes type, int quantity, ResourcesEventsTypes reason, string source)
+	{
+		Debug.Log(string.Format("Event addResource: type={0} quantity={1} reason={2} source={3}", type, quantity, reason, source));
+	}
+
+	public void GladiatorClassShowInOffer(string unlockGroup)
+	{
+		Debug.Log(string.Format("Event gladiatorClassShowInOffer: class={0}", unlockGroup));
 	}
 }

@@ -14,8 +14,7 @@ public class FENLAREXShopManager : ShopManager
     private GladiatorNewOffersSO newOffersSO;
 
     /// <summary>
-    /// Premium coin pack purchase. The amount comes from GetQuantityByID, so an id missing from
-    /// that table credits 0 coins.
+    /// Premium coin pack purchase. The amount comes from GetQuantityByID.
     /// </summary>
     public override void DoInGamePurchaseActions(BravoShopItem _item, string _verificationMsg)
     {
@@ -182,6 +181,7 @@ public class FENLAREXShopManager : ShopManager
             case "hardCoinPack2": result = 2500; break;
             case "hardCoinPack3": result = 6500; break;
             case "hardCoinPack4": result = 14000; break;
+            case "hardCoinPack5": result = 25000; break;
             case "vipSubscription": result = 0; break;
             default: break;
         }

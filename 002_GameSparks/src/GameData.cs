@@ -195,6 +195,36 @@ public class GameData : OnlineResource
         return generalBonuses.Find(_bonus => _bonus.bonusReason == _reason && _bonus.bonusType == _type);
     }
 
+    // The store's purchases: the products bought, the special offer campaigns consumed, the starter
+    // pack and the VIP subscription's end.
+    public List<string> purchases = new List<string>();
+    public List<string> specialOffersCampaingsIdConsumed = new List<string>();
+    public bool isStarterPackConsumed;
+    public DateTime subscriptionExpirationDate = DateTime.MinValue;
+
+    public void RegisterPurchase(string _inGameItemName)
+    {
+        purchases.Add(_inGameItemName);
+    }
+
+    /// <summary>
+    /// Keeps the later end of the subscription; true when the date moved on.
+    /// </summary>
+    public bool UpdateSubscriptionExpirationDate(DateTime _expirationDate)
+    {
+        if (_expirationDate <= subscriptionExpirationDate)
+        {
+            return false;
+        }
+        subscriptionExpirationDate = _expirationDate;
+        return true;
+    }
+
+    public bool GetImVIP()
+    {
+        return subscriptionExpirationDate > TimeManager.Instance.GetServerTime();
+    }
+
     // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are
     // kept in the save; the modified flag belongs to the running game.
     public string uploadId = string.Empty;

@@ -152,6 +152,7 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<ClanChestChallengeController>();
         gameObject.AddComponent<SoundManager>();
         gameObject.AddComponent<RecordVideoManager>();
+        InitializeShop();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
@@ -174,6 +175,8 @@ public class GameFSM : MonoBehaviour
             {
                 OnOnlineInitialized();
             }
+            ShopOffersManager.Instance.Initialize();
+            ShopOffersManager.Instance.DownloadAtributionGift(null);
         }
         OnlineInitBoostrapRunning = false;
         yield return null;
@@ -252,5 +255,65 @@ public class GameFSM : MonoBehaviour
             default:
                 return GameStates.None;
         }
+    }
+
+    // The store, as the boot scene holds it: the remote settings (taken again when new values come),
+    // the offers, the shop manager with its validator and products, and both shop windows. Their
+    // serialized values ship as Resources/Prefabs/<type>.json, the products one a line in
+    // Resources/Shop/ShopItems.txt.
+    private bool skipInitializationWhenReturningFromBackground;
+    private float skipInitializationUntil;
+    private bool tutorialActive;
+
+    private void InitializeShop()
+    {
+        RemoteSettingsController remoteSettings = AddWithPrefabValues<RemoteSettingsController>(gameObject);
+        remoteSettings.Initialized();
+        RemoteSettings.Updated += remoteSettings.Initialized;
+        AddWithPrefabValues<ShopOffersManager>(gameObject);
+        GameObject shop = new GameObject("ShopManager");
+        shop.AddComponent<InAppValidator>();
+        ShopManager shopManager = AddWithPrefabValues<FENLAREXShopManager>(shop);
+        foreach (string product in Resources.Load<TextAsset>("Shop/ShopItems").text.Split('\n', StringSplitOptions.RemoveEmptyEntries))
+        {
+            GameObject item = new GameObject("ShopItem");
+            item.transform.SetParent(shop.transform, false);
+            BravoShopItem shopItem = item.AddComponent<BravoShopItem>();
+            JsonUtility.FromJsonOverwrite(product, shopItem);
+            shopManager.ShopItems.Add(shopItem);
+        }
+        shopManager.Init();
+        AddWithPrefabValues<GladiatorShopWindows>(new GameObject("GladiatorShopWindows")).Init();
+        AddWithPrefabValues<GladiatorOffersShopWindows>(new GameObject("GladiatorOffersShopWindows")).Init();
+    }
+
+    private static T AddWithPrefabValues<T>(GameObject _owner) where T : Component
+    {
+        T component = _owner.AddComponent<T>();
+        TextAsset values = Resources.Load<TextAsset>("Prefabs/" + typeof(T).Name);
+        if (values != null)
+        {
+            JsonUtility.FromJsonOverwrite(values.text, component);
+        }
+        return component;
+    }
+
+    /// <summary>
+    /// While the store's own screens are in front (a purchase), coming back to the game does not run
+    /// the start-up again; the timed form holds for the given seconds.
+    /// </summary>
+    public void ToggleSkipInitializationWhenReturningFromBackground(bool _skip)
+    {
+        skipInitializationWhenReturningFromBackground = _skip;
+    }
+
+    public void SkipInitializationWhenReturningFromBackground(float _seconds)
+    {
+        skipInitializationUntil = Time.realtimeSinceStartup + _seconds;
+    }
+
+    public bool IsTutorialActive()
+    {
+        return tutorialActive;
     }
 }

@@ -28,7 +28,7 @@ public class GladiatorOffersShopWindows : MonoBehaviour
     }
 
     [SerializeField]
-    private List<BravoShopItemButton> m_shopItemButtons;
+    private List<GladiatorHeroesShopItemButton> m_shopItemButtons;
 
     [SerializeField]
     private RebornButton m_closeButton;

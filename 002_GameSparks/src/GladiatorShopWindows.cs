@@ -33,7 +33,7 @@ public class GladiatorShopWindows : MonoBehaviour
         }
     }
 
-    public List<BravoShopItemButton> shopItemsBtn;
+    public List<GladiatorHeroesShopItemButton> shopItemsBtn;
     public Transform shopGrp;
     public RebornButton closeBtn;
 	public RebornButton backgroundButton;
@@ -148,7 +148,7 @@ public class GladiatorShopWindows : MonoBehaviour
             }
         }
 
-        foreach (BravoShopItemButton item in shopItemsBtn) {
+        foreach (GladiatorHeroesShopItemButton item in shopItemsBtn) {
 			item.Init ();
 		}
 
@@ -238,7 +238,7 @@ public class GladiatorShopWindows : MonoBehaviour
         subscriptionInfoWindow.Open(this, true);
     }
 
-    public void OpenSubscriptionWindowFromOutside(string _context, bool _openShopToo)
+    public void OpenSubscriptionWindowFromOutside(string _context, bool _openShopToo = true)
     {
         if (_openShopToo)
         {

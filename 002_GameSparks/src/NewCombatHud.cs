@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The combat scene's HUD. In AR the overlay's back button is the surrender button, so the HUD's
@@ -12,5 +13,13 @@ public class NewCombatHud : MonoBehaviour
 	{
 		surrenderButton.gameObject.SetActive(!_arMode);
 		CombatManager.Instance.StartCombat();
+	}
+
+	// The player's hard coins, refreshed when a purchase credits them during the combat.
+	public Text hardCoinsText;
+
+	public void UpdateHardCoins()
+	{
+		hardCoinsText.text = FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.HARD_COIN).ToString();
 	}
 }

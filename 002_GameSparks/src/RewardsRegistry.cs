@@ -18,4 +18,19 @@ public class RewardsRegistry
 	{
 		GameFSM.gameData.StorePendingReward(this);
 	}
+
+	// A purchase's reward: paid for, and its analytics sent with the item's name when it is collected.
+	public bool isPayment;
+	public bool sendAnalitycs;
+	public string analitycsId;
+
+	/// <summary>
+	/// The reward's hard coins, taken out of it so that they are given only once.
+	/// </summary>
+	public int GetNumberOfHardCoinsAndRemoveFromReward()
+	{
+		int coins = hardCoins;
+		hardCoins = 0;
+		return coins;
+	}
 }

@@ -32,4 +32,18 @@ public class SaveGameManager : MonoBehaviour
         SaveGame<UserSaveGame>.Save(GameFSM.USER_SAVE_GAME_FILE, GameFSM.userSaveGame, GameFSM.Instance.writeMode);
         SaveGame<OnlineTaskManagerData>.Save(GameFSM.TASK_SAVE_GAME_FILE, GameFSM.TaskSaveGame, GameFSM.Instance.writeMode);
     }
+
+    /// <summary>
+    /// Saves locally and asks the cloud backup to upload soon; the reason goes to the log.
+    /// </summary>
+    public void SaveGameSoftWithUpload(string _reason)
+    {
+        Debug.Log("SaveGameManager: save with upload, " + _reason);
+        SaveGame();
+        GameFSM.gameData.SetIsModified(true);
+        if (OnlineSaveManager.Instance != null)
+        {
+            OnlineSaveManager.SoftForce();
+        }
+    }
 }

@@ -124,9 +124,6 @@ public class ShopOffersManager : MonoBehaviour
 
     public void DownloadAtributionGift(Action<bool> callback)
     {
-        // The flag is reset right before it is checked, so the request is always sent and the else
-        // branch never runs.
-        GameFSM.gameData.isClaimedAttributionGift = false;
         if (!GameFSM.gameData.isClaimedAttributionGift)
         {
             GetGameOfferPropertiesFromDeltaDna(ATRIBUTION_GIFT_DECISION_POINT,
@@ -458,9 +455,8 @@ public class ShopOffersManager : MonoBehaviour
         {
             offer1EndDayIndex += offer1StartDayIndex + (m_daysOfTheWeek.Length - offer1StartDayIndex);
         }
-        // Offer 1 wins whenever today is after its start day; only on the start day itself are the
-        // hour and end day checked.
-        if (todayIndex > offer1StartDayIndex || (todayIndex == offer1StartDayIndex && todayHour > settings.Offer1StartHour && todayIndex <= offer1EndDayIndex))
+        // Offer 1 applies from its start day (after its start hour) up to its end day.
+        if ((todayIndex > offer1StartDayIndex || (todayIndex == offer1StartDayIndex && todayHour > settings.Offer1StartHour)) && todayIndex <= offer1EndDayIndex)
         {
             gameOfferProperties = GetOfferFromData(offer1StartDayIndex, offer1EndDayIndex, settings.Offer1StartHour, settings.Offer1FinishHour, settings.Offer1Name,
                 settings.Offer1Id, settings.Offer1ShowDuration, settings.Offer1InApp1, settings.Offer1InApp2, settings.Offer1InApp3, settings.Offer1MultiPurchase);
@@ -475,7 +471,7 @@ public class ShopOffersManager : MonoBehaviour
             {
                 offer2EndDayIndex += offer2StartDayIndex + (m_daysOfTheWeek.Length - offer2StartDayIndex);
             }
-            if (todayIndex > offer2StartDayIndex || (todayIndex == offer2StartDayIndex && todayHour > settings.Offer2StartHour && todayIndex <= offer2EndDayIndex))
+            if ((todayIndex > offer2StartDayIndex || (todayIndex == offer2StartDayIndex && todayHour > settings.Offer2StartHour)) && todayIndex <= offer2EndDayIndex)
             {
                 gameOfferProperties = GetOfferFromData(offer2StartDayIndex, offer2EndDayIndex, settings.Offer2StartHour, settings.Offer2FinishHour, settings.Offer2Name,
                 settings.Offer2Id, settings.Offer2ShowDuration, settings.Offer2InApp1, settings.Offer2InApp2, settings.Offer2InApp3, settings.Offer2MultiPurchase);

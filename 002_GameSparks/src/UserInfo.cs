@@ -16,7 +16,7 @@ public class UserInfo
     /// <summary>
     /// The id is kept plain, so the safe read and the plain read give the same.
     /// </summary>
-    public string GetUserId(bool _safe)
+    public string GetUserId(bool _safe = false)
     {
         return userId;
     }

@@ -135,6 +135,9 @@ namespace UnityEngine
             GameSparks.Core.GSServer.Reset();
             Apple.ReplayKit.ReplayKit.Reset();
             XR.ARFoundation.ARSession.Reset();
+            Purchasing.UnityPurchasing.Reset();
+            RemoteSettings.Reset();
+            DeltaDNA.DDNA.Instance.engagements.Clear();
         }
     }
 }

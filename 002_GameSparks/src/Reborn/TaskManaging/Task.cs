@@ -109,5 +109,28 @@ namespace Reborn.TaskManaging
 				return string.Format("{0}h {1:00}m", (int)left.TotalHours, left.Minutes);
 			return string.Format("{0}m {1:00}s", left.Minutes, left.Seconds);
 		}
-	}
+	
+		/// <summary>
+		/// A time left as the offers' buttons show it: days and hours, hours and minutes, or minutes and
+		/// seconds.
+		/// </summary>
+		public static string GetFormatedDate(float _seconds)
+		{
+			TimeSpan left = TimeSpan.FromSeconds(Math.Ceiling(_seconds));
+			if (left.TotalDays >= 1d)
+				return string.Format("{0}d {1:00}h", (int)left.TotalDays, left.Hours);
+			if (left.TotalHours >= 1d)
+				return string.Format("{0}h {1:00}m", (int)left.TotalHours, left.Minutes);
+			return string.Format("{0}m {1:00}s", left.Minutes, left.Seconds);
+		}
+
+		/// <summary>
+		/// A time left as a clock: hours, minutes and seconds.
+		/// </summary>
+		public static string GetSpecialFormatedTime(float _seconds)
+		{
+			TimeSpan left = TimeSpan.FromSeconds(Math.Ceiling(_seconds));
+			return string.Format("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds);
+		}
+}
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The new shop's tab of the consumables.
+/// </summary>
+public class ConsumablesContent : ShopTabContent
+{
+}

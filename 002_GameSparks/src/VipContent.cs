@@ -1,0 +1,6 @@
+/// <summary>
+/// The new shop's tab of the VIP subscription.
+/// </summary>
+public class VipContent : ShopTabContent
+{
+}

@@ -1,0 +1,59 @@
+using System;
+using UnityEngine.UI;
+
+/// <summary>
+/// A question with a yes and a no button; the answer goes to the caller and the window closes.
+/// </summary>
+public class YesNoWindow : FENLAREXWindow
+{
+	public RebornButton yesButton;
+	public RebornButton noButton;
+	public Text titleText;
+	public Text bodyText;
+
+	private Action<bool> answer;
+
+	private void OnEnable()
+	{
+		yesButton.OnClickEvent += OnYes;
+		noButton.OnClickEvent += OnNo;
+	}
+
+	private void OnDisable()
+	{
+		yesButton.OnClickEvent -= OnYes;
+		noButton.OnClickEvent -= OnNo;
+	}
+
+	/// <summary>
+	/// The title is a text key; the body is localized already when _bodyIsText is set.
+	/// </summary>
+	public void Open(Action<bool> _answer, string _titleKey, string _body, bool _bodyIsText)
+	{
+		answer = _answer;
+		titleText.text = RebornLocalization.Get(_titleKey);
+		bodyText.text = _bodyIsText ? _body : RebornLocalization.Get(_body);
+		Open();
+	}
+
+	private void OnYes(UnityEngine.GameObject _source)
+	{
+		Answer(true);
+	}
+
+	private void OnNo(UnityEngine.GameObject _source)
+	{
+		Answer(false);
+	}
+
+	private void Answer(bool _yes)
+	{
+		Action<bool> callback = answer;
+		answer = null;
+		Close();
+		if (callback != null)
+		{
+			callback(_yes);
+		}
+	}
+}
