@@ -115,6 +115,7 @@ public class GameOfferWindowUnlockClassOfferLayout :GameOfferWindowLayoutBase
         ssFemaleImage.SetActive(false);
         dumbImage.SetActive(false);
         hulkaImage.SetActive(false);
+        dualMaleImage.SetActive(false);
         className.text = RebornLocalization.Get(unlock.ToString());
         switch (unlock)
         {

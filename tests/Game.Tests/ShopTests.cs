@@ -316,6 +316,31 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
+    public void TheUnlockClassOfferPageShowsItsClass()
+    {
+        Boot();
+        Func<string, GameOffer> offer = statue =>
+        {
+            var o = new GameOffer();
+            o.content.windowLayout = GameOfferContent.GameOffersWindowLayout.UNLOCKCLASS;
+            o.content.offer1.guaranteeStatues.Add(new ChestReward.ItemOrLootTable { itemOrPath = statue, quantityOrRolls = 1, rarity = Rarity.R5 });
+            return o;
+        };
+        GameOfferWindowUnlockClassOfferLayout page = GladiatorShopWindows.Instance.offerWindow.unlockClassLayout;
+        Func<string, bool> shown = image => page.transform.Find(image).gameObject.activeSelf;
+
+        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Rewards/Fighter_Statue_DW_Male"), "UNLOCK");
+        Assert.Equal("DW_MALE", page.transform.Find("className").GetComponent<RebornText>().text);
+        Assert.True(shown("dualMaleImage"));
+        shop.CloseShopWindows();
+
+        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Rewards/Fighter_Statue_SS_Female"), "UNLOCK");
+        Assert.Equal("SS_FEMALE", page.transform.Find("className").GetComponent<RebornText>().text);
+        Assert.True(shown("ssFemaleImage"));
+        Assert.False(shown("dualMaleImage"));
+    }
+
+    [Fact]
     public void TheVipBannerShowsItsText()
     {
         Boot();
