@@ -12,8 +12,6 @@ public class GameOfferItemsScroll : MonoBehaviour
 	private AutoWeaponLootTable weaponsTable;
 	private FighterTypes weaponsType = FighterTypes.ALL;
 
-	public FighterTypes WeaponsType { get { return weaponsType; } }
-
 	public void ChangeWeaponsTable(GameObject _table)
 	{
 		weaponsTable = _table.GetComponent<AutoWeaponLootTable>();
