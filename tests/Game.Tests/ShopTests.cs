@@ -148,6 +148,25 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
+    public void InTheCityACoinPackWaitsAsAPaidGiftUnlessAFighterIsBeingPresented()
+    {
+        Boot();
+
+        GrantBehindTheCheck("hardCoinPack2");
+        RewardsRegistry gift = Assert.Single(GameFSM.gameData.pendingRewards);
+        Assert.True(gift.isPayment && gift.sendAnalitycs);
+        Assert.Equal(0, HardCoins());
+        CityHud.Instance.pendingGiftRewardsWindow.Collect();
+        Assert.Equal(2500, HardCoins());
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+
+        CityHud.Instance.gladiatorPresentationWindow.Open();
+        GrantBehindTheCheck("hardCoinPack2");
+        Assert.Equal(5000, HardCoins());
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
+
+    [Fact]
     public void ASpecialOfferGivesTheTierBoughtBehindTheCheck()
     {
         SetServerTime(DayOfWeek.Friday, 10);
