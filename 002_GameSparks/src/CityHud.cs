@@ -18,7 +18,8 @@ public class CityHud : MonoBehaviour
 	public FENLAREXBuyHardWindow buyHardWindow;
 	public ErrorMessageManager errorMessageManager;
 	// The store's buttons: the shop, VIP and hard coins buttons open the shop on their page, in the
-	// store that the remote settings pick; the offer buttons open their offer.
+	// store that the remote settings pick; the offer buttons (the second is the special offer's, as
+	// the HUD's prefab sets it) show the offers loaded at the start and open them.
 	public RebornButton shopButton;
 	public RebornButton vipButton;
 	public RebornButton gemsButton;
@@ -32,6 +33,9 @@ public class CityHud : MonoBehaviour
 		shopButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.REGULAR, "CityHud");
 		vipButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.VIP, "CityHud");
 		gemsButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.GEMS, "CityHud");
+		JsonUtility.FromJsonOverwrite("{\"typeOfOffer\":\"SpecialOffer\"}", specialOfferButton);
+		starterPackButton.Initialize();
+		specialOfferButton.Initialize();
 	}
 
 	private void OnDestroy()

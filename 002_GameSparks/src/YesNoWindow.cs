@@ -13,14 +13,16 @@ public class YesNoWindow : FENLAREXWindow
 
 	private Action<bool> answer;
 
-	private void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
 		yesButton.OnClickEvent += OnYes;
 		noButton.OnClickEvent += OnNo;
 	}
 
-	private void OnDisable()
+	protected override void OnDisable()
 	{
+		base.OnDisable();
 		yesButton.OnClickEvent -= OnYes;
 		noButton.OnClickEvent -= OnNo;
 	}

@@ -311,9 +311,8 @@ public class ShopTests : EngineTest, IDisposable
         Assert.True(EngineLoop.RunUntil(() => GameFSM.gameData.isSpecialOfferSet, 10));
         CityHud hud = CityHud.Instance;
         GameOffersButton button = hud.specialOfferButton;
-        typeof(GameOffersButton).GetField("typeOfOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(button, GameOffersButton.TypeOfOffer.SpecialOffer);
-        button.Initialize();
         EngineLoop.Run();
+        Assert.False(hud.starterPackButton.gameObject.activeSelf);
         Assert.Equal("2d 13h", button.transform.Find("timer").GetComponent<UnityEngine.UI.Text>().text);
 
         button.GetComponentInChildren<RebornButton>().onClick.Invoke();
