@@ -241,13 +241,13 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void TheShopOpensTheStoreThatTheRemoteSettingsPickSwitchesTabsAndCloses()
+    public void TheCityButtonsOpenTheStoreThatTheRemoteSettingsPickWhichSwitchesTabsAndCloses()
     {
         Boot();
         GladiatorShopWindows old = GladiatorShopWindows.Instance;
-        shop.OpenShopWindows(ShopOpenModes.REGULAR, "test");
+        CityHud.Instance.shopButton.onClick.Invoke();
         Assert.True(old.gameObject.activeSelf && old.shopGrp.gameObject.activeSelf);
-        shop.OpenShopWindows(ShopOpenModes.VIP, "test");
+        CityHud.Instance.vipButton.onClick.Invoke();
         Assert.True(old.subscriptionInfoWindow.gameObject.activeSelf);
         Assert.False(old.shopGrp.gameObject.activeSelf);
         old.closeBtn.onClick.Invoke();
@@ -255,7 +255,7 @@ public class ShopTests : EngineTest, IDisposable
 
         RemoteSettings.Deliver(new Dictionary<string, object> { { "NewShopOption", true } });
         EngineLoop.Run();
-        shop.OpenShopWindows(ShopOpenModes.GEMS, "test");
+        CityHud.Instance.gemsButton.onClick.Invoke();
         GladiatorOffersShopWindows tabbed = GladiatorOffersShopWindows.Instance;
         Assert.False(old.gameObject.activeSelf);
         Assert.True(tabbed.GetComponentInChildren<HardCoinsContent>(true).gameObject.activeSelf);
