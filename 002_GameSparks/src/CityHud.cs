@@ -17,11 +17,25 @@ public class CityHud : MonoBehaviour
 	public FENLAREXForgeItemForgedWindow forgeSecondaryItemWindow;
 	public FENLAREXBuyHardWindow buyHardWindow;
 	public ErrorMessageManager errorMessageManager;
+	// The store's buttons: the shop, VIP and hard coins buttons open the shop on their page, in the
+	// store that the remote settings pick; the offer buttons (the second is the special offer's, as
+	// the HUD's prefab sets it) show the offers loaded at the start and open them.
+	public RebornButton shopButton;
+	public RebornButton vipButton;
+	public RebornButton gemsButton;
+	public GameOffersButton starterPackButton;
+	public GameOffersButton specialOfferButton;
 
 	private void Awake()
 	{
 		Instance = this;
 		forgeMainItemWindow.forgeWindow = forgeWindow;
+		shopButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.REGULAR, "CityHud");
+		vipButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.VIP, "CityHud");
+		gemsButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.GEMS, "CityHud");
+		JsonUtility.FromJsonOverwrite("{\"typeOfOffer\":\"SpecialOffer\"}", specialOfferButton);
+		starterPackButton.Initialize();
+		specialOfferButton.Initialize();
 	}
 
 	private void OnDestroy()
@@ -44,5 +58,46 @@ public class CityHud : MonoBehaviour
 	public void OpenForgeWindow(Forge _forge)
 	{
 		forgeWindow.Open(_forge);
+	}
+
+	// The statues, the inbox, the social links and the gifts: their windows, and the HUD's buttons that
+	// open the statues, the inbox and the social links. Messages to show on arrival open as the city
+	// starts.
+	public GladiatorPresentationWindow gladiatorPresentationWindow;
+	public WriteTextWindow writeTextWindow;
+	public OnlineMessagesListWindow onlineMessagesListWindow;
+	public FENLAREXSocialWindow socialWindow;
+	public PendingGiftRewardsWindow pendingGiftRewardsWindow;
+	public Camera hudCamera;
+	public RebornButton statuesButton;
+	public RebornButton messagesButton;
+	public RebornButton socialButton;
+
+	private void Start()
+	{
+		messagesButton.OnClickEvent += _source => onlineMessagesListWindow.Open();
+		socialButton.OnClickEvent += _source => socialWindow.Open();
+
+		OnlineMessagesController.Instance.ProcessAndRetrieveNewOnlineMessages();
+		foreach (OnlineMessage message in GameFSM.gameData.GetOnlineMessagesLog().FindAll(_message => _message.hasToShowAutomatically))
+		{
+			onlineMessagesListWindow.Open(message);
+		}
+	}
+
+	public void OpenPendingGiftsRewardsWindow(RewardsRegistry _rewardsRegistry)
+	{
+		pendingGiftRewardsWindow.Open(_rewardsRegistry);
+	}
+
+	public void OpenGladiatorPresentationWindow(FighterData _data, bool _alreadyInCity, StatueSO _statue, bool _consumeStatue = true, bool _showStatue = true, bool _askName = true)
+	{
+		gladiatorPresentationWindow.Open(_data, _alreadyInCity, _statue, _consumeStatue, _showStatue, _askName);
+	}
+
+	public WriteTextWindow OpenWriteTextWindow(string _text, string _titleKey, int _maxLength)
+	{
+		writeTextWindow.Open(_text, _titleKey, _maxLength);
+		return writeTextWindow;
 	}
 }

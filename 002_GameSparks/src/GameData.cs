@@ -72,6 +72,32 @@ public class GameData : OnlineResource
         pendingRewards.Add(_reward);
     }
 
+    public List<OnlineMessage> GetOnlineMessagesLog()
+    {
+        return onlineMessagesLog;
+    }
+
+    /// <summary>
+    /// The statues the player owns and has not opened yet, by statue id.
+    /// </summary>
+    public Dictionary<string, uint> statues = new Dictionary<string, uint>();
+
+    public uint GetOwnedStatues(StatueSO _statue)
+    {
+        uint owned;
+        return statues.TryGetValue(_statue.id, out owned) ? owned : 0;
+    }
+
+    public void AddStatue(StatueSO _statue)
+    {
+        statues[_statue.id] = GetOwnedStatues(_statue) + 1;
+    }
+
+    public void RemoveStatue(StatueSO _statue)
+    {
+        statues[_statue.id] = GetOwnedStatues(_statue) - 1;
+    }
+
     // The store's offers (the weekly special offer, the starter pack, the attribution gift).
     public DateTime m_createUserDate = DateTime.UtcNow;
     public bool isSpecialOfferSet;
@@ -167,6 +193,36 @@ public class GameData : OnlineResource
     public GeneralBonusData GetGeneralBonus(GeneralBonusReason _reason, BonusTypes _type)
     {
         return generalBonuses.Find(_bonus => _bonus.bonusReason == _reason && _bonus.bonusType == _type);
+    }
+
+    // The store's purchases: the products bought, the special offer campaigns consumed, the starter
+    // pack and the VIP subscription's end.
+    public List<string> purchases = new List<string>();
+    public List<string> specialOffersCampaingsIdConsumed = new List<string>();
+    public bool isStarterPackConsumed;
+    public DateTime subscriptionExpirationDate = DateTime.MinValue;
+
+    public void RegisterPurchase(string _inGameItemName)
+    {
+        purchases.Add(_inGameItemName);
+    }
+
+    /// <summary>
+    /// Keeps the later end of the subscription; true when the date moved on.
+    /// </summary>
+    public bool UpdateSubscriptionExpirationDate(DateTime _expirationDate)
+    {
+        if (_expirationDate <= subscriptionExpirationDate)
+        {
+            return false;
+        }
+        subscriptionExpirationDate = _expirationDate;
+        return true;
+    }
+
+    public bool GetImVIP()
+    {
+        return subscriptionExpirationDate > TimeManager.Instance.GetServerTime();
     }
 
     // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are

@@ -133,6 +133,11 @@ namespace UnityEngine
             AndroidJavaObject.calls.Clear();
             SceneManagement.SceneManager.Reset();
             GameSparks.Core.GSServer.Reset();
+            Apple.ReplayKit.ReplayKit.Reset();
+            XR.ARFoundation.ARSession.Reset();
+            Purchasing.UnityPurchasing.Reset();
+            RemoteSettings.Reset();
+            DeltaDNA.DDNA.Instance.engagements.Clear();
         }
     }
 }
