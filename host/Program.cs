@@ -1,8 +1,8 @@
 // The start: does the engine's part for the game's first scene. It creates the boot objects, as the
-// scene holds them (GameFSM, and the voucher SDK with the game's content listener), answers the
-// device login on the server stand-in with a local player, runs the stand-in's player loop until the
-// start-up has reached the city, and prints the game's log on the way (Debug.Log writes to the
-// console).
+// scene holds them (GameFSM with the back-key handler beside it, and the voucher SDK with the game's
+// content listener), answers the device login on the server stand-in with a local player, runs the
+// stand-in's player loop until the start-up has reached the city, and prints the game's log on the
+// way (Debug.Log writes to the console).
 using System;
 using System.IO;
 using com.pridenor;
@@ -30,6 +30,7 @@ public static class Program
 
         var boot = new GameObject("GameFSM");
         boot.AddComponent<GameFSM>();
+        boot.AddComponent<AndroidBackKey>();
 
         bool started = EngineLoop.RunUntil(() => GameFSM.Instance.fsm.GetCurrentState() == GameFSM.Instance.cityState, MaxFrames);
         EngineLoop.Run(30);

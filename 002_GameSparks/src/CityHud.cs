@@ -25,6 +25,8 @@ public class CityHud : MonoBehaviour
 	public RebornButton gemsButton;
 	public GameOffersButton starterPackButton;
 	public GameOffersButton specialOfferButton;
+	// The question asked before leaving the game (the back key).
+	public YesNoWindow yesNoWindow;
 
 	private void Awake()
 	{

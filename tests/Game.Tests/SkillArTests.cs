@@ -109,4 +109,29 @@ public class SkillArTests : EngineTest
         Assert.Equal(1, closes);
         Assert.Same(view.originalSkillInfo, Assert.Single(go.GetComponentsInChildren<SkillInfo>(true)));
     }
+
+    [Fact]
+    public void TheArPhotoOverlayCyclesPosesAndSharesAPictureOfTheArView()
+    {
+        Boot();
+        Screen.width = 2;
+        Screen.height = 2;
+        new GameObject("Screenshot").AddComponent<InGameScreenshot>();
+        FighterArUi ui = RunningArScene<FighterArUi, ARFighterCustomSceneOperations>(out var ops);
+        ops.posesNames = new[] { "IDLE", "VICTORY", "TAUNT" };
+        ui.TutorialEnd();
+        Assert.Equal("3", ui.totalPoses.text);
+
+        Click(ui.prevoiusPose);
+        Assert.Equal("3", ui.poseIndexText.text);
+        Assert.True(ops.fighterAnimator.GetCurrentAnimatorStateInfo(0).IsName("TAUNT"));
+        Click(ui.nextPose);
+        Click(ui.nextPose);
+        Assert.Equal("2", ui.poseIndexText.text);
+        Assert.True(ops.fighterAnimator.GetCurrentAnimatorStateInfo(0).IsName("VICTORY"));
+
+        Click(ui.captureButton);
+        Assert.True(EngineLoop.RunUntil(() => AndroidJavaObject.calls.Exists(c => c.member == "startActivity"), 100));
+        Assert.True(System.IO.File.Exists(ops.nativeShare.GetSaveFolderRoot() + ops.nativeShare.ScreenshotName));
+    }
 }
