@@ -59,7 +59,8 @@ public class FighterManager : MonoBehaviour
 
     /// <summary>
     /// A new gladiator from a statue: of the statue's class group, or of any group that the HQ level
-    /// has unlocked, with one of the group's looks, of a rarity in the statue's range.
+    /// has unlocked, with one of the group's looks, of a rarity in the statue's range, named and
+    /// levelled as the hire roster's are; _random draws (a new one when null).
     /// </summary>
     public FighterData GetRandomStatueFighter(StatueSO _statue, int _hqLevel, System.Random _random = null)
     {
@@ -73,11 +74,12 @@ public class FighterManager : MonoBehaviour
         FighterTypeUnlockSO.SerializableContent[] looks = Array.FindAll(fighterTypeUnlockTable.fighters, _look => _look.unlockGroup == group.unlockGroup);
 
         FighterData fighter = new FighterData();
-        fighter.id = Guid.NewGuid().ToString();
+        fighter.id = Guid.NewGuid().ToString("N");
         fighter.type = group.fighterType;
         fighter.rarity = (Rarity)random.Next((int)_statue.minRarity, (int)_statue.maxRarity + 1);
         fighter.visualPrefab = looks[random.Next(looks.Length)].fighterPrefab;
-        fighter.name = RebornLocalization.Get(fighter.visualPrefab);
+        fighter.name = CityManager.Instance.fighterNames[random.Next(CityManager.Instance.fighterNames.Length)];
+        fighter.metaLevel = _hqLevel - 1;
         return fighter;
     }
 }
