@@ -18,11 +18,7 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-        /// <summary>A copied button keeps no listeners added at run time.</summary>
-        internal override void OnCopied()
-        {
-            base.OnCopied();
-            onClick = new ButtonClickedEvent();
-        }
+        /// <summary>A copy gets its own click event: listeners added at run time are not copied.</summary>
+        internal override void OnCopied() { base.OnCopied(); onClick = new ButtonClickedEvent(); }
     }
 }
