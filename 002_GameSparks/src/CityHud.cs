@@ -49,6 +49,8 @@ public class CityHud : MonoBehaviour
 	// The statues, the inbox, the social links and the gifts: their windows, and the HUD's buttons that
 	// open the statues, the inbox and the social links. Messages to show on arrival open as the city
 	// starts.
+	public StatueInventoryWindow statueInventoryWindow;
+	public StatueRedeemWindow statueRedeemWindow;
 	public GladiatorPresentationWindow gladiatorPresentationWindow;
 	public WriteTextWindow writeTextWindow;
 	public OnlineMessagesListWindow onlineMessagesListWindow;
@@ -61,6 +63,7 @@ public class CityHud : MonoBehaviour
 
 	private void Start()
 	{
+		statuesButton.OnClickEvent += _source => statueInventoryWindow.Open();
 		messagesButton.OnClickEvent += _source => onlineMessagesListWindow.Open();
 		socialButton.OnClickEvent += _source => socialWindow.Open();
 

@@ -66,6 +66,9 @@ public class CityManager : MonoBehaviour
 	{
 		CityManager city = new GameObject("City").AddComponent<CityManager>();
 		city.Build(_data);
+		GameObject renderCamera = new GameObject(ObjectRenderer.CAMERA_TAG);
+		renderCamera.tag = ObjectRenderer.CAMERA_TAG;
+		renderCamera.AddComponent<ObjectRenderer>();
 		new GameObject("CityHud").AddComponent<CityHud>();
 		return city;
 	}

@@ -52,4 +52,15 @@ public class EventTracker
 			RemoveResource(cost.type, cost.quantity, reason, source);
 		}
 	}
+
+	// The statues' events.
+	public void RemoveResources(FENLAREXResourcesCollection cost, ResourcesEventsTypes reason, string source)
+	{
+		RemoveResource(cost.type, cost.quantity, reason, source);
+	}
+
+	public void GladiatorStatueOpen(StatueSO statue, FighterData fighter)
+	{
+		Debug.Log(string.Format("Event gladiatorStatueOpen: statue={0} class={1} rarity={2}", statue.id, fighter.type, fighter.rarity));
+	}
 }

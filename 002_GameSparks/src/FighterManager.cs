@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -81,5 +82,30 @@ public class FighterManager : MonoBehaviour
         fighter.name = CityManager.Instance.fighterNames[random.Next(CityManager.Instance.fighterNames.Length)];
         fighter.metaLevel = _hqLevel - 1;
         return fighter;
+    }
+
+    private const string FIGHTER_CLASSES_PATH = "Fighters/Classes/";
+
+    public FighterClass GetFighterClass(FighterTypes _type)
+    {
+        return Resources.Load<FighterClass>(FIGHTER_CLASSES_PATH + _type);
+    }
+
+    /// <summary>
+    /// Makes the fighter object at the next frame, as loading its parts takes (inactive when asked),
+    /// and hands it to the callback; the request's id names it.
+    /// </summary>
+    public void InstantiateAsyncFighter(string _requestId, FighterData _data, bool _inCity, bool _inactive, Action<GameObject, FighterData> _callback, Transform _parent, FIGHTER_PREFABS[] _prefabs)
+    {
+        StartCoroutine(InstantiateFighterNextFrame(_requestId, _data, _inCity, _inactive, _callback, _parent, _prefabs));
+    }
+
+    private IEnumerator InstantiateFighterNextFrame(string _requestId, FighterData _data, bool _inCity, bool _inactive, Action<GameObject, FighterData> _callback, Transform _parent, FIGHTER_PREFABS[] _prefabs)
+    {
+        yield return null;
+        GameObject fighter = InstantiateFighter(_data, _inCity, _parent, _prefabs);
+        fighter.name = _requestId;
+        fighter.SetActive(!_inactive);
+        _callback(fighter, _data);
     }
 }

@@ -4,13 +4,23 @@ using UnityEngine;
 /// The camera that draws one model into a texture for the UI (the statue, a new gladiator): it sits
 /// at a distance and a height angle from the model, over an optional floor plane.
 /// </summary>
+[RequireComponent(typeof(Camera))]
 public class ObjectRenderer : MonoBehaviour
 {
-    public Camera Cam;
+    /// <summary>
+    /// The city scene's render camera carries this tag, by which the windows find it.
+    /// </summary>
+    public const string CAMERA_TAG = "RenderToTextureCamera";
+
     public GameObject plane;
 
     private GameObject target;
     private RenderTexture renderTexture;
+
+    public Camera Cam
+    {
+        get { return GetComponent<Camera>(); }
+    }
 
     public bool ShowPlane
     {
