@@ -10,12 +10,63 @@ public class StatueTests : EngineTest
 {
     CityHud hud;
 
-    void StartCity()
+    void StartCity(int hqLevel = 1)
     {
         new GameObject("GameFSM").AddComponent<GameFSM>();
         Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null, 300));
+        GameFSM.gameData.buildings.Find(building => building.id == CityManager.HQ_ID).level = hqLevel;
         StartCityWindows();
         EngineLoop.Run(2);
+    }
+
+    void StartCityWindows()
+    {
+        hud = CityHud.Instance;
+        hud.gladiatorPresentationWindow = AddInactive<GladiatorPresentationWindow>("GladiatorPresentation", out _);
+        hud.writeTextWindow = AddInactive<WriteTextWindow>("WriteText", out _);
+    }
+
+    /// <summary>
+    /// A part of a window made as its prefab holds it (deeper than the blank references reach).
+    /// </summary>
+    static T Part<T>(Component holder) where T : Component
+    {
+        T part = AddInactive<T>(typeof(T).Name, out GameObject go);
+        go.transform.SetParent(holder.transform, false);
+        go.SetActive(true);
+        return part;
+    }
+
+    /// <summary>
+    /// The redeem window with its class icons, rarity stars and cost row, the unlock table, and the
+    /// window that covers a shortfall with hard coins.
+    /// </summary>
+    StatueRedeemWindow RedeemWindow()
+    {
+        StatueRedeemWindow redeem = AddInactive<StatueRedeemWindow>("StatueRedeem", out _);
+        redeem.fighterTypesUnlocks = FighterManager.Instance.fighterTypeUnlockTable;
+        foreach (var group in redeem.fighterTypesUnlocks.GetUnlocksGroups())
+        {
+            ClassIconStatue icon = Part<ClassIconStatue>(redeem);
+            icon.imagesToModify = new[] { icon.fighterImage, icon.fighterTypeImage };
+            redeem.iconList.Add(icon);
+        }
+        redeem.rarityStars.stars = Enumerable.Range(0, 5).Select(i => Part<UnityEngine.UI.Image>(redeem.rarityStars)).ToArray();
+        redeem.infoState.resourceButton.costTemplate = Part<FENLAREXResourceIconPair>(redeem.infoState.resourceButton);
+        hud.statueRedeemWindow = redeem;
+        hud.buyHardWindow = new GameObject("BuyHard").AddComponent<FENLAREXBuyHardWindow>();
+        hud.buyHardWindow.gameObject.SetActive(false);
+        return redeem;
+    }
+
+    static StatueSO Statue(string id)
+    {
+        return FighterManager.Instance.statueTypesAvailables.Find(statue => statue.id == id);
+    }
+
+    static int Resource(ResourceTypes type)
+    {
+        return FENLAREXResourcesManager.Instance.GetResource(type);
     }
 
     static RewardsRegistry StatueReward(string path)
@@ -57,10 +108,144 @@ public class StatueTests : EngineTest
         Assert.False(CityHud.Instance.writeTextWindow.IsOpened);
     }
 
-    void StartCityWindows()
+    [Fact]
+    public void TheInventoryShowsTheStatuesWithTheOwnedCountsAndACardOpensTheRedeemWindow()
     {
-        hud = CityHud.Instance;
-        hud.gladiatorPresentationWindow = AddInactive<GladiatorPresentationWindow>("GladiatorPresentation", out _);
-        hud.writeTextWindow = AddInactive<WriteTextWindow>("WriteText", out _);
+        StartCity();
+        RedeemWindow();
+        StatueInventoryWindow inventory = hud.statueInventoryWindow = AddInactive<StatueInventoryWindow>("StatueInventory", out _);
+        StatueInfoGroup template = inventory.defaultStatueGroup;
+        Transform ownedHolder = new GameObject("OwnedHolder").transform;
+        ownedHolder.SetParent(template.transform, false);
+        template.statuesOwned.transform.SetParent(ownedHolder, false);
+        GameFSM.gameData.AddStatue(Statue("BRONZE"));
+        GameFSM.gameData.AddStatue(Statue("BRONZE"));
+
+        hud.statuesButton.onClick.Invoke();
+        Assert.Equal(FighterManager.Instance.statueTypesAvailables.Count, inventory.grid.childCount);
+        StatueInfoGroup bronze = inventory.FindGroup("BRONZE"), gold = inventory.FindGroup("GOLD");
+        Assert.Equal(("STATUE_BRONZE", "STATUE_BRONZE_DESCRIPTION", "2"), (bronze.statueName.text, bronze.statueDescription.text, bronze.statuesOwned.text));
+        Assert.True(ownedHolder.gameObject.activeSelf);
+        Assert.Equal((true, false), (bronze.statuesOwned.transform.parent.gameObject.activeSelf, gold.statuesOwned.transform.parent.gameObject.activeSelf));
+        Assert.Equal((false, true), (bronze.guaranteeItemsContent.activeSelf, gold.guaranteeItemsContent.activeSelf));
+        Assert.Equal(gold.bgColourSpecialUp, gold.frameGradient.vertex1);
+
+        bronze.button.onClick.Invoke();
+        Assert.True(hud.statueRedeemWindow.IsOpened);
+        Assert.Equal("2", hud.statueRedeemWindow.infoState.availableStatues.text);
+
+        inventory.Close(false);
+        EngineLoop.Run();
+        inventory.Open();
+        EngineLoop.Run();
+        Assert.Equal(FighterManager.Instance.statueTypesAvailables.Count, inventory.grid.childCount);
+    }
+
+    [Fact]
+    public void TheRedeemWindowShowsTheStatRangesForTheHqLevelAndGreysTheClassesItDoesNotAllow()
+    {
+        StartCity(3);
+        StatueRedeemWindow redeem = RedeemWindow();
+        StatueSO silver = Statue("SILVER");
+        redeem.Open(silver);
+
+        StatMinMaxUIText[] stats = { redeem.attackStat, redeem.defenseStat, redeem.healthStat, redeem.armorStat, redeem.movementStat, redeem.damageStat };
+        Assert.Equal(silver.statRanges.OrderBy(range => range.stat).Select(range => (range.min + 2 * range.perLevel) + " - " + (range.max + 2 * range.perLevel)), stats.Select(stat => stat.statText.text));
+        var groups = redeem.fighterTypesUnlocks.GetUnlocksGroups();
+        Assert.Equal(groups.Select(group => group.hqLevel > 3), redeem.iconList.Select(icon => icon.hqLevel.gameObject.activeSelf));
+        Assert.Equal(groups.Select(group => group.hqLevel > 3), redeem.iconList.Select(icon => icon.fighterImage.material == icon.disabledMaterial && icon.fighterImage.color == icon.colorWhenDisable));
+        Assert.Equal(new[] { true, true, true, true, false }, redeem.rarityStars.stars.Select(star => star.gameObject.activeSelf));
+        Assert.Equal(new[] { 1f, 1f, 0.5f, 0.5f, 0.5f }, redeem.rarityStars.stars.Select(star => star.color.a));
+        Assert.NotNull(redeem.render3D.texture);
+        Assert.Same(redeem.objRenderer.GetRenderTexture(), redeem.render3D.texture);
+        Assert.False(redeem.infoState.openButton.interactable);
+    }
+
+    [Fact]
+    public void AStatueIsBoughtWithResourcesAShortfallWithHardCoins()
+    {
+        StartCity();
+        StatueRedeemWindow redeem = RedeemWindow();
+        GameFSM.gameData.resources["GOLD"] = 300;
+        GameFSM.gameData.resources["HARD_COIN"] = 200;
+        StatueSO bronze = Statue("BRONZE"), gold = Statue("GOLD");
+
+        redeem.Open(bronze);
+        Assert.False(redeem.infoState.hardButton.gameObject.activeSelf);
+        redeem.infoState.resourceButton.button.onClick.Invoke();
+        int shortfall = bronze.cost.quantity - 300;
+        Assert.True(hud.buyHardWindow.IsOpened);
+        Assert.Equal(FENLAREXResourcesManager.Instance.ConvertToHardCoin(ResourceTypes.GOLD, shortfall), hud.buyHardWindow.hardButton.TotalHardCost);
+        hud.buyHardWindow.hardButton.button.onClick.Invoke();
+        Assert.Equal((0, 200 - FENLAREXResourcesManager.Instance.ConvertToHardCoin(ResourceTypes.GOLD, shortfall)), (Resource(ResourceTypes.GOLD), Resource(ResourceTypes.HARD_COIN)));
+        Assert.Equal(1u, GameFSM.gameData.GetOwnedStatues(bronze));
+        Assert.Equal("1", redeem.infoState.availableStatues.text);
+        EngineLoop.Run();
+        Assert.Equal(1u, SaveGame<GameData>.Load(GameFSM.GAME_DATA_FILE, GameFSM.Instance.writeMode, true).GetOwnedStatues(bronze));
+
+        redeem.Close(false);
+        EngineLoop.Run();
+        redeem.Open(gold);
+        Assert.False(redeem.infoState.resourceButton.gameObject.activeSelf);
+        int coins = Resource(ResourceTypes.HARD_COIN);
+        redeem.infoState.hardButton.button.onClick.Invoke();
+        Assert.Equal((1u, coins - gold.cost.quantity), (GameFSM.gameData.GetOwnedStatues(gold), Resource(ResourceTypes.HARD_COIN)));
+        redeem.infoState.hardButton.button.onClick.Invoke();
+        Assert.Equal((1u, coins - gold.cost.quantity), (GameFSM.gameData.GetOwnedStatues(gold), Resource(ResourceTypes.HARD_COIN)));
+    }
+
+    [Fact]
+    public void OpeningAStatueGivesAGladiatorOfAnAllowedClassAndRarityNamedThroughTheNameWindow()
+    {
+        StartCity(3);
+        StatueRedeemWindow redeem = RedeemWindow();
+        StatueSO silver = Statue("SILVER");
+        GameFSM.gameData.AddStatue(silver);
+        int gladiators = GameFSM.gameData.fighters.Count;
+
+        redeem.Open(silver);
+        Assert.True(redeem.infoState.openButton.interactable);
+        redeem.infoState.openButton.onClick.Invoke();
+        Assert.False(redeem.IsOpened);
+        Assert.True(hud.gladiatorPresentationWindow.IsOpened);
+        FighterData fighter = GameFSM.gameData.fighters.Last();
+        Assert.Equal(gladiators + 1, GameFSM.gameData.fighters.Count);
+        var allowed = FighterManager.Instance.fighterTypeUnlockTable.GetUnlocksGroups().Where(group => group.hqLevel <= 3).ToArray();
+        var look = FighterManager.Instance.fighterTypeUnlockTable.SearchFighterUnlock(fighter.visualPrefab);
+        Assert.Contains(allowed, group => group.unlockGroup == look.unlockGroup && group.fighterType == fighter.type);
+        Assert.InRange(fighter.rarity, silver.minRarity, silver.maxRarity);
+        Assert.Equal(0u, GameFSM.gameData.GetOwnedStatues(silver));
+
+        WriteTextWindow nameWindow = hud.writeTextWindow;
+        Assert.True(nameWindow.IsOpened);
+        Assert.Equal(fighter.name, nameWindow.inputField.text);
+        EngineLoop.Run();
+        nameWindow.inputField.text = "  ";
+        nameWindow.confirmButton.onClick.Invoke();
+        Assert.True(nameWindow.IsOpened);
+        nameWindow.inputField.text = "Maximus";
+        nameWindow.confirmButton.onClick.Invoke();
+        Assert.False(nameWindow.IsOpened);
+        Assert.Equal("Maximus", hud.gladiatorPresentationWindow.gladiatorName.text);
+        Assert.Contains(CityManager.Instance.fighterEntities, entity => entity.GetGladiatorName() == "Maximus");
+        EngineLoop.Run();
+        Assert.Contains(SaveGame<GameData>.Load(GameFSM.GAME_DATA_FILE, GameFSM.Instance.writeMode, true).fighters, saved => saved.id == fighter.id && saved.name == "Maximus");
+    }
+
+    [Fact]
+    public void NoStatueOpensWhenTheResidencesAreFull()
+    {
+        StartCity();
+        StatueRedeemWindow redeem = RedeemWindow();
+        StatueSO bronze = Statue("BRONZE");
+        GameFSM.gameData.AddStatue(bronze);
+        while (CityManager.Instance.CanHireFighter() == null)
+        {
+            GameFSM.gameData.fighters.Add(new FighterData { id = "f" + GameFSM.gameData.fighters.Count });
+        }
+
+        redeem.Open(bronze);
+        Assert.False(redeem.infoState.openButton.interactable);
+        Assert.Equal(CityManager.Instance.CanHireFighter(), redeem.infoState.maxGladiators.text);
     }
 }
