@@ -48,7 +48,7 @@ public class FighterManager : MonoBehaviour
     // The statues: the kinds on offer, and the gladiators that they give.
     public const int FIGHTER_NAME_MAX_LENGH = 16;
     private const string FIGHTER_TYPE_UNLOCK_PATH = "Fighters/FighterTypeUnlock";
-    private const string STATUES_PATH = "Statues";
+    private const string STATUES_PATH = "Statues/Inventory";
     private const string CLASS_ICONS_PATH = "Fighters/ClassIcons/";
 
     public List<StatueSO> statueTypesAvailables = new List<StatueSO>();

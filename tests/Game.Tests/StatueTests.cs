@@ -82,7 +82,7 @@ public class StatueTests : EngineTest
     {
         StartCity();
         int gladiators = GameFSM.gameData.fighters.Count;
-        RewardsRegistry reward = StatueReward("Statues/Rewards/UnlockDualWeapon");
+        RewardsRegistry reward = StatueReward("Statues/Fighter_Statue_DW_Male");
 
         GameFSM.Instance.fsm.ChangeState(GameFSM.Instance.mapState);
         PendingRewardsWindow mapRewards = AddInactive<PendingRewardsWindow>("MapRewards", out _);
