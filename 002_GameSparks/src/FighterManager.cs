@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -47,7 +48,7 @@ public class FighterManager : MonoBehaviour
     // The statues: the kinds on offer, and the gladiators that they give.
     public const int FIGHTER_NAME_MAX_LENGH = 16;
     private const string FIGHTER_TYPE_UNLOCK_PATH = "Fighters/FighterTypeUnlock";
-    private const string STATUES_PATH = "Statues";
+    private const string STATUES_PATH = "Statues/Inventory";
     private const string CLASS_ICONS_PATH = "Fighters/ClassIcons/";
 
     public List<StatueSO> statueTypesAvailables = new List<StatueSO>();
@@ -59,7 +60,8 @@ public class FighterManager : MonoBehaviour
 
     /// <summary>
     /// A new gladiator from a statue: of the statue's class group, or of any group that the HQ level
-    /// has unlocked, with one of the group's looks, of a rarity in the statue's range.
+    /// has unlocked, with one of the group's looks, of a rarity in the statue's range, named and
+    /// levelled as the hire roster's are; _random draws (a new one when null).
     /// </summary>
     public FighterData GetRandomStatueFighter(StatueSO _statue, int _hqLevel, System.Random _random = null)
     {
@@ -73,11 +75,37 @@ public class FighterManager : MonoBehaviour
         FighterTypeUnlockSO.SerializableContent[] looks = Array.FindAll(fighterTypeUnlockTable.fighters, _look => _look.unlockGroup == group.unlockGroup);
 
         FighterData fighter = new FighterData();
-        fighter.id = Guid.NewGuid().ToString();
+        fighter.id = Guid.NewGuid().ToString("N");
         fighter.type = group.fighterType;
         fighter.rarity = (Rarity)random.Next((int)_statue.minRarity, (int)_statue.maxRarity + 1);
         fighter.visualPrefab = looks[random.Next(looks.Length)].fighterPrefab;
-        fighter.name = RebornLocalization.Get(fighter.visualPrefab);
+        fighter.name = CityManager.Instance.fighterNames[random.Next(CityManager.Instance.fighterNames.Length)];
+        fighter.metaLevel = _hqLevel - 1;
         return fighter;
+    }
+
+    private const string FIGHTER_CLASSES_PATH = "Fighters/Classes/";
+
+    public FighterClass GetFighterClass(FighterTypes _type)
+    {
+        return Resources.Load<FighterClass>(FIGHTER_CLASSES_PATH + _type);
+    }
+
+    /// <summary>
+    /// Makes the fighter object at the next frame, as loading its parts takes (inactive when asked),
+    /// and hands it to the callback; the request's id names it.
+    /// </summary>
+    public void InstantiateAsyncFighter(string _requestId, FighterData _data, bool _inCity, bool _inactive, Action<GameObject, FighterData> _callback, Transform _parent, FIGHTER_PREFABS[] _prefabs)
+    {
+        StartCoroutine(InstantiateFighterNextFrame(_requestId, _data, _inCity, _inactive, _callback, _parent, _prefabs));
+    }
+
+    private IEnumerator InstantiateFighterNextFrame(string _requestId, FighterData _data, bool _inCity, bool _inactive, Action<GameObject, FighterData> _callback, Transform _parent, FIGHTER_PREFABS[] _prefabs)
+    {
+        yield return null;
+        GameObject fighter = InstantiateFighter(_data, _inCity, _parent, _prefabs);
+        fighter.name = _requestId;
+        fighter.SetActive(!_inactive);
+        _callback(fighter, _data);
     }
 }

@@ -10,6 +10,8 @@ public class SoundManager : MonoBehaviour
 	public enum SoundMangerAudiomixers
 	{
 		FX,
+		CARDS,
+		COMMON_SFXS,
 	}
 
 	public static SoundManager Instance { get; private set; }
@@ -41,6 +43,22 @@ public class SoundManager : MonoBehaviour
 		}
 		source.clip = _clip;
 		source.Play();
+		return source;
+	}
+
+	public AudioSource Play2DSound(AudioClip _clip)
+	{
+		return Play2DSound(_clip, SoundMangerAudiomixers.FX);
+	}
+
+	/// <summary>
+	/// A sound of a group, looping until stopped when _loop is set, at a pitch.
+	/// </summary>
+	public AudioSource Play2DSound(AudioClip _clip, bool _loop, float pitch = 1f, SoundMangerAudiomixers mixerType = SoundMangerAudiomixers.FX)
+	{
+		AudioSource source = Play2DSound(_clip, mixerType);
+		source.loop = _loop;
+		source.pitch = pitch;
 		return source;
 	}
 }

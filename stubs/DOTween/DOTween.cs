@@ -24,6 +24,8 @@ namespace DG.Tweening
     public class Sequence : Tween
     {
         public Sequence Append(Tween tween) { return this; }
+
+        public Sequence AppendInterval(float interval) { return this; }
     }
 
     public static class DOTween

@@ -8,6 +8,7 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
+        public float pitch { get; set; } = 1f;
         public bool isPlaying { get { return endTime >= 0f && (loop || Time.time < endTime); } }
 
         public void Play() { endTime = clip == null ? -1f : Time.time + clip.length; }
