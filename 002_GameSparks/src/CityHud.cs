@@ -112,6 +112,7 @@ public class CityHud : MonoBehaviour
 	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
 	public SinglePlayerEventLivesModule liveEventLives;
 	public SinglePlayerEventRewardsScrollModule liveEventRewards;
+	public SeasonCombatWindowFrame seasonCombatFrame;
 
 	public void OpenLiveEventScreen()
 	{
@@ -120,5 +121,11 @@ public class CityHud : MonoBehaviour
 		liveEventXp.Initialize(liveEvent);
 		liveEventLives.Initialize(liveEvent);
 		liveEventRewards.Initialize(liveEvent);
+		bool season = liveEvent.GetLiveMatches() is SerializableLiveMatchesRandom;
+		seasonCombatFrame.gameObject.SetActive(season);
+		if (season)
+		{
+			seasonCombatFrame.Initialize(liveEvent.GetChainedMatch(), liveEvent, liveEvent.GetEventDataID());
+		}
 	}
 }

@@ -138,14 +138,13 @@ public class SeasonCombatWindowFrame : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds the window after a daily reset, dropping the subscription and timer first because
-    /// Initialize adds both again.
+    /// Rebuilds the window after a daily reset, dropping the subscription, timer and weapon copies
+    /// first because Initialize adds them again.
     /// </summary>
     public void OnSeasonDailyCombatReset()
     {
-        LiveEventManager.Instance.OnSeasonEventDailyCombatReset -= OnSeasonDailyCombatReset;
-
-        CancelInvoke("UpdateTimer");
+        OnDestroy();
+        garbage.Clear();
         Initialize(chainedMatch, liveEvent, eventId);
     }
 

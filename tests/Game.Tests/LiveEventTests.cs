@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using GameSparks.Core;
 using UnityEngine;
@@ -43,7 +44,7 @@ public class LiveEventTests : EngineTest
     const string Carnival = """
         {"id":"halloween-carnival","m_spinCost":{"type":"HALLOWEEN_SPECIAL_TICKET","quantity":1},
          "m_smallChestResourcesToBuy":[{"type":"HALLOWEEN_REGULAR_KEY","quantity":1}],"m_specialChestResourcesToBuy":[{"type":"HALLOWEEN_SPECIAL_KEY","quantity":1}],
-         "m_themeWeaponsPaths":["Weapons/Scythe","Weapons/PumpkinMace"],"m_windowItemsName":"HALLOWEEN_WEAPONS"}
+         "m_themeWeaponsPaths":["Seasons/Halloween/Weapons/Scythe","Seasons/Halloween/Weapons/PumpkinMace"],"m_windowItemsName":"HALLOWEEN_WEAPONS"}
         """;
 
     static long Ms(double hours)
@@ -204,6 +205,32 @@ public class LiveEventTests : EngineTest
         Assert.Equal(new[] { true, false }, Array.ConvertAll(rows, r => r.transform.Find("m_earnedCheck").gameObject.activeSelf)[..2]);
         EngineLoop.Run();
         Assert.Single(rows[0].transform.Find("m_rewards").GetComponentsInChildren<Text>(), t => t.text == "HARD_COIN x15");
+    }
+
+    [Fact]
+    public void TheSeasonFrameShowsTheCombatTheThemeWeaponsAndTheCountdownToTheDailyReset()
+    {
+        Boot(Dated(Halloween, -2, -1, 71), HalloweenMatches, Carnival);
+        CityHud hud = new GameObject("CityHud").AddComponent<CityHud>();
+        SeasonCombatWindowFrame frame = hud.seasonCombatFrame = Components<SeasonCombatWindowFrame>(1)[0];
+        frame.weaponTemplate.gameObject.AddComponent<Thumbnail>();
+        Set(hud.liveEventRewards, "templates", Components<SinglePlayerEventRewardsByCombat>(4));
+        GameFSM.gameData.GetLiveEventData().stageIndex = 1;
+
+        hud.OpenLiveEventScreen();
+        Assert.Equal(("2", "4"), (frame.combatsCounter.text, frame.totalCombats.text));
+        Assert.Equal((SeasonCombatWindowFrame.DAILY_COMBATS_RESET_KEY, "HALLOWEEN_WEAPONS"), (frame.dailyCombatsText.key, frame.itemsName.key));
+        Func<string[]> weapons = () => frame.GetComponentsInChildren<Thumbnail>().Select(t => t.SnapshotName).ToArray();
+        Assert.Equal(new[] { "Scythe", "PumpkinMace" }, weapons());
+        EngineLoop.Run(1);
+        Assert.StartsWith("10h 59m", frame.dailyCombatsTimer.text);
+
+        GSServer.AdvanceClock(TimeSpan.FromHours(11.5));
+        OnlineSaveManager.lastTimeSaved = GSServer.Now;
+        Assert.True(EngineLoop.RunUntil(() => frame.combatsCounter.text == "1", 90));
+        EngineLoop.Run(1);
+        Assert.StartsWith("11h 29m", frame.dailyCombatsTimer.text);
+        Assert.Equal(new[] { "Scythe", "PumpkinMace" }, weapons());
     }
 
     [Fact]
