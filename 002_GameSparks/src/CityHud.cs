@@ -105,4 +105,27 @@ public class CityHud : MonoBehaviour
 		writeTextWindow.Open(_text, _titleKey, _maxLength);
 		return writeTextWindow;
 	}
+
+	// The live event screen (issue 13): its modules show the current event, and a season event (random
+	// daily combats) its combat frame.
+	public SinglePlayerEventTitleModule liveEventTitle;
+	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
+	public SinglePlayerEventLivesModule liveEventLives;
+	public SinglePlayerEventRewardsScrollModule liveEventRewards;
+	public SeasonCombatWindowFrame seasonCombatFrame;
+
+	public void OpenLiveEventScreen()
+	{
+		SerializableLiveEvent liveEvent = LiveEventManager.Instance.currentEvent;
+		liveEventTitle.Initialize(liveEvent);
+		liveEventXp.Initialize(liveEvent);
+		liveEventLives.Initialize(liveEvent);
+		liveEventRewards.Initialize(liveEvent);
+		bool season = liveEvent.GetLiveMatches() is SerializableLiveMatchesRandom;
+		seasonCombatFrame.gameObject.SetActive(season);
+		if (season)
+		{
+			seasonCombatFrame.Initialize(liveEvent.GetChainedMatch(), liveEvent, liveEvent.GetEventDataID());
+		}
+	}
 }

@@ -62,16 +62,23 @@ public class GameFSM : MonoBehaviour
     public bool IsInitializationDone { get; private set; }
 
     /// <summary>
-    /// The game's tuning values (the hire roster's free refresh time...).
-    /// </summary>
-    public GameVarsData GameVars = new GameVarsData();
-
-    /// <summary>
     /// True while the start-up goes online (login, clan); the cloud backup waits meanwhile.
     /// </summary>
     public bool OnlineInitBoostrapRunning { get; private set; }
 
     private Dictionary<Type, Action> pendingSaves = new Dictionary<Type, Action>();
+
+    /// <summary>
+    /// Whether the tutorial runs; without it the tutorials count as completed.
+    /// </summary>
+    public bool enableTutorial = true;
+
+    public GameVarsDataDownloader gameVarsDownloader;
+
+    /// <summary>
+    /// The game's remote variables: the downloaded ones once they have come, else the defaults.
+    /// </summary>
+    public GameVarsData GameVars { get { return gameVarsDownloader.GetFile(0); } }
 
     [Serializable]
     public class LoadingState : FSM.FSMState
@@ -153,6 +160,9 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<SoundManager>();
         gameObject.AddComponent<RecordVideoManager>();
         InitializeShop();
+        gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
+        gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
+        gameObject.AddComponent<LiveEventManager>();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
@@ -171,6 +181,8 @@ public class GameFSM : MonoBehaviour
                     ClanChestChallengeController.Instance.Initialize();
                 }
             }, true);
+            gameVarsDownloader.Download(null);
+            LiveEventManager.Instance.Initialize(null);
             if (OnOnlineInitialized != null)
             {
                 OnOnlineInitialized();
