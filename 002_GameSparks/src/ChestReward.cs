@@ -11,6 +11,14 @@ public class ChestReward
 	{
 		public int hardCoinsContent;
 		public List<ItemOrLootTable> guaranteeStatues = new List<ItemOrLootTable>();
+		// Consumables, equipables (loot tables rolled at the chest's level), transmutation stones by
+		// rarity, forge stones, random rolls of loot tables and fixed equipables by path.
+		public List<ItemOrLootTable> guaranteeConsumables = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> guaranteeEquipable = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> guaranteeTransmutable = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> guaranteeForgeStone = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> ramdomContent = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> fixedItems = new List<ItemOrLootTable>();
 	}
 
 	/// <summary>

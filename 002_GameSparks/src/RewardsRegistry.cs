@@ -18,4 +18,40 @@ public class RewardsRegistry
 	{
 		GameFSM.gameData.StorePendingReward(this);
 	}
+
+	// A chest's other contents: consumables by path, equipables with the level and rarity they were
+	// generated at, and resources (stones) by ResourceTypes name.
+	public List<ChestReward.ItemOrLootTable> consumables = new List<ChestReward.ItemOrLootTable>();
+	public List<GeneratedItem> equipables = new List<GeneratedItem>();
+	public Dictionary<string, int> resources = new Dictionary<string, int>();
+
+	[Serializable]
+	public class GeneratedItem
+	{
+		public string path;
+		public int level;
+		public Rarity rarity;
+	}
+
+	public void AddResource(ResourceTypes _type, int _quantity)
+	{
+		int current;
+		resources.TryGetValue(_type.ToString(), out current);
+		resources[_type.ToString()] = current + _quantity;
+	}
+
+	/// <summary>
+	/// Adds another registry's contents to this one.
+	/// </summary>
+	public void Merge(RewardsRegistry _other)
+	{
+		hardCoins += _other.hardCoins;
+		statues.AddRange(_other.statues);
+		consumables.AddRange(_other.consumables);
+		equipables.AddRange(_other.equipables);
+		foreach (KeyValuePair<string, int> resource in _other.resources)
+		{
+			AddResource((ResourceTypes)Enum.Parse(typeof(ResourceTypes), resource.Key), resource.Value);
+		}
+	}
 }

@@ -1,4 +1,6 @@
 using DeltaDNA;
+using GameSparks.Api.Requests;
+using GameSparks.Core;
 using HSMiniJSON;
 using System;
 using System.Collections.Generic;
@@ -120,6 +122,44 @@ public class ShopOffersManager : MonoBehaviour
         {
             DownloadSpecialOffer();
         }
+        DownloadEventOffers();
+    }
+
+    /// <summary>
+    /// The event offer that runs at the server time, if any.
+    /// </summary>
+    public OnlineOfferDefinition CurrentEventOffer
+    {
+        get
+        {
+            DateTime now = TimeManager.Instance.GetServerTime();
+            return m_totalOffers.Find(_offer => _offer.StartDateTime <= now && now < _offer.EndDateTime);
+        }
+    }
+
+    public bool ThereIsAnActiveEventOffer()
+    {
+        return CurrentEventOffer != null;
+    }
+
+    /// <summary>
+    /// Reads the event offers that the server defines; without an answer there are none.
+    /// </summary>
+    private void DownloadEventOffers()
+    {
+        LogEventRequest request = new LogEventRequest();
+        request.SetEventKey("GET_EVENT_OFFERS");
+        request.Send(_response =>
+        {
+            m_totalOffers.Clear();
+            if (!_response.HasErrors && _response.ScriptData != null && _response.ScriptData.GetGSDataList("offers") != null)
+            {
+                foreach (GSData offer in _response.ScriptData.GetGSDataList("offers"))
+                {
+                    m_totalOffers.Add(JsonUtility.FromJson<OnlineOfferDefinition>(offer.JSON));
+                }
+            }
+        });
     }
 
     public void DownloadAtributionGift(Action<bool> callback)
@@ -431,7 +471,7 @@ public class ShopOffersManager : MonoBehaviour
         return gameOfferProperties;
     }
 
-    RewardsRegistry CreateReward(ChestReward.ChestRewardInfo chestReward, string chestModelPath)
+    public RewardsRegistry CreateReward(ChestReward.ChestRewardInfo chestReward, string chestModelPath)
     {
         // Reward contents are scaled to the player's tweaked fighter metalevel.
         int fighterSize = GameFSM.gameData.GetFightersTweakedMetalevel();
