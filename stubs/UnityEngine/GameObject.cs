@@ -172,6 +172,21 @@ namespace UnityEngine
             all.Remove(this);
         }
 
+        /// <summary>A prefab asset from its data: outside the scene, its components (by type name, with their
+        /// serialized fields) not woken; Instantiate makes live copies.</summary>
+        internal static GameObject Prefab(string name, string json)
+        {
+            var prefab = new GameObject(name) { activeSelfValue = false };
+            foreach (var pair in Newtonsoft.Json.Linq.JObject.Parse(json))
+            {
+                Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(pair.Key)).First(t => t != null);
+                JsonUtility.FromJsonOverwrite(pair.Value.ToString(), prefab.GetComponent(type) ?? prefab.AddComponent(type));
+            }
+            prefab.activeSelfValue = true;
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) all.Remove(t.gameObject);
+            return prefab;
+        }
+
         /// <summary>Copies a hierarchy with its components; references inside the copied hierarchy point at the copies.</summary>
         internal static GameObject CloneHierarchy(GameObject original, Transform parent)
         {

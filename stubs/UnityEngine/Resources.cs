@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
 // 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
-// file of its serialized fields, a TextAsset any file; art that is not shipped is a blank asset.
+// file of its serialized fields, a TextAsset any file, a prefab a .prefab file (JSON: each component's
+// type name with its serialized fields); art that is not shipped is a blank asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +25,12 @@ namespace UnityEngine
             if (loaded.TryGetValue((path, type), out Object cached) && cached) return cached;
             string file = FindFile(path);
             Object asset = null;
-            if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                GameObject prefab = GameObject.Prefab(Path.GetFileName(path), File.ReadAllText(file));
+                asset = typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
+            }
+            else if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 ScriptableObject so = ScriptableObject.CreateInstance(type);
                 JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
@@ -43,6 +49,11 @@ namespace UnityEngine
             asset.name = Path.GetFileName(path);
             loaded[(path, type)] = asset;
             return asset;
+        }
+
+        public static ResourceRequest LoadAsync(string path)
+        {
+            return new ResourceRequest { asset = Load(path), isDone = true };
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
@@ -66,5 +77,10 @@ namespace UnityEngine
         }
 
         internal static void Reset() { loaded.Clear(); }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
     }
 }

@@ -1,0 +1,10 @@
+/// <summary>
+/// What a consumable does; a booster works for a while (its BoosterType says on what).
+/// </summary>
+public enum ConsumableType
+{
+    HEALING,
+    TRAINING,
+    XP,
+    BOOSTER,
+}
