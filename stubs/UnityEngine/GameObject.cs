@@ -173,17 +173,30 @@ namespace UnityEngine
         }
 
         /// <summary>A prefab asset from its data: outside the scene, its components (by type name, with their
-        /// serialized fields) not woken; Instantiate makes live copies.</summary>
+        /// serialized fields) and its "children" (by name, each a prefab's data) not woken; Instantiate makes
+        /// live copies.</summary>
         internal static GameObject Prefab(string name, string json)
         {
+            GameObject prefab = PrefabObject(name, Newtonsoft.Json.Linq.JObject.Parse(json));
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) all.Remove(t.gameObject);
+            return prefab;
+        }
+
+        static GameObject PrefabObject(string name, Newtonsoft.Json.Linq.JObject data)
+        {
             var prefab = new GameObject(name) { activeSelfValue = false };
-            foreach (var pair in Newtonsoft.Json.Linq.JObject.Parse(json))
+            foreach (var pair in data)
             {
+                if (pair.Key == "children")
+                {
+                    foreach (var child in (Newtonsoft.Json.Linq.JObject)pair.Value)
+                        PrefabObject(child.Key, (Newtonsoft.Json.Linq.JObject)child.Value).transform.SetParent(prefab.transform, false);
+                    continue;
+                }
                 Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(pair.Key)).First(t => t != null);
                 JsonUtility.FromJsonOverwrite(pair.Value.ToString(), prefab.GetComponent(type) ?? prefab.AddComponent(type));
             }
             prefab.activeSelfValue = true;
-            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) all.Remove(t.gameObject);
             return prefab;
         }
 
