@@ -160,6 +160,8 @@ public class GameFSM : MonoBehaviour
         gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
         gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
         gameObject.AddComponent<LiveEventManager>();
+        gameObject.AddComponent<SoundManager>();
+        gameObject.AddComponent<RecordVideoManager>();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
