@@ -12,6 +12,10 @@ public class Building : AbstractEntity
 
 	public BuildingData BuildingData { get; set; }
 
+	// The building's model, under which its parts are found, and the sound it plays when it unlocks.
+	public Transform meshTransform;
+	public AudioClip unlockBuildingSound;
+
 	private BonusData.Group bonusGroup = new BonusData.Group();
 	private Dictionary<SculptorStatue, BonusData> statueBonuses = new Dictionary<SculptorStatue, BonusData>();
 

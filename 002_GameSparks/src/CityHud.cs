@@ -18,6 +18,15 @@ public class CityHud : MonoBehaviour
 	public FENLAREXBuyHardWindow buyHardWindow;
 	public ErrorMessageManager errorMessageManager;
 
+	// The merchant's windows: the rewards of its chests, the VIP advert of its free chest, the season
+	// event's merchant and the event offers; and the resources bar, of which a window may show only
+	// some resources.
+	public MerchantRewardsWindow merchantRewardsWindow;
+	public FreeChestForVIPAdvertWindow freeChestForVIPAdvertWindow;
+	public SeasonEventMerchantWindow seasonEventMerchantWindow;
+	public GameObject resourcesHud;
+	public MerchantResourcesBarUpdate[] resourceBars;
+
 	private void Awake()
 	{
 		Instance = this;
@@ -44,5 +53,41 @@ public class CityHud : MonoBehaviour
 	public void OpenForgeWindow(Forge _forge)
 	{
 		forgeWindow.Open(_forge);
+	}
+
+	public void OpenMerchantsRewardsWindow(RewardsRegistry _rewardsRegistry, string _chestPath)
+	{
+		merchantRewardsWindow.Open(_rewardsRegistry, _chestPath);
+	}
+
+	/// <summary>
+	/// Shows only the given resources in the resources bar.
+	/// </summary>
+	public void EnableSpecificResources(params ResourceTypes[] _types)
+	{
+		foreach (MerchantResourcesBarUpdate bar in resourceBars)
+		{
+			bar.gameObject.SetActive(System.Array.IndexOf(_types, bar.type) >= 0);
+			bar.UpdateResourceValues();
+		}
+	}
+
+	public void RestoreResources()
+	{
+		foreach (MerchantResourcesBarUpdate bar in resourceBars)
+		{
+			bar.gameObject.SetActive(true);
+			bar.UpdateResourceValues();
+		}
+	}
+
+	public void DisableResourcesHud()
+	{
+		resourcesHud.SetActive(false);
+	}
+
+	public void ActivateResourcesHud()
+	{
+		resourcesHud.SetActive(true);
 	}
 }

@@ -12,6 +12,15 @@ public class EquipableItemData
 	public int forgeLevel;
 	public int xp;
 
+	public EquipableItemData()
+	{
+	}
+
+	public EquipableItemData(string _objPath)
+	{
+		objPath = _objPath;
+	}
+
 	public int GetForgeLevel()
 	{
 		return forgeLevel;

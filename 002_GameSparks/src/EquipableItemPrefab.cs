@@ -6,4 +6,9 @@ using UnityEngine;
 public class EquipableItemPrefab : ScriptableObject
 {
 	public EquipmentInfo equipmentInfo;
+
+	public Rarity GetRarity()
+	{
+		return equipmentInfo.rarity;
+	}
 }

@@ -15,6 +15,8 @@ public class EquipmentInfo
 	public bool isForgeWildCard;
 	public int minExpToWildCard;
 	public int percentageForWildCard;
+	// A 2D item is shown by its sprite rather than a model.
+	public bool is2D;
 	public FighterStatModifierSO.SerializableFighterStatModifier[] stats;
 
 	public FighterStatModifierSO.SerializableFighterStatModifier GetMainStat()

@@ -37,6 +37,7 @@ public class EventTracker
 	{
 		Gladiator,
 		ForgeWeapon,
+		SeasonMerchant,
 	}
 
 	// The city's spending.
@@ -51,5 +52,21 @@ public class EventTracker
 		{
 			RemoveResource(cost.type, cost.quantity, reason, source);
 		}
+	}
+
+	// The merchant: the free VIP chest opened, the season event's merchant opened and its chests.
+	public void VIPChestOpened()
+	{
+		Debug.Log("Event vipChestOpened");
+	}
+
+	public void EventSeasonMerchant()
+	{
+		Debug.Log("Event eventSeasonMerchant");
+	}
+
+	public void EventSeasonChest(string chestType)
+	{
+		Debug.Log(string.Format("Event eventSeasonChest: chest={0}", chestType));
 	}
 }

@@ -9,6 +9,12 @@ public class FENLAREXResourceIconPair : MonoBehaviour
 	public Image icon;
 	public Text quantityText;
 
+	public void Set(int _quantity, Sprite _sprite)
+	{
+		icon.sprite = _sprite;
+		quantityText.text = _quantity.ToString();
+	}
+
 	public void SetWithQuantityCheck(FENLAREXResourcesCollection _collection, Sprite _sprite)
 	{
 		icon.sprite = _sprite;

@@ -7,6 +7,16 @@ public class FighterManager : MonoBehaviour
 {
     public static FighterManager Instance { get; private set; }
 
+    // A gladiator's meta level counts its rank: each rank spans this many levels, and a player's
+    // gladiators reach this many ranks (levels 0 to GetMaxMetalevel()).
+    public const int LEVELS_PER_RANK = 10;
+    public const int MAX_RANKS_PLAYER = 5;
+
+    public static int GetMaxMetalevel()
+    {
+        return LEVELS_PER_RANK * MAX_RANKS_PLAYER - 1;
+    }
+
     public FighterTypeUnlockSO fighterTypeUnlockTable;
 
     private void Awake()

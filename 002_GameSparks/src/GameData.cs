@@ -169,6 +169,31 @@ public class GameData : OnlineResource
         return generalBonuses.Find(_bonus => _bonus.bonusReason == _reason && _bonus.bonusType == _type);
     }
 
+    // The merchant's free VIP chest: the server time it unlocks at (at once for a new player).
+    public DateTime freeVIPChestUnlockTime = DateTime.MinValue;
+
+    /// <summary>
+    /// True once the free VIP chest is unlocked; the seconds still to wait otherwise (else 0).
+    /// </summary>
+    public bool TimeLeftToFreeVIPChest(DateTime _now, out float _timeLeft)
+    {
+        _timeLeft = Math.Max(0f, (float)(freeVIPChestUnlockTime - _now).TotalSeconds);
+        return _now >= freeVIPChestUnlockTime;
+    }
+
+    public void SetTimeLeftToFreeVIPChest(DateTime _unlockTime)
+    {
+        freeVIPChestUnlockTime = _unlockTime;
+    }
+
+    /// <summary>
+    /// The gladiators' mean meta level, rounded down (0 without any).
+    /// </summary>
+    public int GetFightersAverageMetalevel()
+    {
+        return fighters.Count == 0 ? 0 : (int)fighters.ConvertAll(_fighter => _fighter.GetMetaLevel()).Average();
+    }
+
     // The cloud backup's part (OnlineResource): the last upload's id and the device that made it are
     // kept in the save; the modified flag belongs to the running game.
     public string uploadId = string.Empty;

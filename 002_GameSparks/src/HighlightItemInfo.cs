@@ -227,19 +227,19 @@ public class HighlightItemInfo : MonoBehaviour
         }
 
         this.itemThumbnail.gameObject.SetActive(false);
-        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.resourcesDefinition.GetResource(forgeResourceType).sprite;
+        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.GetResourceIcon(forgeResourceType).sprite;
     }
 
     public virtual void ForgeStoneTemplateConfiguration()
     {
         this.itemThumbnail.gameObject.SetActive(false);
-        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.resourcesDefinition.GetResource(ResourceTypes.FORGESTONE).sprite;
+        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.FORGESTONE).sprite;
     }
 
     public virtual void HardCoinsTemplateConfiguration()
     {
         this.itemThumbnail.gameObject.SetActive(false);
-        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.resourcesDefinition.GetResource(ResourceTypes.HARD_COIN).sprite;
+        this.itemSprite.overrideSprite = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.HARD_COIN).sprite;
     }
 }
 [System.Serializable]

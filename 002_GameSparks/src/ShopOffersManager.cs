@@ -1,6 +1,4 @@
 using DeltaDNA;
-using GameSparks.Api.Requests;
-using GameSparks.Core;
 using HSMiniJSON;
 using System;
 using System.Collections.Generic;
@@ -29,6 +27,7 @@ public class ShopOffersManager : MonoBehaviour
     private const string DUMB_STATUE_PATH = "Statues/Fighter_Statue_TH_Dumb";
     private const string HULKA_STATUE_PATH = "Statues/Fighter_Statue_TH_Female";
     private const string DUAL_MALE_STATUE_PATH = "Statues/Fighter_Statue_DW_Male";
+    private const string EVENT_OFFERS_COLLECTION = "eventOffers";
 
     #region Public Fields
 
@@ -143,22 +142,13 @@ public class ShopOffersManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the event offers that the server defines; without an answer there are none.
+    /// Reads the event offers of the server's collection; without an answer there are none.
     /// </summary>
     private void DownloadEventOffers()
     {
-        LogEventRequest request = new LogEventRequest();
-        request.SetEventKey("GET_EVENT_OFFERS");
-        request.Send(_response =>
+        FENLAREXOnlineManager.Instance.GetCollection(EVENT_OFFERS_COLLECTION, (_response, _offers) =>
         {
-            m_totalOffers.Clear();
-            if (!_response.HasErrors && _response.ScriptData != null && _response.ScriptData.GetGSDataList("offers") != null)
-            {
-                foreach (GSData offer in _response.ScriptData.GetGSDataList("offers"))
-                {
-                    m_totalOffers.Add(JsonUtility.FromJson<OnlineOfferDefinition>(offer.JSON));
-                }
-            }
+            m_totalOffers = _offers == null ? new List<OnlineOfferDefinition>() : _offers.ConvertAll(_offer => JsonUtility.FromJson<OnlineOfferDefinition>(_offer.JSON));
         });
     }
 
