@@ -1,0 +1,165 @@
+using System;
+using System.Linq;
+using GameSparks.Core;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The merchant as a player meets it in the city: its building and free VIP chest, the season event's
+/// merchant, the event offers and their reward rows; the start loads the event and the offers from
+/// the server stand-in's collections.
+/// </summary>
+public class MerchantTests : EngineTest
+{
+    const string Halloween = """
+        {"id":"halloween","m_liveMatchesType":"RANDOM","m_liveMatchesId":"halloween-matches","m_rouletteId":"halloween-carnival",
+         "m_titleKey":"HALLOWEEN_TITLE","m_descKey":"HALLOWEEN_DESC","m_imageUrl":"https://images.example/halloween.png","m_lifeAttempts":0,
+         "m_extraFixedRewardsAllMatches":[],"previewDate":PREVIEW,"startDate":START,"endDate":END}
+        """;
+
+    const string HalloweenMatches = """
+        {"id":"halloween-matches","m_randomCombatCollectionPath":"Seasons/Halloween/Combats","m_fighterSkinsPath":"Seasons/Halloween/Skins",
+         "m_startTablePath":"Seasons/Halloween/StartTable","m_dailyCombats":4,"m_hoursToResetDaylyCombats":12}
+        """;
+
+    const string Carnival = """
+        {"id":"halloween-carnival","m_spinCost":{"type":"HALLOWEEN_SPECIAL_TICKET","quantity":1},
+         "m_smallChestOpenCost":[{"type":"HALLOWEEN_REGULAR_KEY","quantity":3}],"m_smallChestResourcesToBuy":[{"type":"HALLOWEEN_REGULAR_KEY","quantity":1}],
+         "m_smallChestPath":"Seasons/Halloween/SmallChest","m_smallChestContent":{"hardCoinsContent":5,"guaranteeForgeStone":[{"quantityOrRolls":10}]},
+         "m_specialChestOpenCost":[{"type":"HALLOWEEN_SPECIAL_KEY","quantity":2}],"m_specialChestResourcesToBuy":[{"type":"HALLOWEEN_SPECIAL_KEY","quantity":2}],
+         "m_specialChestPath":"Seasons/Halloween/SpecialChest",
+         "m_specialChestContent":{"ramdomContent":[{"itemOrPath":"Seasons/Halloween/SpecialChestLoot","quantityOrRolls":2,"rarity":"NONE"}]},
+         "m_themeWeaponsPaths":["Seasons/Halloween/Weapons/Scythe","Seasons/Halloween/Weapons/PumpkinMace"],"m_windowItemsName":"HALLOWEEN_WEAPONS"}
+        """;
+
+    static long Ms(double hours)
+    {
+        return new DateTimeOffset(GSServer.Now.AddHours(hours)).ToUnixTimeMilliseconds();
+    }
+
+    /// <summary>
+    /// Serves the collections (a season event running for a day, and the event offers) and starts the
+    /// game until the city is reached.
+    /// </summary>
+    static CityHud Boot(string eventOffers = "")
+    {
+        OnlineSaveManager.lastTimeSaved = DateTime.UtcNow;
+        string halloween = Halloween.Replace("PREVIEW", Ms(-2).ToString()).Replace("START", Ms(-1).ToString()).Replace("END", Ms(24).ToString());
+        GSServer.On("DeviceAuthenticationRequest", _ => """{"userId":"p1"}""");
+        GSServer.On("GET_COLLECTION", request =>
+        {
+            string collection = request.GetString("collection");
+            string entries = collection == "liveEvents" ? halloween : collection == "liveMatches" ? HalloweenMatches
+                : collection == "carnivals" ? Carnival : eventOffers;
+            return "{\"scriptData\":{\"entries\":[" + entries + "]}}";
+        });
+        new GameObject("GameFSM").AddComponent<GameFSM>();
+        Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null && LiveEventManager.Instance.currentEvent != null, 300));
+        EngineLoop.Run(2);
+        return CityHud.Instance;
+    }
+
+    static void Click(Button button) { button.onClick.Invoke(); }
+
+    static int Owned(ResourceTypes type) { return FENLAREXResourcesManager.Instance.GetResource(type); }
+
+    /// <summary>
+    /// The season merchant as its prefab holds it: a small and a special chest, and a weapon template
+    /// that shows a thumbnail.
+    /// </summary>
+    static SeasonEventMerchantWindow SeasonMerchant(CityHud hud)
+    {
+        SeasonEventMerchantWindow window = hud.seasonEventMerchantWindow;
+        window.weaponTemplate.gameObject.AddComponent<Thumbnail>();
+        window.chests = new[] { SeasonChest(window, SeasonEventMerchantWindowChest.ChestType.REGULAR), SeasonChest(window, SeasonEventMerchantWindowChest.ChestType.SPECIAL) };
+        return window;
+    }
+
+    static SeasonEventMerchantWindowChest SeasonChest(SeasonEventMerchantWindow window, SeasonEventMerchantWindowChest.ChestType type)
+    {
+        var go = new GameObject(type.ToString());
+        go.SetActive(false);
+        go.transform.SetParent(window.transform, false);
+        SeasonEventMerchantWindowChest chest = go.AddComponent<SeasonEventMerchantWindowChest>();
+        chest.type = type;
+        go.SetActive(true);
+        return chest;
+    }
+
+    [Fact]
+    public void TheSeasonMerchantOpensASmallChestForEventKeysAndGivesItsReward()
+    {
+        CityHud hud = Boot();
+        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+        FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HALLOWEEN_REGULAR_KEY, 4);
+        int coins = Owned(ResourceTypes.HARD_COIN), stones = Owned(ResourceTypes.FORGESTONE);
+
+        window.Open();
+        EngineLoop.Run(2);
+        SeasonEventMerchantWindowChest small = window.chests[0];
+        Assert.Equal("4", small.userResources.quantityText.text);
+        Assert.Equal("SmallChest(Clone)", small.thumbnail.SnapshotName);
+
+        Click(small.openButton.button);
+        Assert.False(window.IsOpened);
+        Assert.Equal(1, Owned(ResourceTypes.HALLOWEEN_REGULAR_KEY));
+        RewardsRegistry reward = hud.merchantRewardsWindow.rewardsRegistry;
+        Assert.Equal((5, 10, "Seasons/Halloween/SmallChest"), (reward.hardCoins, reward.resources["FORGESTONE"], reward.chestModelPath));
+
+        Click(hud.merchantRewardsWindow.collectButton);
+        Assert.Equal((coins + 5, stones + 10), (Owned(ResourceTypes.HARD_COIN), Owned(ResourceTypes.FORGESTONE)));
+    }
+
+    [Fact]
+    public void WithTooFewKeysTheSeasonMerchantOffersToBuyThemWithHardCoins()
+    {
+        CityHud hud = Boot();
+        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+        FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HARD_COIN, 200 - Owned(ResourceTypes.HARD_COIN));
+        window.Open();
+        EngineLoop.Run(2);
+        SeasonEventMerchantWindowChest special = window.chests[1];
+
+        Click(special.openButton.button);
+        Assert.True(window.IsOpened);
+        Assert.Equal("SEASON_MERCHANT_CHEST_NOT_RESOURCES_ERROR_KEY", hud.errorMessageManager.messageText.text);
+        Assert.True(hud.errorMessageManager.messagePanel.activeSelf);
+
+        Click(special.buyButton);
+        Assert.False(window.IsOpened);
+        Assert.True(hud.buyHardWindow.IsOpened);
+        Assert.Equal(120, hud.buyHardWindow.hardButton.TotalHardCost);
+        Click(hud.buyHardWindow.hardButton.button);
+        Assert.Equal((2, 80), (Owned(ResourceTypes.HALLOWEEN_SPECIAL_KEY), Owned(ResourceTypes.HARD_COIN)));
+        Assert.True(window.IsOpened);
+
+        Click(special.openButton.button);
+        RewardsRegistry reward = hud.merchantRewardsWindow.rewardsRegistry;
+        Assert.Equal(0, Owned(ResourceTypes.HALLOWEEN_SPECIAL_KEY));
+        Assert.Equal(2, reward.equipables.Count + reward.resources.Values.Sum() / 2);
+    }
+
+    [Fact]
+    public void TheSeasonMerchantShowsItsThemedWeaponsAndItsCountdown()
+    {
+        CityHud hud = Boot();
+        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+
+        window.Open();
+        EngineLoop.Run(1);
+        Assert.Equal(new[] { "Scythe", "PumpkinMace" }, Weapons(window));
+        Assert.False(window.weaponTemplate.gameObject.activeSelf);
+        Assert.StartsWith("23h 59m", window.time.text);
+
+        window.Close();
+        EngineLoop.Run(1);
+        window.Open();
+        Assert.Equal(new[] { "Scythe", "PumpkinMace" }, Weapons(window));
+    }
+
+    static string[] Weapons(SeasonEventMerchantWindow window)
+    {
+        return window.GetComponentsInChildren<SeasonEventMerchantWindowWeapons>().Select(w => w.GetComponent<Thumbnail>().SnapshotName).ToArray();
+    }
+}
