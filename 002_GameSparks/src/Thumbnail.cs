@@ -44,7 +44,7 @@ public class Thumbnail : MonoBehaviour
 		}
 	}
 
-	public void TakeSnapshot(Texture2D _texture, int _scale)
+	public void TakeSnapshot(Texture2D _texture, float _scale)
 	{
 		DestroyThumbnail();
 		SnapshotName = _texture.name;
