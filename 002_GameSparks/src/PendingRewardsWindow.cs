@@ -24,7 +24,7 @@ public class PendingRewardsWindow : MonoBehaviour
 		collectButton.OnClickEvent += _source => Collect();
 	}
 
-	public void Collect()
+	public virtual void Collect()
 	{
 		FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HARD_COIN, rewardsRegistry.hardCoins);
 		rewardsRegistry.hardCoins = 0;
@@ -33,8 +33,15 @@ public class PendingRewardsWindow : MonoBehaviour
 			FENLAREXResourcesManager.Instance.TryAdd((ResourceTypes)Enum.Parse(typeof(ResourceTypes), gift.type), gift.quantity);
 		}
 		rewardsRegistry.gifts.Clear();
+		// A chest's stones go to the resources too; its items and consumables stay pending, to be
+		// placed where they belong.
+		foreach (System.Collections.Generic.KeyValuePair<string, int> resource in rewardsRegistry.resources)
+		{
+			FENLAREXResourcesManager.Instance.TryAdd((ResourceTypes)Enum.Parse(typeof(ResourceTypes), resource.Key), resource.Value);
+		}
+		rewardsRegistry.resources.Clear();
 		rewardsRegistry.statues.RemoveAll(ApplyStatue);
-		if (rewardsRegistry.statues.Count == 0)
+		if (rewardsRegistry.statues.Count + rewardsRegistry.equipables.Count + rewardsRegistry.consumables.Count == 0)
 		{
 			GameFSM.gameData.pendingRewards.Remove(rewardsRegistry);
 		}
