@@ -19,6 +19,10 @@ public class ChestReward
 		public List<ItemOrLootTable> guaranteeForgeStone = new List<ItemOrLootTable>();
 		public List<ItemOrLootTable> ramdomContent = new List<ItemOrLootTable>();
 		public List<ItemOrLootTable> fixedItems = new List<ItemOrLootTable>();
+		// Boosters, resources and customization wild cards, as the store's offers list them.
+		public List<ItemOrLootTable> guaranteeBoosters = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> guaranteeResources = new List<ItemOrLootTable>();
+		public List<ItemOrLootTable> guaranteeCustomizationWildCard = new List<ItemOrLootTable>();
 	}
 
 	/// <summary>
