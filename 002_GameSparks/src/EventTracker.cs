@@ -56,6 +56,11 @@ public class EventTracker
 	}
 
 	// The merchant: the free VIP chest opened, the season event's merchant opened and its chests.
+	public void UIInteraction(string action, string element, string elementType)
+	{
+		Debug.Log(string.Format("Event uiInteraction: action={0} element={1} type={2}", action, element, elementType));
+	}
+
 	public void VIPChestOpened()
 	{
 		Debug.Log("Event vipChestOpened");

@@ -324,6 +324,11 @@ public class GameFSM : MonoBehaviour
         skipInitializationUntil = Time.realtimeSinceStartup + _seconds;
     }
 
+    /// <summary>
+    /// The player is watching another player's city.
+    /// </summary>
+    public bool isSpectator { get { return VisitCityManager.instance.IsVisiting; } }
+
     public bool IsTutorialActive()
     {
         return tutorialActive;

@@ -1,7 +1,4 @@
-using DG.Tweening;
-using Reborn.IoC;
 using Reborn.TaskManaging;
-using Reborn.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
