@@ -31,6 +31,8 @@ public class CityHud : MonoBehaviour
 	public MerchantRewardsWindow merchantRewardsWindow;
 	public FreeChestForVIPAdvertWindow freeChestForVIPAdvertWindow;
 	public SeasonEventMerchantWindow seasonEventMerchantWindow;
+	public EventOffersWindow eventOffersWindow;
+	public EventOffersCityButton eventOffersCityButton;
 	public GameObject resourcesHud;
 	public MerchantResourcesBarUpdate[] resourceBars;
 
@@ -75,20 +77,12 @@ public class CityHud : MonoBehaviour
 	/// </summary>
 	public void EnableSpecificResources(params ResourceTypes[] _types)
 	{
-		foreach (MerchantResourcesBarUpdate bar in resourceBars)
-		{
-			bar.gameObject.SetActive(System.Array.IndexOf(_types, bar.type) >= 0);
-			bar.UpdateResourceValues();
-		}
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, _types);
 	}
 
 	public void RestoreResources()
 	{
-		foreach (MerchantResourcesBarUpdate bar in resourceBars)
-		{
-			bar.gameObject.SetActive(true);
-			bar.UpdateResourceValues();
-		}
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, null);
 	}
 
 	public void DisableResourcesHud()

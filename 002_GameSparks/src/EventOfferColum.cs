@@ -383,10 +383,10 @@ public class EventOfferColum : MonoBehaviour
     {
         // Only starts the purchase; rewards are granted in OnPurchaseFinish when the shop reports
         // success.
-        ShopManager.Instance.BuyProduct(inAppPurchaseId);
+        ShopManager.Instance.BuyProduct(inAppPurchaseId, null);
     }
 
-    public void OnPurchaseFinish(BravoShopItem _item, bool _isValid, string _receipt, string _signature, string _transactionId)
+    public void OnPurchaseFinish(BravoShopItem _item, bool _isValid, string _receipt, string _signature, string _transactionId, InAppValidator.ValidationResponses _response)
     {
         if (!_isValid)
         {

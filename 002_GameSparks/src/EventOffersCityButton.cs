@@ -42,18 +42,18 @@ public class EventOffersCityButton : MonoBehaviour
     {
         if(ShopOffersManager.Instance.ThereIsAnActiveEventOffer())
         {
-            SerializableSinglePlayerEvent related_event = null;
+            SerializableLiveEvent related_event = null;
 
             // A preview event takes precedence over an active one; only the first of each list is
             // considered.
-            if (SinglePlayerEventsManager.Instance.ThereIsAPreviewSinglePlayerEvent())
+            if (LiveEventManager.Instance.ThereIsAPreviewSinglePlayerEvent())
             {
-                related_event = SinglePlayerEventsManager.Instance.previewEvents[0];
+                related_event = LiveEventManager.Instance.previewEvents[0];
 
             }
-            else if (SinglePlayerEventsManager.Instance.ThereIsAnActiveSinglePlayerEvent())
+            else if (LiveEventManager.Instance.ThereIsAnActiveSinglePlayerEvent())
             {
-                related_event = SinglePlayerEventsManager.Instance.activeEvents[0];
+                related_event = LiveEventManager.Instance.activeEvents[0];
             }
 
             string fail_text = null;

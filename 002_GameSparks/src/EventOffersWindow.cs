@@ -15,7 +15,7 @@ public class EventOffersWindow : FENLAREXWindow
     public EventOfferColum normalColum;
     public EventOfferColum premiumColum;
 
-    protected SerializableSinglePlayerEvent currentSinglePlayerEvent;
+    protected SerializableLiveEvent currentSinglePlayerEvent;
     protected OnlineOfferDefinition currentEventOffer;
 
     // Update is called once per frame
@@ -60,11 +60,11 @@ public class EventOffersWindow : FENLAREXWindow
 
         if (!string.IsNullOrEmpty(_eventID))
         {
-            currentSinglePlayerEvent = SinglePlayerEventsManager.Instance.GetEventFromId(_eventID);
+            currentSinglePlayerEvent = LiveEventManager.Instance.GetEventFromId(_eventID);
 
             if (currentSinglePlayerEvent != null)
             {
-                ImageDownloader.Instance.GetImage(currentSinglePlayerEvent.imgUrl, ImageDonwloaded, true);
+                ImageDownloader.Instance.GetImage(currentSinglePlayerEvent.GetImgUrl(), ImageDonwloaded, true);
             }
         }
 

@@ -65,6 +65,22 @@ public class LiveEventManager : MonoBehaviour
         })));
     }
 
+    // The events as the event offers ask for them (the offer's banner is its event's).
+    public bool ThereIsAPreviewSinglePlayerEvent()
+    {
+        return previewEvents.Count > 0;
+    }
+
+    public bool ThereIsAnActiveSinglePlayerEvent()
+    {
+        return activeEvents.Count > 0;
+    }
+
+    public SerializableLiveEvent GetEventFromId(string _id)
+    {
+        return activeEvents.Find(_event => _event.GetId() == _id) ?? previewEvents.Find(_event => _event.GetId() == _id);
+    }
+
     public ResourceTypes GetResourceTypeForCarnivalResource(CarnivalResources _resource)
     {
         return currentEvent.GetResourceTypeForCarnivalResource(_resource);

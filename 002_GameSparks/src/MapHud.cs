@@ -9,6 +9,21 @@ public class MapHud : MonoBehaviour
 
 	public PendingRewardsWindow worldMapRewardsWindow;
 
+	// The map's HUD and its resources bar, of which a window may show only some resources.
+	public GameObject hud;
+	public GameObject resources;
+	public MerchantResourcesBarUpdate[] resourceBars;
+
+	public void EnableSpecificResources(params ResourceTypes[] _types)
+	{
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, _types);
+	}
+
+	public void RestoreResources()
+	{
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, null);
+	}
+
 	private void Awake()
 	{
 		Instance = this;

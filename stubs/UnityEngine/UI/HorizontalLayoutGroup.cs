@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.UI.HorizontalLayoutGroup and UnityEngine.RectOffset (Unity UI): the group
+// holds its padding; nothing is laid out.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public class RectOffset
+    {
+        public int left { get; set; }
+        public int right { get; set; }
+        public int top { get; set; }
+        public int bottom { get; set; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class HorizontalLayoutGroup : UIBehaviour
+    {
+        public RectOffset padding { get; set; } = new RectOffset();
+    }
+}
