@@ -162,4 +162,78 @@ public class MerchantTests : EngineTest
     {
         return window.GetComponentsInChildren<SeasonEventMerchantWindowWeapons>().Select(w => w.GetComponent<Thumbnail>().SnapshotName).ToArray();
     }
+
+    static Merchant TheMerchant()
+    {
+        return (Merchant)CityManager.Instance.GetBuilding("Merchant");
+    }
+
+    static bool Shown(Merchant merchant, string part)
+    {
+        return merchant.meshTransform.Find(part).gameObject.activeSelf;
+    }
+
+    [Fact]
+    public void TheMerchantShowsItsLockedLookUntilTheHeadquartersUnlocksItThenPlaysItsUnlock()
+    {
+        Boot();
+        Merchant merchant = TheMerchant();
+        Assert.True(Shown(merchant, "Scaffolding") && Shown(merchant, "Tordo"));
+        Assert.False(Shown(merchant, "Stall") || Shown(merchant, "Merchant"));
+        EngineLoop.Run(5);
+        Assert.Null(merchant.meshTransform.Find("Tordo").GetComponent<Animation>().playing);
+
+        GameFSM.gameData.buildings.Find(b => b.id == CityManager.HQ_ID).level = merchant.requiredHqLevel;
+        EngineLoop.Run(1);
+        Assert.False(Shown(merchant, "Scaffolding"));
+        Assert.True(Shown(merchant, "Stall") && Shown(merchant, "Merchant") && Shown(merchant, "Tordo"));
+        Assert.Equal("TordoOpen", merchant.meshTransform.Find("Tordo").GetComponent<Animation>().playing);
+        Assert.Same(merchant.unlockBuildingSound, SoundManager.Instance.GetComponentInChildren<AudioSource>().clip);
+    }
+
+    [Fact]
+    public void AVipPlayerOpensTheFreeChestGetsItsRewardAndWaitsItsCooldown()
+    {
+        CityHud hud = Boot();
+        GameFSM.gameData.UpdateSubscriptionExpirationDate(GSServer.Now.AddMonths(1));
+        ChestController chest = TheMerchant().GetComponentInChildren<ChestController>();
+        int coins = Owned(ResourceTypes.HARD_COIN);
+
+        chest.SendMessage("OnMouseUpAsButton");
+        Assert.True(chest.IsOpened);
+        EngineLoop.Run(30);
+        RewardsRegistry reward = hud.merchantRewardsWindow.rewardsRegistry;
+        Assert.True(hud.merchantRewardsWindow.gameObject.activeSelf);
+        Assert.Equal((20, 2, 1), (reward.hardCoins, reward.resources["FORGE_TRANSMUTATION_STONE_R2"], reward.equipables.Count));
+        Click(hud.merchantRewardsWindow.collectButton);
+        Assert.Equal(coins + 20, Owned(ResourceTypes.HARD_COIN));
+        Assert.Contains(reward, GameFSM.gameData.pendingRewards);
+        Assert.False(chest.IsOpened);
+
+        chest.SendMessage("OnMouseUpAsButton");
+        Assert.False(chest.IsOpened);
+        Assert.Equal("VIP_CHEST_TIME_OPEN_ERROR", hud.errorMessageManager.messageText.text);
+        GSServer.AdvanceClock(TimeSpan.FromSeconds(61));
+        EngineLoop.Run(40);
+        chest.SendMessage("OnMouseUpAsButton");
+        Assert.True(chest.IsOpened);
+    }
+
+    [Fact]
+    public void APlayerWithoutVipIsOfferedVipAndTheShopOpensInItsVipMode()
+    {
+        CityHud hud = Boot();
+        ChestController chest = TheMerchant().GetComponentInChildren<ChestController>();
+        EngineLoop.Run(1);
+        Assert.True(chest.IsMuted);
+
+        chest.SendMessage("OnMouseUpAsButton");
+        Assert.False(chest.IsOpened);
+        Assert.True(hud.freeChestForVIPAdvertWindow.IsOpened);
+        Click(hud.freeChestForVIPAdvertWindow.yesButton);
+        Assert.False(hud.freeChestForVIPAdvertWindow.IsOpened);
+        Assert.True(GladiatorShopWindows.Instance.subscriptionInfoWindow.gameObject.activeSelf);
+        Assert.False(GladiatorShopWindows.Instance.shopGrp.gameObject.activeSelf);
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
 }

@@ -99,7 +99,7 @@ public class ShopTests : EngineTest, IDisposable
     {
         Boot();
 
-        Assert.Equal(25, shop.ShopItems.Count);
+        Assert.Equal(28, shop.ShopItems.Count);
         foreach (BravoShopItem item in shop.ShopItems)
         {
             Product product = shop.GetShopInfoProductById(item.GetProductId(shop.GetStorePlatform()));
