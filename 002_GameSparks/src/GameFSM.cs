@@ -161,6 +161,7 @@ public class GameFSM : MonoBehaviour
         gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
         gameObject.AddComponent<LiveEventManager>();
         gameObject.AddComponent<SoundManager>();
+        gameObject.AddComponent<FENLAREXConsumableItemManager>();
         gameObject.AddComponent<RecordVideoManager>();
         InitializeShop();
         OnlineInitBoostrapRunning = true;

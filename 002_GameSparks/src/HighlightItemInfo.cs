@@ -67,7 +67,7 @@ public class HighlightItemInfo : MonoBehaviour
         // consulted; any other value overrides it.
         if (currentItemInfo.item.rarity == Rarity.NONE)
         {
-            rarity = FENLAREXConsumableItemManager.Instance.GetConsumablePrefab<ConsumableBoosterPrefab>(currentItemInfo.item.itemOrPath).consumableDef.rarity;
+            rarity = FENLAREXConsumableItemManager.Instance.GetConsumablePrefab<ConsumableItemPrefab>(currentItemInfo.item.itemOrPath).GetRarity();
         }
         else
         {

@@ -33,6 +33,23 @@ public class MerchantTests : EngineTest
          "m_themeWeaponsPaths":["Seasons/Halloween/Weapons/Scythe","Seasons/Halloween/Weapons/PumpkinMace"],"m_windowItemsName":"HALLOWEEN_WEAPONS"}
         """;
 
+    const string EventOffer = """
+        {"id":"halloween-offer","startDate":START,"endDate":END,
+         "cheapOffer":{"inAppId":"com.game.eventoffercheap","featuredRewards":{"hardCoinsContent":50},
+           "highlightRewards":{"guaranteeConsumables":[{"itemOrPath":"Consumables/HealingPotion","quantityOrRolls":2,"rarity":"NONE"}]},
+           "randomRewards":{"hardCoinsContent":30,"guaranteeEquipable":[{"itemOrPath":"Merchant/VIPChestLoot","quantityOrRolls":3,"rarity":"R2"}]}},
+         "normalOffer":{"inAppId":"com.game.eventoffernormal","featuredRewards":{"guaranteeConsumables":[{"itemOrPath":"Consumables/XpBooster","quantityOrRolls":1,"rarity":"NONE"}]}},
+         "premiumOffer":{"inAppId":"com.game.eventofferpremium","featuredRewards":{"guaranteeStatues":[{"itemOrPath":"Statues/Gold","quantityOrRolls":1,"rarity":"R5"}]},
+           "highlightRewards":{"guaranteeTransmutable":[{"quantityOrRolls":5,"rarity":"R4"}],"guaranteeForgeStone":[{"quantityOrRolls":40}]}}}
+        """;
+
+    public MerchantTests()
+    {
+        // Unity IAP keeps its store for the whole process; each test starts a new game.
+        foreach (string field in new[] { "unityStoreController", "unityStoreExtensionProvider" })
+            typeof(ShopManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
     static long Ms(double hours)
     {
         return new DateTimeOffset(GSServer.Now.AddHours(hours)).ToUnixTimeMilliseconds();
@@ -235,5 +252,109 @@ public class MerchantTests : EngineTest
         Assert.True(GladiatorShopWindows.Instance.subscriptionInfoWindow.gameObject.activeSelf);
         Assert.False(GladiatorShopWindows.Instance.shopGrp.gameObject.activeSelf);
         Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
+
+    static string OfferRunning(double hours)
+    {
+        return EventOffer.Replace("START", Ms(-1).ToString()).Replace("END", Ms(hours).ToString());
+    }
+
+    /// <summary>
+    /// The offer window's columns as their prefab holds them: a centring layout for the highlighted
+    /// rows, and the featured row's rarity stars.
+    /// </summary>
+    static EventOffersWindow OfferWindow(CityHud hud)
+    {
+        EventOffersWindow window = hud.eventOffersWindow;
+        foreach (EventOfferColum column in new[] { window.cheapColum, window.normalColum, window.premiumColum })
+        {
+            column.highlightContent.gameObject.AddComponent<HorizontalLayoutGroup>();
+            column.featuredTemplate.rarityStars = Enumerable.Range(0, 6).Select(_ => new GameObject("star").AddComponent<Image>()).ToArray();
+        }
+        return window;
+    }
+
+    static T[] Rows<T>(Transform content) where T : Component
+    {
+        return content.GetComponentsInChildren<T>();
+    }
+
+    [Fact]
+    public void TheEventOfferButtonCountsDownAndOpensTheOfferWindowWithItsThreeTiers()
+    {
+        CityHud hud = Boot(OfferRunning(47.5));
+        EventOffersWindow window = OfferWindow(hud);
+        EventOffersCityButton button = hud.eventOffersCityButton;
+        Assert.True(button.gameObject.activeSelf);
+        EngineLoop.Run(1);
+        Assert.Equal("1d 23h", button.currentTimer.text);
+
+        Click(button.button);
+        Assert.True(window.IsOpened);
+        EngineLoop.Run(1);
+        Assert.StartsWith("1d 23h 29m", window.TimeText.text);
+        Assert.False(window.eventBackground.gameObject.activeSelf);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { window.cheapColum, window.normalColum, window.premiumColum }.Select(c => Rows<FeaturedItemInfo>(c.featuredContent).Length));
+        Assert.False(window.normalColum.highlightSection.activeSelf);
+        Assert.Equal(2, Rows<HighlightItemInfo>(window.premiumColum.highlightContent).Length);
+
+        GSServer.AdvanceClock(TimeSpan.FromHours(48));
+        EngineLoop.Run(1);
+        Assert.Null(ShopOffersManager.Instance.CurrentEventOffer);
+    }
+
+    [Fact]
+    public void WithoutARunningOfferTheEventOfferButtonHides()
+    {
+        CityHud hud = Boot(OfferRunning(-0.5));
+        Assert.False(hud.eventOffersCityButton.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ATiersBuyGoesToTheStoreWhichAnswersUnpaidAndNothingIsGiven()
+    {
+        CityHud hud = Boot(OfferRunning(47.5));
+        EventOffersWindow window = OfferWindow(hud);
+        Click(hud.eventOffersCityButton.button);
+        int coins = Owned(ResourceTypes.HARD_COIN);
+        RewardsRegistry shown = hud.merchantRewardsWindow.rewardsRegistry;
+
+        Click(window.cheapColum.buyButton);
+        Assert.True(ShopManager.Instance.PendingTransactions);
+        Assert.True(EngineLoop.RunUntil(() => !ShopManager.Instance.PendingTransactions, 5));
+
+        UnityEngine.Purchasing.UnityPurchasing.MarkPaid("com.game.eventofferpremium");
+        Click(window.premiumColum.buyButton);
+        EngineLoop.Run(30);
+        Assert.True(window.IsOpened);
+        Assert.Same(shown, hud.merchantRewardsWindow.rewardsRegistry);
+        Assert.Equal(coins, Owned(ResourceTypes.HARD_COIN));
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
+
+    [Fact]
+    public void TheRewardRowsShowTheFeaturedHighlightedAndRandomRewards()
+    {
+        CityHud hud = Boot(OfferRunning(47.5));
+        EventOffersWindow window = OfferWindow(hud);
+        Click(hud.eventOffersCityButton.button);
+        EngineLoop.Run(2);
+        Sprite coinIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.HARD_COIN).sprite;
+
+        FeaturedItemInfo coins = Rows<FeaturedItemInfo>(window.cheapColum.featuredContent).Single();
+        Assert.Equal(("x50", coinIcon), (coins.quantityText.text, coins.itemSprite.overrideSprite));
+        HighlightItemInfo potion = Rows<HighlightItemInfo>(window.cheapColum.highlightContent).Single();
+        Assert.Equal("x2", potion.quantityText.text);
+        Assert.Equal(FENLAREXEquipableItemManager.Instance.GetColorForRarity(Rarity.R2), potion.rarityImage.color);
+        Assert.Equal("Consumables/HealingPotion_Inventory", potion.itemThumbnail.SnapshotName);
+        RandomItemInfo[] random = Rows<RandomItemInfo>(window.cheapColum.RandomContent);
+        Assert.Equal(new[] { ("x30", "_HARD_COINS"), ("x3", "_ITEMS") }, random.Select(r => (r.quantityText.text, r.itemText.text)));
+        Assert.Equal(FENLAREXEquipableItemManager.Instance.GetColorForRarity(Rarity.R2), random[1].typeSprite.color);
+
+        FeaturedItemInfo booster = Rows<FeaturedItemInfo>(window.normalColum.featuredContent).Single();
+        Assert.Equal(("24h", "50", 4), (booster.consumableTimeText.text, booster.consumableAmountText.text, booster.rarityStars.Count(star => star.color == booster.starColor)));
+        FeaturedItemInfo statue = Rows<FeaturedItemInfo>(window.premiumColum.featuredContent).Single();
+        Assert.Equal(("GOLD", FENLAREXEquipableItemManager.Instance.GetColorForRarity(Rarity.R5)), (statue.itemThumbnail.SnapshotName, statue.rarityImage.color));
+        Assert.Equal(new[] { "x5", "x40" }, Rows<HighlightItemInfo>(window.premiumColum.highlightContent).Select(r => r.quantityText.text));
     }
 }
