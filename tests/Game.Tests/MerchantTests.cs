@@ -357,4 +357,34 @@ public class MerchantTests : EngineTest
         Assert.Equal(("GOLD", FENLAREXEquipableItemManager.Instance.GetColorForRarity(Rarity.R5)), (statue.itemThumbnail.SnapshotName, statue.rarityImage.color));
         Assert.Equal(new[] { "x5", "x40" }, Rows<HighlightItemInfo>(window.premiumColum.highlightContent).Select(r => r.quantityText.text));
     }
+
+    const string FullChest = """
+        {"hardCoinsContent":10,"guaranteeStatues":[{"itemOrPath":"Statues/Gold","quantityOrRolls":1,"rarity":"R5"}],
+         "guaranteeConsumables":[{"itemOrPath":"Consumables/HealingPotion","quantityOrRolls":2}],
+         "guaranteeTransmutable":[{"quantityOrRolls":4,"rarity":"R3"}],"guaranteeForgeStone":[{"quantityOrRolls":7}],
+         "fixedItems":[{"itemOrPath":"City/Items/Sword","quantityOrRolls":2,"rarity":"R2"}],
+         "guaranteeEquipable":[{"itemOrPath":"Merchant/VIPChestLoot","quantityOrRolls":1,"rarity":"R2"}],
+         "ramdomContent":[{"itemOrPath":"Seasons/Halloween/SpecialChestLoot","quantityOrRolls":3}]}
+        """;
+
+    [Fact]
+    public void AChestGivesEveryContentAtThePlayersLevelOrOnTheLootCurveAndRollsItsTables()
+    {
+        Boot();
+        ChestReward.ChestRewardInfo chest = JsonUtility.FromJson<ChestReward.ChestRewardInfo>(FullChest);
+
+        // The store's chests: items at the level, each table entry given once while one is left.
+        RewardsRegistry reward = ShopManager.Instance.rewardGenerator.GenerateReward(chest, 12, "Chest");
+        Assert.Equal((10, "Statues/Gold", "Consumables/HealingPotion", 7), (reward.hardCoins, reward.statues.Single().itemOrPath, reward.consumables.Single().itemOrPath, reward.resources["FORGESTONE"]));
+        Assert.Equal(4 + 2, reward.resources["FORGE_TRANSMUTATION_STONE_R3"]);
+        Assert.Equal(new[] { "City/Items/Sword", "City/Items/Sword" }, reward.equipables.Take(2).Select(i => i.path));
+        Assert.Contains(reward.equipables[2].path, new[] { "City/Items/Sword", "City/Items/Dagger" });
+        Assert.Equal(new[] { "Seasons/Halloween/Weapons/PumpkinMace", "Seasons/Halloween/Weapons/Scythe" }, reward.equipables.Skip(3).Select(i => i.path).OrderBy(p => p));
+        Assert.All(reward.equipables, i => Assert.Equal(12, i.level));
+
+        // The merchant's chests spread the items over the loot curve, 4 levels below to 4 above.
+        RewardsRegistry curve = CityHud.Instance.seasonEventMerchantWindow.rewardGenerator.GenerateReward(chest, 12, "Chest", true, true);
+        Assert.All(curve.equipables, i => Assert.InRange(i.level, 8, 16));
+        Assert.Contains(curve.equipables, i => i.level != 12);
+    }
 }
