@@ -35,7 +35,7 @@ public class LiveEventTests : EngineTest
          "previewDate":PREVIEW,"startDate":START,"endDate":END}
         """;
 
-    const string HalloweenMatches = """
+    internal const string HalloweenMatches = """
         {"id":"halloween-matches","m_randomCombatCollectionPath":"Seasons/Halloween/Combats","m_fighterSkinsPath":"Seasons/Halloween/Skins",
          "m_startTablePath":"Seasons/Halloween/StartTable","m_dailyCombats":4,"m_hoursToResetDaylyCombats":12}
         """;

@@ -10,17 +10,12 @@ using Xunit;
 /// merchant, the event offers and their reward rows; the start loads the event and the offers from
 /// the server stand-in's collections.
 /// </summary>
-public class MerchantTests : EngineTest
+public class MerchantTests : EngineTest, IDisposable
 {
     const string Halloween = """
         {"id":"halloween","m_liveMatchesType":"RANDOM","m_liveMatchesId":"halloween-matches","m_rouletteId":"halloween-carnival",
          "m_titleKey":"HALLOWEEN_TITLE","m_descKey":"HALLOWEEN_DESC","m_imageUrl":"https://images.example/halloween.png","m_lifeAttempts":0,
          "m_extraFixedRewardsAllMatches":[],"previewDate":PREVIEW,"startDate":START,"endDate":END}
-        """;
-
-    const string HalloweenMatches = """
-        {"id":"halloween-matches","m_randomCombatCollectionPath":"Seasons/Halloween/Combats","m_fighterSkinsPath":"Seasons/Halloween/Skins",
-         "m_startTablePath":"Seasons/Halloween/StartTable","m_dailyCombats":4,"m_hoursToResetDaylyCombats":12}
         """;
 
     const string Carnival = """
@@ -50,6 +45,15 @@ public class MerchantTests : EngineTest
             typeof(ShopManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
+    /// <summary>
+    /// A cloud backup that the game set going is let finish: its state is static, as in the game.
+    /// </summary>
+    void IDisposable.Dispose()
+    {
+        EngineLoop.RunUntil(() => !OnlineSaveManager.IsUploading, 300);
+        Dispose();
+    }
+
     static long Ms(double hours)
     {
         return new DateTimeOffset(GSServer.Now.AddHours(hours)).ToUnixTimeMilliseconds();
@@ -67,7 +71,7 @@ public class MerchantTests : EngineTest
         GSServer.On("GET_COLLECTION", request =>
         {
             string collection = request.GetString("collection");
-            string entries = collection == "liveEvents" ? halloween : collection == "liveMatches" ? HalloweenMatches
+            string entries = collection == "liveEvents" ? halloween : collection == "liveMatches" ? LiveEventTests.HalloweenMatches
                 : collection == "carnivals" ? Carnival : eventOffers;
             return "{\"scriptData\":{\"entries\":[" + entries + "]}}";
         });
