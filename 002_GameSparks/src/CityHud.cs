@@ -18,12 +18,15 @@ public class CityHud : MonoBehaviour
 	public FENLAREXBuyHardWindow buyHardWindow;
 	public ErrorMessageManager errorMessageManager;
 	// The store's buttons: the shop, VIP and hard coins buttons open the shop on their page, in the
-	// store that the remote settings pick; the offer buttons open their offer.
+	// store that the remote settings pick; the offer buttons (the second is the special offer's, as
+	// the HUD's prefab sets it) show the offers loaded at the start and open them.
 	public RebornButton shopButton;
 	public RebornButton vipButton;
 	public RebornButton gemsButton;
 	public GameOffersButton starterPackButton;
 	public GameOffersButton specialOfferButton;
+	// The question asked before leaving the game (the back key).
+	public YesNoWindow yesNoWindow;
 
 	// The merchant's windows: the rewards of its chests, the VIP advert of its free chest, the season
 	// event's merchant and the event offers; and the resources bar, of which a window may show only
@@ -43,6 +46,9 @@ public class CityHud : MonoBehaviour
 		shopButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.REGULAR, "CityHud");
 		vipButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.VIP, "CityHud");
 		gemsButton.OnClickEvent += _source => ShopManager.Instance.OpenShopWindows(ShopOpenModes.GEMS, "CityHud");
+		JsonUtility.FromJsonOverwrite("{\"typeOfOffer\":\"SpecialOffer\"}", specialOfferButton);
+		starterPackButton.Initialize();
+		specialOfferButton.Initialize();
 	}
 
 	private void OnDestroy()

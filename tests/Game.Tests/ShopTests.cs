@@ -148,6 +148,25 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
+    public void InTheCityACoinPackWaitsAsAPaidGiftUnlessAFighterIsBeingPresented()
+    {
+        Boot();
+
+        GrantBehindTheCheck("hardCoinPack2");
+        RewardsRegistry gift = Assert.Single(GameFSM.gameData.pendingRewards);
+        Assert.True(gift.isPayment && gift.sendAnalitycs);
+        Assert.Equal(0, HardCoins());
+        CityHud.Instance.pendingGiftRewardsWindow.Collect();
+        Assert.Equal(2500, HardCoins());
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+
+        CityHud.Instance.gladiatorPresentationWindow.Open();
+        GrantBehindTheCheck("hardCoinPack2");
+        Assert.Equal(5000, HardCoins());
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
+
+    [Fact]
     public void ASpecialOfferGivesTheTierBoughtBehindTheCheck()
     {
         SetServerTime(DayOfWeek.Friday, 10);
@@ -222,13 +241,13 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void TheShopOpensTheStoreThatTheRemoteSettingsPickSwitchesTabsAndCloses()
+    public void TheCityButtonsOpenTheStoreThatTheRemoteSettingsPickWhichSwitchesTabsAndCloses()
     {
         Boot();
         GladiatorShopWindows old = GladiatorShopWindows.Instance;
-        shop.OpenShopWindows(ShopOpenModes.REGULAR, "test");
+        CityHud.Instance.shopButton.onClick.Invoke();
         Assert.True(old.gameObject.activeSelf && old.shopGrp.gameObject.activeSelf);
-        shop.OpenShopWindows(ShopOpenModes.VIP, "test");
+        CityHud.Instance.vipButton.onClick.Invoke();
         Assert.True(old.subscriptionInfoWindow.gameObject.activeSelf);
         Assert.False(old.shopGrp.gameObject.activeSelf);
         old.closeBtn.onClick.Invoke();
@@ -236,7 +255,7 @@ public class ShopTests : EngineTest, IDisposable
 
         RemoteSettings.Deliver(new Dictionary<string, object> { { "NewShopOption", true } });
         EngineLoop.Run();
-        shop.OpenShopWindows(ShopOpenModes.GEMS, "test");
+        CityHud.Instance.gemsButton.onClick.Invoke();
         GladiatorOffersShopWindows tabbed = GladiatorOffersShopWindows.Instance;
         Assert.False(old.gameObject.activeSelf);
         Assert.True(tabbed.GetComponentInChildren<HardCoinsContent>(true).gameObject.activeSelf);
@@ -292,9 +311,8 @@ public class ShopTests : EngineTest, IDisposable
         Assert.True(EngineLoop.RunUntil(() => GameFSM.gameData.isSpecialOfferSet, 10));
         CityHud hud = CityHud.Instance;
         GameOffersButton button = hud.specialOfferButton;
-        typeof(GameOffersButton).GetField("typeOfOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(button, GameOffersButton.TypeOfOffer.SpecialOffer);
-        button.Initialize();
         EngineLoop.Run();
+        Assert.False(hud.starterPackButton.gameObject.activeSelf);
         Assert.Equal("2d 13h", button.transform.Find("timer").GetComponent<UnityEngine.UI.Text>().text);
 
         button.GetComponentInChildren<RebornButton>().onClick.Invoke();
