@@ -53,7 +53,7 @@ public class EventOffersWindow : FENLAREXWindow
 
         currentEventOffer = ShopOffersManager.Instance.CurrentEventOffer;
 
-        base.Open();
+        ((FENLAREXWindow)this).Open();
         // The background stays hidden until the downloaded image arrives, so no stale sprite from
         // a previous event is shown.
         eventBackground.gameObject.SetActive(false);

@@ -295,12 +295,15 @@ public class MerchantTests : EngineTest, IDisposable
 
         Click(button.button);
         Assert.True(window.IsOpened);
+        Assert.False(hud.resourcesHud.activeSelf);
         EngineLoop.Run(1);
         Assert.StartsWith("1d 23h 29m", window.TimeText.text);
         Assert.False(window.eventBackground.gameObject.activeSelf);
         Assert.Equal(new[] { 1, 1, 1 }, new[] { window.cheapColum, window.normalColum, window.premiumColum }.Select(c => Rows<FeaturedItemInfo>(c.featuredContent).Length));
         Assert.False(window.normalColum.highlightSection.activeSelf);
         Assert.Equal(2, Rows<HighlightItemInfo>(window.premiumColum.highlightContent).Length);
+        window.Close();
+        Assert.True(hud.resourcesHud.activeSelf);
 
         GSServer.AdvanceClock(TimeSpan.FromHours(48));
         EngineLoop.Run(1);
