@@ -340,6 +340,22 @@ public class MerchantTests : EngineTest, IDisposable
     }
 
     [Fact]
+    public void ATierBoughtBehindTheCheckGivesItsThreeRewardGroupsInOneRewardWindow()
+    {
+        CityHud hud = Boot(OfferRunning(47.5));
+        EventOffersWindow window = OfferWindow(hud);
+        Click(hud.eventOffersCityButton.button);
+        BravoShopItem premium = ShopManager.Instance.ShopItems.Find(i => i.inGameItemName == "eventOffer_premium");
+
+        window.cheapColum.OnPurchaseFinish(premium, true, "", "", "T1", InAppValidator.ValidationResponses.Success);
+        Assert.True(window.IsOpened);
+        window.premiumColum.OnPurchaseFinish(premium, true, "", "", "T1", InAppValidator.ValidationResponses.Success);
+        Assert.False(window.IsOpened);
+        RewardsRegistry reward = hud.merchantRewardsWindow.rewardsRegistry;
+        Assert.Equal(("Statues/Gold", 5, 40), (reward.statues.Single().itemOrPath, reward.resources["FORGE_TRANSMUTATION_STONE_R4"], reward.resources["FORGESTONE"]));
+    }
+
+    [Fact]
     public void TheRewardRowsShowTheFeaturedHighlightedAndRandomRewards()
     {
         CityHud hud = Boot(OfferRunning(47.5));
