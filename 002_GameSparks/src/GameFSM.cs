@@ -157,13 +157,13 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<FENLAREXOnlineManager>();
         gameObject.AddComponent<OnlineSaveManager>().Initialize();
         gameObject.AddComponent<ClanChestChallengeController>();
-        gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
-        gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
-        gameObject.AddComponent<LiveEventManager>();
         gameObject.AddComponent<SoundManager>();
         gameObject.AddComponent<FENLAREXConsumableItemManager>();
         gameObject.AddComponent<RecordVideoManager>();
         InitializeShop();
+        gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
+        gameVarsDownloader.fileBundles = new FileBundle[] { new FileBundle { fileName = "GameVars", defaultFile = Resources.Load<TextAsset>("GameVars") } };
+        gameObject.AddComponent<LiveEventManager>();
         OnlineInitBoostrapRunning = true;
         bool online = false;
         bool loginAnswered = false;
