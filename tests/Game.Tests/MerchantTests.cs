@@ -34,7 +34,7 @@ public class MerchantTests : EngineTest, IDisposable
            "highlightRewards":{"guaranteeConsumables":[{"itemOrPath":"Consumables/HealingPotion","quantityOrRolls":2,"rarity":"NONE"}]},
            "randomRewards":{"hardCoinsContent":30,"guaranteeEquipable":[{"itemOrPath":"Merchant/VIPChestLoot","quantityOrRolls":3,"rarity":"R2"}]}},
          "normalOffer":{"inAppId":"com.game.eventoffernormal","featuredRewards":{"guaranteeConsumables":[{"itemOrPath":"Consumables/XpBooster","quantityOrRolls":1,"rarity":"NONE"}]}},
-         "premiumOffer":{"inAppId":"com.game.eventofferpremium","featuredRewards":{"guaranteeStatues":[{"itemOrPath":"Statues/Gold","quantityOrRolls":1,"rarity":"R5"}]},
+         "premiumOffer":{"inAppId":"com.game.eventofferpremium","featuredRewards":{"guaranteeStatues":[{"itemOrPath":"Statues/Inventory/Gold","quantityOrRolls":1,"rarity":"R5"}]},
            "highlightRewards":{"guaranteeTransmutable":[{"quantityOrRolls":5,"rarity":"R4"}],"guaranteeForgeStone":[{"quantityOrRolls":40}]}}}
         """;
 
@@ -352,7 +352,7 @@ public class MerchantTests : EngineTest, IDisposable
         window.premiumColum.OnPurchaseFinish(premium, true, "", "", "T1", InAppValidator.ValidationResponses.Success);
         Assert.False(window.IsOpened);
         RewardsRegistry reward = hud.merchantRewardsWindow.rewardsRegistry;
-        Assert.Equal(("Statues/Gold", 5, 40), (reward.statues.Single().itemOrPath, reward.resources["FORGE_TRANSMUTATION_STONE_R4"], reward.resources["FORGESTONE"]));
+        Assert.Equal(("Statues/Inventory/Gold", 5, 40), (reward.statues.Single().itemOrPath, reward.resources["FORGE_TRANSMUTATION_STONE_R4"], reward.resources["FORGESTONE"]));
     }
 
     [Fact]
@@ -382,7 +382,7 @@ public class MerchantTests : EngineTest, IDisposable
     }
 
     const string FullChest = """
-        {"hardCoinsContent":10,"guaranteeStatues":[{"itemOrPath":"Statues/Gold","quantityOrRolls":1,"rarity":"R5"}],
+        {"hardCoinsContent":10,"guaranteeStatues":[{"itemOrPath":"Statues/Inventory/Gold","quantityOrRolls":1,"rarity":"R5"}],
          "guaranteeConsumables":[{"itemOrPath":"Consumables/HealingPotion","quantityOrRolls":2}],
          "guaranteeTransmutable":[{"quantityOrRolls":4,"rarity":"R3"}],"guaranteeForgeStone":[{"quantityOrRolls":7}],
          "fixedItems":[{"itemOrPath":"City/Items/Sword","quantityOrRolls":2,"rarity":"R2"}],
@@ -398,7 +398,7 @@ public class MerchantTests : EngineTest, IDisposable
 
         // The store's chests: items at the level, each table entry given once while one is left.
         RewardsRegistry reward = ShopManager.Instance.rewardGenerator.GenerateReward(chest, 12, "Chest");
-        Assert.Equal((10, "Statues/Gold", "Consumables/HealingPotion", 7), (reward.hardCoins, reward.statues.Single().itemOrPath, reward.consumables.Single().itemOrPath, reward.resources["FORGESTONE"]));
+        Assert.Equal((10, "Statues/Inventory/Gold", "Consumables/HealingPotion", 7), (reward.hardCoins, reward.statues.Single().itemOrPath, reward.consumables.Single().itemOrPath, reward.resources["FORGESTONE"]));
         Assert.Equal(4 + 2, reward.resources["FORGE_TRANSMUTATION_STONE_R3"]);
         Assert.Equal(new[] { "City/Items/Sword", "City/Items/Sword" }, reward.equipables.Take(2).Select(i => i.path));
         Assert.Contains(reward.equipables[2].path, new[] { "City/Items/Sword", "City/Items/Dagger" });
