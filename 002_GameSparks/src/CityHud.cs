@@ -28,6 +28,17 @@ public class CityHud : MonoBehaviour
 	// The question asked before leaving the game (the back key).
 	public YesNoWindow yesNoWindow;
 
+	// The merchant's windows: the rewards of its chests, the VIP advert of its free chest, the season
+	// event's merchant and the event offers; and the resources bar, of which a window may show only
+	// some resources.
+	public MerchantRewardsWindow merchantRewardsWindow;
+	public FreeChestForVIPAdvertWindow freeChestForVIPAdvertWindow;
+	public SeasonEventMerchantWindow seasonEventMerchantWindow;
+	public EventOffersWindow eventOffersWindow;
+	public EventOffersCityButton eventOffersCityButton;
+	public GameObject resourcesHud;
+	public MerchantResourcesBarUpdate[] resourceBars;
+
 	private void Awake()
 	{
 		Instance = this;
@@ -60,6 +71,50 @@ public class CityHud : MonoBehaviour
 	public void OpenForgeWindow(Forge _forge)
 	{
 		forgeWindow.Open(_forge);
+	}
+
+	public void OpenMerchantsRewardsWindow(RewardsRegistry _rewardsRegistry, string _chestPath)
+	{
+		merchantRewardsWindow.Open(_rewardsRegistry, _chestPath);
+	}
+
+	/// <summary>
+	/// Shows only the given resources in the resources bar.
+	/// </summary>
+	public void EnableSpecificResources(params ResourceTypes[] _types)
+	{
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, _types);
+	}
+
+	public void RestoreResources()
+	{
+		MerchantResourcesBarUpdate.ShowOnly(resourceBars, null);
+	}
+
+	public void DisableResourcesHud()
+	{
+		resourcesHud.SetActive(false);
+	}
+
+	public void ActivateResourcesHud()
+	{
+		resourcesHud.SetActive(true);
+	}
+
+	// The live event screen (issue 13): its modules show the current event, and a season event (random
+	// daily combats) its combat frame.
+	public SinglePlayerEventTitleModule liveEventTitle;
+	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
+	public SinglePlayerEventLivesModule liveEventLives;
+	public SinglePlayerEventRewardsScrollModule liveEventRewards;
+
+	public void OpenLiveEventScreen()
+	{
+		SerializableLiveEvent liveEvent = LiveEventManager.Instance.currentEvent;
+		liveEventTitle.Initialize(liveEvent);
+		liveEventXp.Initialize(liveEvent);
+		liveEventLives.Initialize(liveEvent);
+		liveEventRewards.Initialize(liveEvent);
 	}
 
 	// The statues, the inbox, the social links and the gifts: their windows, and the HUD's buttons that

@@ -15,7 +15,7 @@ public class EventOffersWindow : FENLAREXWindow
     public EventOfferColum normalColum;
     public EventOfferColum premiumColum;
 
-    protected SerializableSinglePlayerEvent currentSinglePlayerEvent;
+    protected SerializableLiveEvent currentSinglePlayerEvent;
     protected OnlineOfferDefinition currentEventOffer;
 
     // Update is called once per frame
@@ -53,18 +53,18 @@ public class EventOffersWindow : FENLAREXWindow
 
         currentEventOffer = ShopOffersManager.Instance.CurrentEventOffer;
 
-        base.Open();
+        ((FENLAREXWindow)this).Open();
         // The background stays hidden until the downloaded image arrives, so no stale sprite from
         // a previous event is shown.
         eventBackground.gameObject.SetActive(false);
 
         if (!string.IsNullOrEmpty(_eventID))
         {
-            currentSinglePlayerEvent = SinglePlayerEventsManager.Instance.GetEventFromId(_eventID);
+            currentSinglePlayerEvent = LiveEventManager.Instance.GetEventFromId(_eventID);
 
             if (currentSinglePlayerEvent != null)
             {
-                ImageDownloader.Instance.GetImage(currentSinglePlayerEvent.imgUrl, ImageDonwloaded, true);
+                ImageDownloader.Instance.GetImage(currentSinglePlayerEvent.GetImgUrl(), ImageDonwloaded, true);
             }
         }
 

@@ -55,6 +55,27 @@ public class EventTracker
 		}
 	}
 
+	// The merchant: the free VIP chest opened, the season event's merchant opened and its chests.
+	public void UIInteraction(string action, string element, string elementType)
+	{
+		Debug.Log(string.Format("Event uiInteraction: action={0} element={1} type={2}", action, element, elementType));
+	}
+
+	public void VIPChestOpened()
+	{
+		Debug.Log("Event vipChestOpened");
+	}
+
+	public void EventSeasonMerchant()
+	{
+		Debug.Log("Event eventSeasonMerchant");
+	}
+
+	public void EventSeasonChest(string chestType)
+	{
+		Debug.Log(string.Format("Event eventSeasonChest: chest={0}", chestType));
+	}
+
 	// The store's events.
 	public void ShopEntered(string context)
 	{

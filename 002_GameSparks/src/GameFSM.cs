@@ -158,6 +158,7 @@ public class GameFSM : MonoBehaviour
         gameObject.AddComponent<OnlineSaveManager>().Initialize();
         gameObject.AddComponent<ClanChestChallengeController>();
         gameObject.AddComponent<SoundManager>();
+        gameObject.AddComponent<FENLAREXConsumableItemManager>();
         gameObject.AddComponent<RecordVideoManager>();
         InitializeShop();
         gameVarsDownloader = gameObject.AddComponent<GameVarsDataDownloader>();
@@ -323,6 +324,11 @@ public class GameFSM : MonoBehaviour
     {
         skipInitializationUntil = Time.realtimeSinceStartup + _seconds;
     }
+
+    /// <summary>
+    /// The player is watching another player's city.
+    /// </summary>
+    public bool isSpectator { get { return VisitCityManager.instance.IsVisiting; } }
 
     public bool IsTutorialActive()
     {

@@ -9,18 +9,18 @@ public static class RebornLocalization
     }
 
     /// <summary>
-    /// The key's text with a placeholder replaced by a value.
-    /// </summary>
-    public static string GetAndReplace(string _key, string _placeholder, string _value)
-    {
-        return Get(_key).Replace(_placeholder, _value);
-    }
-
-    /// <summary>
     /// The key's text with its {0}, {1}... placeholders filled by the values in order.
     /// </summary>
     public static string Get(string _key, params string[] _values)
     {
         return string.Format(Get(_key), _values);
+    }
+
+    /// <summary>
+    /// The key's text with a placeholder replaced by a value.
+    /// </summary>
+    public static string GetAndReplace(string _key, string _placeholder, string _value)
+    {
+        return Get(_key).Replace(_placeholder, _value);
     }
 }

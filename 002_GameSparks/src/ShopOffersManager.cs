@@ -27,6 +27,7 @@ public class ShopOffersManager : MonoBehaviour
     private const string DUMB_STATUE_PATH = "Statues/Fighter_Statue_TH_Dumb";
     private const string HULKA_STATUE_PATH = "Statues/Fighter_Statue_TH_Female";
     private const string DUAL_MALE_STATUE_PATH = "Statues/Fighter_Statue_DW_Male";
+    private const string EVENT_OFFERS_COLLECTION = "eventOffers";
 
     #region Public Fields
 
@@ -120,6 +121,35 @@ public class ShopOffersManager : MonoBehaviour
         {
             DownloadSpecialOffer();
         }
+        DownloadEventOffers();
+    }
+
+    /// <summary>
+    /// The event offer that runs at the server time, if any.
+    /// </summary>
+    public OnlineOfferDefinition CurrentEventOffer
+    {
+        get
+        {
+            DateTime now = TimeManager.Instance.GetServerTime();
+            return m_totalOffers.Find(_offer => _offer.StartDateTime <= now && now < _offer.EndDateTime);
+        }
+    }
+
+    public bool ThereIsAnActiveEventOffer()
+    {
+        return CurrentEventOffer != null;
+    }
+
+    /// <summary>
+    /// Reads the event offers of the server's collection; without an answer there are none.
+    /// </summary>
+    private void DownloadEventOffers()
+    {
+        FENLAREXOnlineManager.Instance.GetCollection(EVENT_OFFERS_COLLECTION, (_response, _offers) =>
+        {
+            m_totalOffers = _offers == null ? new List<OnlineOfferDefinition>() : _offers.ConvertAll(_offer => JsonUtility.FromJson<OnlineOfferDefinition>(_offer.JSON));
+        });
     }
 
     public void DownloadAtributionGift(Action<bool> callback)
@@ -428,7 +458,7 @@ public class ShopOffersManager : MonoBehaviour
         return gameOfferProperties;
     }
 
-    RewardsRegistry CreateReward(ChestReward.ChestRewardInfo chestReward, string chestModelPath)
+    public RewardsRegistry CreateReward(ChestReward.ChestRewardInfo chestReward, string chestModelPath)
     {
         // Reward contents are scaled to the player's tweaked fighter metalevel.
         int fighterSize = GameFSM.gameData.GetFightersTweakedMetalevel();
