@@ -101,22 +101,6 @@ public class CityHud : MonoBehaviour
 		resourcesHud.SetActive(true);
 	}
 
-	// The live event screen (issue 13): its modules show the current event, and a season event (random
-	// daily combats) its combat frame.
-	public SinglePlayerEventTitleModule liveEventTitle;
-	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
-	public SinglePlayerEventLivesModule liveEventLives;
-	public SinglePlayerEventRewardsScrollModule liveEventRewards;
-
-	public void OpenLiveEventScreen()
-	{
-		SerializableLiveEvent liveEvent = LiveEventManager.Instance.currentEvent;
-		liveEventTitle.Initialize(liveEvent);
-		liveEventXp.Initialize(liveEvent);
-		liveEventLives.Initialize(liveEvent);
-		liveEventRewards.Initialize(liveEvent);
-	}
-
 	// The statues, the inbox, the social links and the gifts: their windows, and the HUD's buttons that
 	// open the statues, the inbox and the social links. Messages to show on arrival open as the city
 	// starts.
