@@ -27,7 +27,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 
-        public static bool isDebugBuild { get { return true; } }
+        public static bool isDebugBuild { get { return false; } }
 
         static void Write(LogType type, object message)
         {

@@ -234,7 +234,7 @@ public class MerchantTests : EngineTest, IDisposable
         chest.SendMessage("OnMouseUpAsButton");
         Assert.False(chest.IsOpened);
         Assert.Equal("VIP_CHEST_TIME_OPEN_ERROR", hud.errorMessageManager.messageText.text);
-        GSServer.AdvanceClock(TimeSpan.FromSeconds(61));
+        GSServer.AdvanceClock(TimeSpan.FromHours(24));
         EngineLoop.Run(40);
         chest.SendMessage("OnMouseUpAsButton");
         Assert.True(chest.IsOpened);
