@@ -347,12 +347,12 @@ public class ShopTests : EngineTest, IDisposable
         GameOfferWindowUnlockClassOfferLayout page = GladiatorShopWindows.Instance.offerWindow.unlockClassLayout;
         Func<string, bool> shown = image => page.transform.Find(image).gameObject.activeSelf;
 
-        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Rewards/Fighter_Statue_DW_Male"), "UNLOCK");
+        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Fighter_Statue_DW_Male"), "UNLOCK");
         Assert.Equal("DW_MALE", page.transform.Find("className").GetComponent<RebornText>().text);
         Assert.True(shown("dualMaleImage"));
         shop.CloseShopWindows();
 
-        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Rewards/Fighter_Statue_SS_Female"), "UNLOCK");
+        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer("Statues/Fighter_Statue_SS_Female"), "UNLOCK");
         Assert.Equal("SS_FEMALE", page.transform.Find("className").GetComponent<RebornText>().text);
         Assert.True(shown("ssFemaleImage"));
         Assert.False(shown("dualMaleImage"));
