@@ -60,7 +60,7 @@ public class CityManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds the city of a save with its HUD.
+	/// Builds the city of a save with its HUD, whose windows hold what the HUD's prefab does.
 	/// </summary>
 	public static CityManager Create(GameData _data)
 	{
@@ -69,7 +69,10 @@ public class CityManager : MonoBehaviour
 		GameObject renderCamera = new GameObject(ObjectRenderer.CAMERA_TAG);
 		renderCamera.tag = ObjectRenderer.CAMERA_TAG;
 		renderCamera.AddComponent<ObjectRenderer>();
-		new GameObject("CityHud").AddComponent<CityHud>();
+		GameObject hud = new GameObject("CityHud");
+		hud.SetActive(false);
+		LoadValues(hud.AddComponent<CityHud>(), "CityHud");
+		hud.SetActive(true);
 		return city;
 	}
 

@@ -152,7 +152,7 @@ public class GameFSM : MonoBehaviour
         TaskSaveGame = SaveGame<OnlineTaskManagerData>.Load(TASK_SAVE_GAME_FILE, writeMode, true);
         gameObject.AddComponent<TaskManager<TaskTypes>>().Initialize(TaskSaveGame.tasks);
         gameObject.AddComponent<FighterManager>();
-        gameObject.AddComponent<OrbManager>().Initialize(gameData);
+        AddWithPrefabValues<OrbManager>(gameObject).Initialize(gameData);
         gameObject.AddComponent<SaveGameManager>().SaveGame();
         gameObject.AddComponent<FENLAREXOnlineManager>();
         gameObject.AddComponent<OnlineSaveManager>().Initialize();
@@ -273,7 +273,8 @@ public class GameFSM : MonoBehaviour
     // The store, as the boot scene holds it: the remote settings (taken again when new values come),
     // the offers, the shop manager with its validator and products, and both shop windows. Their
     // serialized values ship as Resources/Prefabs/<type>.json, the products one a line in
-    // Resources/Shop/ShopItems.txt.
+    // Resources/Shop/ShopItems.txt, each an object named after its item, which the windows' buy
+    // buttons point at.
     private bool skipInitializationWhenReturningFromBackground;
     private float skipInitializationUntil;
     private bool tutorialActive;
@@ -293,6 +294,7 @@ public class GameFSM : MonoBehaviour
             item.transform.SetParent(shop.transform, false);
             BravoShopItem shopItem = item.AddComponent<BravoShopItem>();
             JsonUtility.FromJsonOverwrite(product, shopItem);
+            item.name = shopItem.inGameItemName;
             shopManager.ShopItems.Add(shopItem);
         }
         shopManager.Init();

@@ -185,19 +185,34 @@ namespace UnityEngine
         static GameObject PrefabObject(string name, Newtonsoft.Json.Linq.JObject data)
         {
             var prefab = new GameObject(name) { activeSelfValue = false };
-            foreach (var pair in data)
-            {
-                if (pair.Key == "children")
-                {
-                    foreach (var child in (Newtonsoft.Json.Linq.JObject)pair.Value)
-                        PrefabObject(child.Key, (Newtonsoft.Json.Linq.JObject)child.Value).transform.SetParent(prefab.transform, false);
-                    continue;
-                }
-                Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(pair.Key)).First(t => t != null);
-                JsonUtility.FromJsonOverwrite(pair.Value.ToString(), prefab.GetComponent(type) ?? prefab.AddComponent(type));
-            }
+            Apply(prefab, data);
             prefab.activeSelfValue = true;
             return prefab;
+        }
+
+        /// <summary>A prefab's data on an object: its "children" (by name, each an object's data) first, then
+        /// its components (by type name, with their serialized fields), added where missing.</summary>
+        internal static void Apply(GameObject go, Newtonsoft.Json.Linq.JObject data)
+        {
+            if (data["children"] is Newtonsoft.Json.Linq.JObject children)
+                foreach (var child in children)
+                    Child(child.Key, go.transform, (Newtonsoft.Json.Linq.JObject)child.Value);
+            foreach (var pair in data)
+            {
+                if (pair.Key == "children") continue;
+                Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(pair.Key)).First(t => t != null);
+                JsonUtility.FromJsonOverwrite(pair.Value.ToString(), go.GetComponent(type) ?? go.AddComponent(type));
+            }
+        }
+
+        /// <summary>A new object below a parent, made from its data while inactive, so its components wake with their values.</summary>
+        internal static GameObject Child(string name, Transform parent, Newtonsoft.Json.Linq.JObject data)
+        {
+            var go = new GameObject(name) { activeSelfValue = false };
+            go.transform.SetParent(parent, false);
+            Apply(go, data);
+            go.SetActive(true);
+            return go;
         }
 
         /// <summary>Copies a hierarchy with its components; references inside the copied hierarchy point at the copies.</summary>

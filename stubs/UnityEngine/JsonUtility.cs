@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.JsonUtility (Unity engine): hands on to Newtonsoft.Json with Unity's
 // rules (public or [SerializeField] fields only, no properties). A reference to another asset is
-// written in a shipped asset file as its Resources path.
+// written in a shipped asset file as its Resources path; in a prefab's values, a reference to an object
+// is the path of a scene object ("/Root/Child"), or of an object below the one being filled
+// ("./Child"), or that object's own data (its components and children), filled into the blank object
+// the field holds or made below the one being filled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,8 +35,21 @@ namespace UnityEngine
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+            Transform outer = owner;
+            if (objectToOverwrite is Component c) owner = c.transform;
+            try
+            {
+                JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+            }
+            finally
+            {
+                owner = outer;
+            }
         }
+
+        /// <summary>The object whose component is being filled: where relative paths and new objects go.</summary>
+        [ThreadStatic]
+        static Transform owner;
 
         class UnityFieldResolver : DefaultContractResolver
         {
@@ -50,6 +66,10 @@ namespace UnityEngine
             {
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Readable = property.Writable = true;
+                // A nested serializable class is filled in place, as Unity does, keeping what the JSON leaves out.
+                Type type = property.PropertyType;
+                if (type.IsClass && type != typeof(string) && !typeof(Object).IsAssignableFrom(type) && !typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+                    property.ObjectCreationHandling = ObjectCreationHandling.Reuse;
                 return property;
             }
 
@@ -68,9 +88,25 @@ namespace UnityEngine
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
             {
-                if (reader.TokenType == JsonToken.String) return Resources.Load((string)reader.Value, objectType);
-                reader.Skip();
-                return null;
+                if (reader.TokenType == JsonToken.String)
+                {
+                    string path = (string)reader.Value;
+                    if (!path.StartsWith("/") && !path.StartsWith("./")) return Resources.Load(path, objectType);
+                    Transform found = path.StartsWith("/") ? GameObject.Find(path)?.transform : owner?.Find(path.Substring(2));
+                    return found == null ? null : objectType == typeof(GameObject) ? found.gameObject : (object)found.GetComponent(objectType);
+                }
+                bool isObject = objectType == typeof(GameObject) || typeof(Component).IsAssignableFrom(objectType);
+                if (reader.TokenType != JsonToken.StartObject || !isObject || owner == null)
+                {
+                    reader.Skip();
+                    return null;
+                }
+                GameObject go = existingValue is Component c && c ? c.gameObject : existingValue as GameObject;
+                string field = reader.Path.Substring(reader.Path.LastIndexOf('.') + 1).Split('[')[0];
+                var data = Newtonsoft.Json.Linq.JObject.Load(reader);
+                if (go) GameObject.Apply(go, data);
+                else go = GameObject.Child(field, owner, data);
+                return objectType == typeof(GameObject) ? go : go.GetComponent(objectType) ?? go.AddComponent(objectType);
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The city's inbox, pending gifts, social links and orb reward row, opened from the city's HUD as
-/// the start makes it; the windows stand in for the HUD's prefab (the test is the scene).
+/// the city builds it.
 /// </summary>
 public class InboxTests : EngineTest
 {
@@ -21,9 +21,6 @@ public class InboxTests : EngineTest
         new GameObject("GameFSM").AddComponent<GameFSM>();
         Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null, 300));
         hud = CityHud.Instance;
-        hud.onlineMessagesListWindow = AddInactive<OnlineMessagesListWindow>("Inbox", out _);
-        hud.pendingGiftRewardsWindow = AddInactive<PendingGiftRewardsWindow>("PendingGifts", out _);
-        hud.socialWindow = AddInactive<FENLAREXSocialWindow>("Social", out _);
         EngineLoop.Run(2);
     }
 
@@ -107,17 +104,13 @@ public class InboxTests : EngineTest
         StartCity();
         FENLAREXSocialWindow window = hud.socialWindow;
         RebornButton[] buttons = { window.facebookBtn, window.twitterBtn, window.rededitBtn, window.youtubeBtn, window.instagramBtn, window.webBtn, window.versionHistoryBtn };
-        foreach (RebornButton button in buttons)
-        {
-            FENLAREXSocialWindowButton link = button.gameObject.AddComponent<FENLAREXSocialWindowButton>();
-            JsonUtility.FromJsonOverwrite("{\"url\":\"https://example.org/" + button.name + "\"}", link.row);
-        }
+        string[] links = { "facebook", "twitter", "reddit", "youtube", "instagram", "", "versions" };
 
         hud.socialButton.onClick.Invoke();
-        foreach (RebornButton button in buttons)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            button.onClick.Invoke();
-            Assert.Equal("https://example.org/" + button.name, Application.lastOpenedURL);
+            buttons[i].onClick.Invoke();
+            Assert.Equal("https://example.org/" + links[i], Application.lastOpenedURL);
         }
     }
 
@@ -125,7 +118,6 @@ public class InboxTests : EngineTest
     public void TheOrbRewardRowShowsTheOrbsNameAndQuantity()
     {
         StartCity();
-        OrbManager.Instance.orbsDefinition = ScriptableObject.CreateInstance<OrbsDefinition>();
         OrbReward orb = ScriptableObject.CreateInstance<OrbReward>();
         orb.orbColor = OrbManager.OrbColor.BLUE;
         orb.orbSize = OrbManager.OrbSize.BIG;

@@ -75,19 +75,18 @@ public class LiveEventTests : EngineTest
         return LiveEventManager.Instance;
     }
 
-    static void Set(object target, string field, object value)
+    static T Get<T>(object target, string field)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
-    static T[] Components<T>(int count) where T : Component
+    /// <summary>
+    /// The HUD that the city builds on entering.
+    /// </summary>
+    static CityHud Hud()
     {
-        T[] components = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            components[i] = new GameObject(typeof(T).Name + i).AddComponent<T>();
-        }
-        return components;
+        Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null, 300));
+        return CityHud.Instance;
     }
 
     [Fact]
@@ -178,12 +177,9 @@ public class LiveEventTests : EngineTest
     public void TheEventScreenShowsTitleXpLivesAndRewardsPerCombat()
     {
         SerializableLiveEvent trial = Boot(Dated(Trial, -1, 0, 24), TrialMatches).currentEvent;
-        CityHud hud = new GameObject("CityHud").AddComponent<CityHud>();
-        hud.liveEventTitle = Components<SinglePlayerEventTitleModule>(1)[0];
-        SinglePlayerEventLives[] lives = Components<SinglePlayerEventLives>(5);
-        SinglePlayerEventRewardsByCombat[] rows = Components<SinglePlayerEventRewardsByCombat>(3);
-        Set(hud.liveEventLives, "m_templates", lives);
-        Set(hud.liveEventRewards, "templates", rows);
+        CityHud hud = Hud();
+        SinglePlayerEventLives[] lives = Get<SinglePlayerEventLives[]>(hud.liveEventLives, "m_templates");
+        SinglePlayerEventRewardsByCombat[] rows = Get<SinglePlayerEventRewardsByCombat[]>(hud.liveEventRewards, "templates");
         LiveEventData run = GameFSM.gameData.GetLiveEventData(trial.GetEventDataID());
         run.livesLeft = 1;
 
@@ -195,7 +191,7 @@ public class LiveEventTests : EngineTest
         Assert.Equal(new[] { true, true, false, false, false }, Array.ConvertAll(lives, l => l.gameObject.activeSelf && l.transform.Find("m_check").gameObject.activeSelf));
         Assert.Equal(new[] { true, true, true, false, false }, Array.ConvertAll(lives, l => l.gameObject.activeSelf));
 
-        Assert.Equal(new[] { true, true, false }, Array.ConvertAll(rows, r => r.gameObject.activeSelf));
+        Assert.Equal(new[] { true, true, false, false, false }, Array.ConvertAll(rows, r => r.gameObject.activeSelf));
         Assert.Equal("SINGLE_PLAYER_EVENTS_COMBATS", rows[0].transform.Find("m_title").GetComponent<Text>().text);
         Assert.Contains(rows[1].transform.Find("m_rewards").GetComponentsInChildren<Text>(), t => t.text == "Statues/Hero x1");
         Assert.False(rows[0].transform.Find("m_earnedCheck").gameObject.activeSelf);
@@ -211,10 +207,8 @@ public class LiveEventTests : EngineTest
     public void TheSeasonFrameShowsTheCombatTheThemeWeaponsAndTheCountdownToTheDailyReset()
     {
         Boot(Dated(Halloween, -2, -1, 71), HalloweenMatches, Carnival);
-        CityHud hud = new GameObject("CityHud").AddComponent<CityHud>();
-        SeasonCombatWindowFrame frame = hud.seasonCombatFrame = Components<SeasonCombatWindowFrame>(1)[0];
-        frame.weaponTemplate.gameObject.AddComponent<Thumbnail>();
-        Set(hud.liveEventRewards, "templates", Components<SinglePlayerEventRewardsByCombat>(4));
+        CityHud hud = Hud();
+        SeasonCombatWindowFrame frame = hud.seasonCombatFrame;
         GameFSM.gameData.GetLiveEventData().stageIndex = 1;
 
         hud.OpenLiveEventScreen();
@@ -237,7 +231,7 @@ public class LiveEventTests : EngineTest
     public void TheXpBadgeShowsTheMultiplierAsUnityPrintsIt()
     {
         SerializableLiveEvent trial = Boot(Dated(Trial.Replace("1.5", "1.1"), -1, 0, 24), TrialMatches).currentEvent;
-        CityHud hud = new GameObject("CityHud").AddComponent<CityHud>();
+        CityHud hud = Hud();
         hud.liveEventXp.Initialize(trial);
         Assert.Equal("+10%", hud.liveEventXp.transform.Find("m_value").GetComponent<Text>().text);
     }

@@ -85,34 +85,11 @@ public class MerchantTests : EngineTest, IDisposable
 
     static int Owned(ResourceTypes type) { return FENLAREXResourcesManager.Instance.GetResource(type); }
 
-    /// <summary>
-    /// The season merchant as its prefab holds it: a small and a special chest, and a weapon template
-    /// that shows a thumbnail.
-    /// </summary>
-    static SeasonEventMerchantWindow SeasonMerchant(CityHud hud)
-    {
-        SeasonEventMerchantWindow window = hud.seasonEventMerchantWindow;
-        window.weaponTemplate.gameObject.AddComponent<Thumbnail>();
-        window.chests = new[] { SeasonChest(window, SeasonEventMerchantWindowChest.ChestType.REGULAR), SeasonChest(window, SeasonEventMerchantWindowChest.ChestType.SPECIAL) };
-        return window;
-    }
-
-    static SeasonEventMerchantWindowChest SeasonChest(SeasonEventMerchantWindow window, SeasonEventMerchantWindowChest.ChestType type)
-    {
-        var go = new GameObject(type.ToString());
-        go.SetActive(false);
-        go.transform.SetParent(window.transform, false);
-        SeasonEventMerchantWindowChest chest = go.AddComponent<SeasonEventMerchantWindowChest>();
-        chest.type = type;
-        go.SetActive(true);
-        return chest;
-    }
-
     [Fact]
     public void TheSeasonMerchantOpensASmallChestForEventKeysAndGivesItsReward()
     {
         CityHud hud = Boot();
-        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+        SeasonEventMerchantWindow window = hud.seasonEventMerchantWindow;
         FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HALLOWEEN_REGULAR_KEY, 4);
         int coins = Owned(ResourceTypes.HARD_COIN), stones = Owned(ResourceTypes.FORGESTONE);
 
@@ -136,7 +113,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void WithTooFewKeysTheSeasonMerchantOffersToBuyThemWithHardCoins()
     {
         CityHud hud = Boot();
-        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+        SeasonEventMerchantWindow window = hud.seasonEventMerchantWindow;
         FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HARD_COIN, 200 - Owned(ResourceTypes.HARD_COIN));
         window.Open();
         EngineLoop.Run(2);
@@ -165,7 +142,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void TheSeasonMerchantShowsItsThemedWeaponsAndItsCountdown()
     {
         CityHud hud = Boot();
-        SeasonEventMerchantWindow window = SeasonMerchant(hud);
+        SeasonEventMerchantWindow window = hud.seasonEventMerchantWindow;
 
         window.Open();
         EngineLoop.Run(1);
@@ -263,21 +240,6 @@ public class MerchantTests : EngineTest, IDisposable
         return EventOffer.Replace("START", Ms(-1).ToString()).Replace("END", Ms(hours).ToString());
     }
 
-    /// <summary>
-    /// The offer window's columns as their prefab holds them: a centring layout for the highlighted
-    /// rows, and the featured row's rarity stars.
-    /// </summary>
-    static EventOffersWindow OfferWindow(CityHud hud)
-    {
-        EventOffersWindow window = hud.eventOffersWindow;
-        foreach (EventOfferColum column in new[] { window.cheapColum, window.normalColum, window.premiumColum })
-        {
-            column.highlightContent.gameObject.AddComponent<HorizontalLayoutGroup>();
-            column.featuredTemplate.rarityStars = Enumerable.Range(0, 6).Select(_ => new GameObject("star").AddComponent<Image>()).ToArray();
-        }
-        return window;
-    }
-
     static T[] Rows<T>(Transform content) where T : Component
     {
         return content.GetComponentsInChildren<T>();
@@ -287,7 +249,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void TheEventOfferButtonCountsDownAndOpensTheOfferWindowWithItsThreeTiers()
     {
         CityHud hud = Boot(OfferRunning(47.5));
-        EventOffersWindow window = OfferWindow(hud);
+        EventOffersWindow window = hud.eventOffersWindow;
         EventOffersCityButton button = hud.eventOffersCityButton;
         Assert.True(button.gameObject.activeSelf);
         EngineLoop.Run(1);
@@ -321,7 +283,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void ATiersBuyGoesToTheStoreWhichAnswersUnpaidAndNothingIsGiven()
     {
         CityHud hud = Boot(OfferRunning(47.5));
-        EventOffersWindow window = OfferWindow(hud);
+        EventOffersWindow window = hud.eventOffersWindow;
         Click(hud.eventOffersCityButton.button);
         int coins = Owned(ResourceTypes.HARD_COIN);
         RewardsRegistry shown = hud.merchantRewardsWindow.rewardsRegistry;
@@ -343,7 +305,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void ATierBoughtBehindTheCheckGivesItsThreeRewardGroupsInOneRewardWindow()
     {
         CityHud hud = Boot(OfferRunning(47.5));
-        EventOffersWindow window = OfferWindow(hud);
+        EventOffersWindow window = hud.eventOffersWindow;
         Click(hud.eventOffersCityButton.button);
         BravoShopItem premium = ShopManager.Instance.ShopItems.Find(i => i.inGameItemName == "eventOffer_premium");
 
@@ -359,7 +321,7 @@ public class MerchantTests : EngineTest, IDisposable
     public void TheRewardRowsShowTheFeaturedHighlightedAndRandomRewards()
     {
         CityHud hud = Boot(OfferRunning(47.5));
-        EventOffersWindow window = OfferWindow(hud);
+        EventOffersWindow window = hud.eventOffersWindow;
         Click(hud.eventOffersCityButton.button);
         EngineLoop.Run(2);
         Sprite coinIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.HARD_COIN).sprite;

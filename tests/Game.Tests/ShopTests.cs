@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using DeltaDNA;
 using GameSparks.Core;
@@ -265,6 +266,37 @@ public class ShopTests : EngineTest, IDisposable
         shop.CloseShopWindows();
         Assert.False(shop.ShopWindowIsOpened());
         Assert.False(tabbed.GetComponentInChildren<VipContent>(true).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BothStoresListTheCoinPacksWhoseButtonsBuyThemAndTheVipPageAsksBeforeSubscribing()
+    {
+        Boot();
+        string[] coins = { "500", "1200", "2500", "6500", "14000", "25000" };
+        string failed = null;
+        shop.OnGHPurchaseFailed += (product, error) => failed = product.definition.id;
+        CityHud.Instance.shopButton.onClick.Invoke();
+        GladiatorShopWindows old = GladiatorShopWindows.Instance;
+        Assert.Equal(coins, old.shopItemsBtn.Select(button => button.rewardText.text));
+        old.shopItemsBtn[4].buyButton.onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => failed == "com.game.hardcoinpack4", 5));
+
+        CityHud.Instance.vipButton.onClick.Invoke();
+        old.subscriptionInfoWindow.subscribeButton.onClick.Invoke();
+        YesNoWindow confirm = old.subscriptionConfirmationWindow;
+        Assert.True(confirm.IsOpened);
+        Assert.Equal(("_SUBSCRIBE", "_CANCEL"), (confirm.yesButton.GetComponentInChildren<CustomLocalization>().key, confirm.noButton.GetComponentInChildren<CustomLocalization>().key));
+        confirm.yesButton.onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => failed == "com.game.vipsubscription", 5));
+        Assert.False(GameFSM.gameData.GetImVIP());
+        old.closeBtn.onClick.Invoke();
+
+        RemoteSettings.Deliver(new Dictionary<string, object> { { "NewShopOption", true } });
+        EngineLoop.Run();
+        CityHud.Instance.gemsButton.onClick.Invoke();
+        HardCoinsContent tab = GladiatorOffersShopWindows.Instance.GetComponentInChildren<HardCoinsContent>();
+        Assert.Equal(coins, tab.itemButtons.Select(button => button.rewardText.text));
+        Assert.Equal(0, HardCoins());
     }
 
     [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Statues as the city's HUD opens them: the inventory, the redeem window, the gladiator a statue gives
-/// and statue rewards; the windows stand in for the HUD's prefab (the test is the scene).
+/// and statue rewards, in the windows of the HUD that the city builds.
 /// </summary>
 public class StatueTests : EngineTest
 {
@@ -15,48 +15,8 @@ public class StatueTests : EngineTest
         new GameObject("GameFSM").AddComponent<GameFSM>();
         Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null, 300));
         GameFSM.gameData.buildings.Find(building => building.id == CityManager.HQ_ID).level = hqLevel;
-        StartCityWindows();
-        EngineLoop.Run(2);
-    }
-
-    void StartCityWindows()
-    {
         hud = CityHud.Instance;
-        hud.gladiatorPresentationWindow = AddInactive<GladiatorPresentationWindow>("GladiatorPresentation", out _);
-        hud.writeTextWindow = AddInactive<WriteTextWindow>("WriteText", out _);
-    }
-
-    /// <summary>
-    /// A part of a window made as its prefab holds it (deeper than the blank references reach).
-    /// </summary>
-    static T Part<T>(Component holder) where T : Component
-    {
-        T part = AddInactive<T>(typeof(T).Name, out GameObject go);
-        go.transform.SetParent(holder.transform, false);
-        go.SetActive(true);
-        return part;
-    }
-
-    /// <summary>
-    /// The redeem window with its class icons, rarity stars and cost row, the unlock table, and the
-    /// window that covers a shortfall with hard coins.
-    /// </summary>
-    StatueRedeemWindow RedeemWindow()
-    {
-        StatueRedeemWindow redeem = AddInactive<StatueRedeemWindow>("StatueRedeem", out _);
-        redeem.fighterTypesUnlocks = FighterManager.Instance.fighterTypeUnlockTable;
-        foreach (var group in redeem.fighterTypesUnlocks.GetUnlocksGroups())
-        {
-            ClassIconStatue icon = Part<ClassIconStatue>(redeem);
-            icon.imagesToModify = new[] { icon.fighterImage, icon.fighterTypeImage };
-            redeem.iconList.Add(icon);
-        }
-        redeem.rarityStars.stars = Enumerable.Range(0, 5).Select(i => Part<UnityEngine.UI.Image>(redeem.rarityStars)).ToArray();
-        redeem.infoState.resourceButton.costTemplate = Part<FENLAREXResourceIconPair>(redeem.infoState.resourceButton);
-        hud.statueRedeemWindow = redeem;
-        hud.buyHardWindow = new GameObject("BuyHard").AddComponent<FENLAREXBuyHardWindow>();
-        hud.buyHardWindow.gameObject.SetActive(false);
-        return redeem;
+        EngineLoop.Run(2);
     }
 
     static StatueSO Statue(string id)
@@ -94,7 +54,6 @@ public class StatueTests : EngineTest
 
         GameFSM.Instance.GoToCityScene();
         Assert.True(EngineLoop.RunUntil(() => CityHud.Instance != null && CityHud.Instance != hud, 30));
-        StartCityWindows();
         CityHud.Instance.OpenPendingRewardsWindow(reward);
         CityHud.Instance.pendingRewardsWindow.Collect();
 
@@ -112,12 +71,7 @@ public class StatueTests : EngineTest
     public void TheInventoryShowsTheStatuesWithTheOwnedCountsAndACardOpensTheRedeemWindow()
     {
         StartCity();
-        RedeemWindow();
-        StatueInventoryWindow inventory = hud.statueInventoryWindow = AddInactive<StatueInventoryWindow>("StatueInventory", out _);
-        StatueInfoGroup template = inventory.defaultStatueGroup;
-        Transform ownedHolder = new GameObject("OwnedHolder").transform;
-        ownedHolder.SetParent(template.transform, false);
-        template.statuesOwned.transform.SetParent(ownedHolder, false);
+        StatueInventoryWindow inventory = hud.statueInventoryWindow;
         GameFSM.gameData.AddStatue(Statue("BRONZE"));
         GameFSM.gameData.AddStatue(Statue("BRONZE"));
 
@@ -125,7 +79,7 @@ public class StatueTests : EngineTest
         Assert.Equal(FighterManager.Instance.statueTypesAvailables.Count, inventory.grid.childCount);
         StatueInfoGroup bronze = inventory.FindGroup("BRONZE"), gold = inventory.FindGroup("GOLD");
         Assert.Equal(("STATUE_BRONZE", "STATUE_BRONZE_DESCRIPTION", "2"), (bronze.statueName.text, bronze.statueDescription.text, bronze.statuesOwned.text));
-        Assert.True(ownedHolder.gameObject.activeSelf);
+        Assert.True(inventory.defaultStatueGroup.statuesOwned.transform.parent.gameObject.activeSelf);
         Assert.Equal((true, false), (bronze.statuesOwned.transform.parent.gameObject.activeSelf, gold.statuesOwned.transform.parent.gameObject.activeSelf));
         Assert.Equal((false, true), (bronze.guaranteeItemsContent.activeSelf, gold.guaranteeItemsContent.activeSelf));
         Assert.Equal(gold.bgColourSpecialUp, gold.frameGradient.vertex1);
@@ -145,7 +99,7 @@ public class StatueTests : EngineTest
     public void TheRedeemWindowShowsTheStatRangesForTheHqLevelAndGreysTheClassesItDoesNotAllow()
     {
         StartCity(3);
-        StatueRedeemWindow redeem = RedeemWindow();
+        StatueRedeemWindow redeem = hud.statueRedeemWindow;
         StatueSO silver = Statue("SILVER");
         redeem.Open(silver);
 
@@ -165,7 +119,7 @@ public class StatueTests : EngineTest
     public void AStatueIsBoughtWithResourcesAShortfallWithHardCoins()
     {
         StartCity();
-        StatueRedeemWindow redeem = RedeemWindow();
+        StatueRedeemWindow redeem = hud.statueRedeemWindow;
         GameFSM.gameData.resources["GOLD"] = 300;
         GameFSM.gameData.resources["HARD_COIN"] = 200;
         StatueSO bronze = Statue("BRONZE"), gold = Statue("GOLD");
@@ -198,7 +152,7 @@ public class StatueTests : EngineTest
     public void OpeningAStatueGivesAGladiatorOfAnAllowedClassAndRarityNamedThroughTheNameWindow()
     {
         StartCity(3);
-        StatueRedeemWindow redeem = RedeemWindow();
+        StatueRedeemWindow redeem = hud.statueRedeemWindow;
         StatueSO silver = Statue("SILVER");
         GameFSM.gameData.AddStatue(silver);
         int gladiators = GameFSM.gameData.fighters.Count;
@@ -236,7 +190,7 @@ public class StatueTests : EngineTest
     public void NoStatueOpensWhenTheResidencesAreFull()
     {
         StartCity();
-        StatueRedeemWindow redeem = RedeemWindow();
+        StatueRedeemWindow redeem = hud.statueRedeemWindow;
         StatueSO bronze = Statue("BRONZE");
         GameFSM.gameData.AddStatue(bronze);
         while (CityManager.Instance.CanHireFighter() == null)
