@@ -1,15 +1,17 @@
 using System.Collections.Generic;
 using Reborn.TaskManaging;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// A gladiator in the city: its saved data, the task it is busy with (one at a time), and the
-/// healing that ends when its healing task completes.
+/// A gladiator in the city: its saved data, the task it is busy with (one at a time) and its bar, and
+/// the healing that a tap on it starts at the infirmary and that ends when its healing task completes.
 /// </summary>
 public class CityFighter : AbstractEntity
 {
 	public FighterData Data;
 	public GameObject levelUpEffect;
+	public FENLAREXProgressBar taskBar;
 
 	/// <summary>
 	/// The clan donations' boosts of its stats, by stat name.
@@ -81,6 +83,14 @@ public class CityFighter : AbstractEntity
 			if (bonus.bonusType == BonusTypes.FIGHTER_STATS && bonus.randomProperty != null && bonus.expirationDate > TimeManager.Instance.GetServerTime())
 				statBonuses[bonus.randomProperty] = bonus.cachedValue;
 		}
+	}
+
+	/// <summary>
+	/// Unity's message for a tap on the gladiator: the city's infirmary heals it if it is hurt.
+	/// </summary>
+	private void OnMouseUpAsButton()
+	{
+		CityManager.Instance.GetEntitiesOfType<Infirmary>()[0].DoAction(this, "City", taskBar.GetComponent<Slider>());
 	}
 
 	public void LevelUpAnimation()

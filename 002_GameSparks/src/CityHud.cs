@@ -121,6 +121,8 @@ public class CityHud : MonoBehaviour
 		statuesButton.OnClickEvent += _source => statueInventoryWindow.Open();
 		messagesButton.OnClickEvent += _source => onlineMessagesListWindow.Open();
 		socialButton.OnClickEvent += _source => socialWindow.Open();
+		liveEventButton.OnClickEvent += _source => OpenLiveEventScreen();
+		seasonMerchantButton.OnClickEvent += _source => seasonEventMerchantWindow.Open();
 
 		OnlineMessagesController.Instance.ProcessAndRetrieveNewOnlineMessages();
 		foreach (OnlineMessage message in GameFSM.gameData.GetOnlineMessagesLog().FindAll(_message => _message.hasToShowAutomatically))
@@ -146,12 +148,23 @@ public class CityHud : MonoBehaviour
 	}
 
 	// The live event screen (issue 13): its modules show the current event, and a season event (random
-	// daily combats) its combat frame.
+	// daily combats) its combat frame. Its button shows while the event runs, and the season merchant's
+	// while a season event with a carnival runs.
+	public RebornButton liveEventButton;
+	public RebornButton seasonMerchantButton;
 	public SinglePlayerEventTitleModule liveEventTitle;
 	public SinglePlayerEventExperienceMultiplierModule liveEventXp;
 	public SinglePlayerEventLivesModule liveEventLives;
 	public SinglePlayerEventRewardsScrollModule liveEventRewards;
 	public SeasonCombatWindowFrame seasonCombatFrame;
+
+	private void Update()
+	{
+		SerializableLiveEvent liveEvent = LiveEventManager.Instance.currentEvent;
+		bool running = liveEvent != null && liveEvent.HasStarted() && !liveEvent.HasFinished();
+		liveEventButton.gameObject.SetActive(running);
+		seasonMerchantButton.gameObject.SetActive(running && liveEvent.GetLiveMatches() is SerializableLiveMatchesRandom && liveEvent.GetCarnival() != null);
+	}
 
 	public void OpenLiveEventScreen()
 	{

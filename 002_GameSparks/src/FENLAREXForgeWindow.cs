@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The forge: the item to forge, the items picked to melt into it (up to four, in the pick window)
-/// and the button that forges when the cost is covered.
+/// The forge: the item to forge (picked in the main-item list), the items picked to melt into it (up
+/// to four, in the pick window) and the button that forges when the cost is covered.
 /// </summary>
 public class FENLAREXForgeWindow : FENLAREXWindow
 {
 	public Forge forge;
+	public RebornButton mainItemButton;
 	public RebornButton pickItemsButton;
 	public RebornButton forgeButton;
 
@@ -25,6 +26,7 @@ public class FENLAREXForgeWindow : FENLAREXWindow
 	protected override void OnEnable()
 	{
 		base.OnEnable();
+		mainItemButton.OnClickEvent += HandleOnPickMainItem;
 		pickItemsButton.OnClickEvent += HandleOnPickItems;
 		forgeButton.OnClickEvent += HandleOnForge;
 	}
@@ -32,6 +34,7 @@ public class FENLAREXForgeWindow : FENLAREXWindow
 	protected override void OnDisable()
 	{
 		base.OnDisable();
+		mainItemButton.OnClickEvent -= HandleOnPickMainItem;
 		pickItemsButton.OnClickEvent -= HandleOnPickItems;
 		forgeButton.OnClickEvent -= HandleOnForge;
 	}
@@ -48,6 +51,11 @@ public class FENLAREXForgeWindow : FENLAREXWindow
 	public void SetForgedItems(List<EquipableItemData> _items)
 	{
 		forgedItems = new List<EquipableItemData>(_items);
+	}
+
+	private void HandleOnPickMainItem(GameObject _source)
+	{
+		CityHud.Instance.forgeMainItemWindow.Open(forge.GetItemListForForgeItems(true));
 	}
 
 	private void HandleOnPickItems(GameObject _source)

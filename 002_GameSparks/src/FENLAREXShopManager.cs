@@ -77,10 +77,20 @@ public class FENLAREXShopManager : ShopManager
     }
 
     /// <summary>
-    /// Special offers only record and save the purchase. No reward is granted here.
+    /// Special offers record and save the purchase, and mark the offer bought (the starter pack, or
+    /// the special offer's campaign) consumed before the purchase is announced, so its buttons hide.
+    /// No reward is granted here.
     /// </summary>
     public override void DoSpecialOfferPurchaseActions(BravoShopItem _item, string _verificationMsg)
     {
+        if (ShopOffersManager.ThereIsAStarterPack() && ShopOffersManager.Instance.GetStarterPack().properties.id == ShopOffersManager.Instance.GetBoughtOfferId())
+        {
+            GameFSM.gameData.isStarterPackConsumed = true;
+        }
+        else
+        {
+            GameFSM.gameData.specialOffersCampaingsIdConsumed.Add(ShopOffersManager.Instance.GetConsumeOfferId());
+        }
         SaveAndRegisterPurchase(_item, _verificationMsg);
     }
 

@@ -443,4 +443,11 @@ public class Forge : Building
         return capacity;
     }
 
+	/// <summary>
+	/// Unity's message for a tap on the forge: it opens the forge window.
+	/// </summary>
+	private void OnMouseUpAsButton()
+	{
+		CityHud.Instance.OpenForgeWindow(this);
+	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The window of an offer (the starter pack or the weekly special offer): the page that fits its
-/// layout and a buy button per tier. A tier bought through the store gives its contents as a
-/// pending gift and marks the offer consumed.
+/// layout and a buy button per tier. A tier bought through the store (which marks the offer consumed)
+/// gives its contents as a pending gift.
 /// </summary>
 public class GameOfferWindow : MonoBehaviour
 {
@@ -136,14 +136,6 @@ public class GameOfferWindow : MonoBehaviour
 		}
 
 		RewardsRegistry reward = ((FENLAREXShopManager)ShopManager.Instance).CreateReward(ShopOffersManager.Instance.GetBoughtOfferContent(), OFFER_CHEST_PATH);
-		if (currentOffer.isStarterPack)
-		{
-			GameFSM.gameData.isStarterPackConsumed = true;
-		}
-		else
-		{
-			GameFSM.gameData.specialOffersCampaingsIdConsumed.Add(ShopOffersManager.Instance.GetConsumeOfferId());
-		}
 		Close();
 		if (CityHud.Instance != null)
 		{

@@ -47,4 +47,12 @@ public class GladiatorResidence : Building
 		GameFSM.gameData.fightersToHire = CityManager.Instance.CreateFightersToHire(AVAILABLE_GLADIATORS_TO_HIRE);
 		TaskManager<TaskTypes>.Instance.CreateTask(GetComponent<HiringGladiatorsEntity>(), GameFSM.Instance.GameVars.secondsToRefreshHireWindow, TaskTypes.HIRING, true, null, true, this);
 	}
+
+	/// <summary>
+	/// Unity's message for a tap on the residence: it opens its hire window.
+	/// </summary>
+	private void OnMouseUpAsButton()
+	{
+		CityHud.Instance.OpenGladiatorHireWindow(this);
+	}
 }

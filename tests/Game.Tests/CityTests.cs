@@ -23,7 +23,7 @@ public class CityTests : EngineTest
 
     static void SetResource(ResourceTypes type, int quantity) { GameFSM.gameData.resources[type.ToString()] = quantity; }
 
-    static Slider TaskBar() { return new GameObject("TaskBar").AddComponent<FENLAREXProgressBar>().GetComponent<Slider>(); }
+    static void Tap(Component tapped) { tapped.SendMessage("OnMouseUpAsButton"); }
 
     static void Click(RebornButton button) { button.onClick.Invoke(); }
 
@@ -42,11 +42,14 @@ public class CityTests : EngineTest
         GameFSM.gameData.generalBonuses.Add(new GeneralBonusData { bonusReason = GeneralBonusReason.VIPPLAYER, bonusType = BonusTypes.HEALING_TRAINING_TIME, bonusValue = 0.5f });
         CityFighter fighter = Hurt(0.25f);
 
-        Building<Infirmary>().DoAction(fighter, "test", TaskBar());
+        Tap(fighter);
         // 3/4 of 600 s at level factor 1, statue -10 %, VIP x0.5; 3/4 of 100 gold.
         Assert.Equal(600f * 0.75f * 0.9f * 0.5f, fighter.GetCurrentTask().length, 3);
         Assert.Equal(500 - 75, Resource(ResourceTypes.GOLD));
         Assert.Equal(TaskTypes.HEALING, fighter.GetCurrentAction());
+        GSServer.AdvanceClock(TimeSpan.FromSeconds(101.25));
+        EngineLoop.Run();
+        Assert.Equal(0.5f, fighter.taskBar.GetComponent<Slider>().value, 2);
 
         SaveGameManager.Instance.SaveGame();
         EngineLoop.Run();
@@ -69,7 +72,7 @@ public class CityTests : EngineTest
         SetResource(ResourceTypes.HARD_COIN, 100);
         CityFighter fighter = Hurt(0.5f);
 
-        Building<Infirmary>().DoAction(fighter, "test", TaskBar());
+        Tap(fighter);
         Assert.Null(fighter.GetCurrentTask());
         Assert.True(CityHud.Instance.buyHardWindow.IsOpened);
         Click(CityHud.Instance.buyHardWindow.hardButton.button);
@@ -89,7 +92,7 @@ public class CityTests : EngineTest
         StartGame();
         SetResource(ResourceTypes.GOLD, 100);
         CityFighter fighter = Hurt(0.5f);
-        Building<Infirmary>().DoAction(fighter, "test", TaskBar());
+        Tap(fighter);
 
         Building<Infirmary>().QuickCompleteAction(fighter);
         Assert.False(fighter.IsHealed());
@@ -106,13 +109,13 @@ public class CityTests : EngineTest
         CityFighter second = CityManager.Instance.fighterEntities[1];
         second.Data.normalizedHealth = 0.5f;
 
-        infirmary.DoAction(first, "test", TaskBar());
-        infirmary.DoAction(second, "test", TaskBar());
+        Tap(first);
+        Tap(second);
         Assert.Null(second.GetCurrentTask());
         Assert.Equal("_UPGRADE_INFIRMARY_TO_HEAL_MORE_GLADIATORS", CityHud.Instance.errorMessageManager.messageText.text);
 
         first.GetCurrentTask().ChangeStatus(Status.CANCELLED, true);
-        infirmary.DoAction(second, "test", TaskBar());
+        Tap(second);
         Click(CityHud.Instance.buyHardWindow.hardButton.button);
         Assert.Null(second.GetCurrentTask());
         Assert.Equal(10, Resource(ResourceTypes.GOLD));
@@ -126,7 +129,7 @@ public class CityTests : EngineTest
         Infirmary infirmary = Building<Infirmary>();
         infirmary.gameObject.SetActive(false);
         infirmary.gameObject.SetActive(true);
-        infirmary.DoAction(Hurt(0.5f), "test", TaskBar());
+        Tap(Hurt(0.5f));
 
         GSServer.AdvanceClock(TimeSpan.FromHours(1));
         EngineLoop.Run();
@@ -207,9 +210,15 @@ public class CityTests : EngineTest
         SetResource(ResourceTypes.FORGESTONE, 10);
         SetResource(ResourceTypes.FORGE_TRANSMUTATION_STONE_R2, 3);
 
-        CityHud.Instance.OpenForgeWindow(Building<Forge>());
+        Tap(Building<Forge>());
         FENLAREXForgeWindow window = CityHud.Instance.forgeWindow;
-        window.SetMainItem(sword);
+        Click(window.mainItemButton);
+        FENLAREXForgedMainItem[] rows = CityHud.Instance.forgeMainItemWindow.GetComponentsInChildren<FENLAREXForgedMainItem>();
+        Assert.Equal(new[] { sword, daggers[0], daggers[1] }, rows.Select(row => row.item));
+        Click(rows[1].btn);
+        Click(rows[0].btn);
+        Assert.Same(sword, window.mainItem);
+        Assert.False(rows[1].selectedEffect.activeSelf);
         window.SetForgedItems(daggers);
         Click(window.forgeButton);
 
@@ -249,8 +258,9 @@ public class CityTests : EngineTest
         SetResource(ResourceTypes.GOLD, 300);
         SetResource(ResourceTypes.HARD_COIN, 50);
         GladiatorResidence residence = Building<GladiatorResidence>();
-        CityHud.Instance.OpenGladiatorHireWindow(residence);
+        Tap(residence);
         FENLAREXGladiatorHireWindow window = CityHud.Instance.gladiatorHireWindow;
+        Assert.Same(residence, window.myBuilding);
         Func<string[]> roster = () => GameFSM.gameData.fightersToHire.Select(f => f.id).ToArray();
         string[] first = roster();
         Assert.Equal(3, window.fightersInfoArray.Count);

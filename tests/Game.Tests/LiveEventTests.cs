@@ -174,7 +174,7 @@ public class LiveEventTests : EngineTest
     }
 
     [Fact]
-    public void TheEventScreenShowsTitleXpLivesAndRewardsPerCombat()
+    public void TheEventButtonOpensTheScreenWithTitleXpLivesAndRewardsPerCombat()
     {
         SerializableLiveEvent trial = Boot(Dated(Trial, -1, 0, 24), TrialMatches).currentEvent;
         CityHud hud = Hud();
@@ -183,7 +183,9 @@ public class LiveEventTests : EngineTest
         LiveEventData run = GameFSM.gameData.GetLiveEventData(trial.GetEventDataID());
         run.livesLeft = 1;
 
-        hud.OpenLiveEventScreen();
+        EngineLoop.Run();
+        Assert.False(hud.seasonMerchantButton.gameObject.activeSelf);
+        hud.liveEventButton.onClick.Invoke();
         Assert.Equal("TRIAL_TITLE", hud.liveEventTitle.transform.Find("m_title").GetComponent<Text>().text);
         Transform tooltip = hud.liveEventTitle.transform.Find("m_tooltip");
         Assert.Equal("TRIAL_DESC", tooltip.Find("m_description").GetComponent<Text>().text);
@@ -204,14 +206,16 @@ public class LiveEventTests : EngineTest
     }
 
     [Fact]
-    public void TheSeasonFrameShowsTheCombatTheThemeWeaponsAndTheCountdownToTheDailyReset()
+    public void TheSeasonFrameShowsTheCombatTheThemeWeaponsAndTheCountdownToTheDailyResetAndTheButtonsHideAtTheEnd()
     {
         Boot(Dated(Halloween, -2, -1, 71), HalloweenMatches, Carnival);
         CityHud hud = Hud();
         SeasonCombatWindowFrame frame = hud.seasonCombatFrame;
         GameFSM.gameData.GetLiveEventData().stageIndex = 1;
 
-        hud.OpenLiveEventScreen();
+        EngineLoop.Run();
+        Assert.True(hud.seasonMerchantButton.gameObject.activeSelf);
+        hud.liveEventButton.onClick.Invoke();
         Assert.Equal(("2", "4"), (frame.combatsCounter.text, frame.totalCombats.text));
         Assert.Equal((SeasonCombatWindowFrame.DAILY_COMBATS_RESET_KEY, "HALLOWEEN_WEAPONS"), (frame.dailyCombatsText.key, frame.itemsName.key));
         Func<string[]> weapons = () => frame.GetComponentsInChildren<Thumbnail>().Select(t => t.SnapshotName).ToArray();
@@ -225,6 +229,10 @@ public class LiveEventTests : EngineTest
         EngineLoop.Run(1);
         Assert.StartsWith("11h 29m", frame.dailyCombatsTimer.text);
         Assert.Equal(new[] { "Scythe", "PumpkinMace" }, weapons());
+
+        GSServer.AdvanceClock(TimeSpan.FromHours(60));
+        EngineLoop.Run();
+        Assert.False(hud.liveEventButton.gameObject.activeSelf || hud.seasonMerchantButton.gameObject.activeSelf);
     }
 
     [Fact]

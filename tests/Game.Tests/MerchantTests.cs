@@ -93,7 +93,8 @@ public class MerchantTests : EngineTest, IDisposable
         FENLAREXResourcesManager.Instance.TryAdd(ResourceTypes.HALLOWEEN_REGULAR_KEY, 4);
         int coins = Owned(ResourceTypes.HARD_COIN), stones = Owned(ResourceTypes.FORGESTONE);
 
-        window.Open();
+        Click(hud.seasonMerchantButton);
+        Assert.True(window.IsOpened);
         EngineLoop.Run(2);
         SeasonEventMerchantWindowChest small = window.chests[0];
         Assert.Equal("4", small.userResources.quantityText.text);

@@ -168,13 +168,14 @@ public class ShopTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void ASpecialOfferGivesTheTierBoughtBehindTheCheck()
+    public void ASpecialOfferGivesTheTierBoughtBehindTheCheckAndItsCityButtonHides()
     {
         SetServerTime(DayOfWeek.Friday, 10);
         Boot(online: true);
         Assert.True(EngineLoop.RunUntil(() => GameFSM.gameData.isSpecialOfferSet, 10));
-        GameOffer offer = ShopOffersManager.Instance.GetSpecialOffer();
-        shop.OpenShopWindows(ShopOpenModes.OFFER, "test", offer, "SPECIAL_OFFER");
+        GameOffersButton button = CityHud.Instance.specialOfferButton;
+        EngineLoop.Run();
+        button.GetComponentInChildren<RebornButton>().onClick.Invoke();
         GameOfferWindow window = GladiatorShopWindows.Instance.offerWindow;
 
         window.tier2Button.onClick.Invoke();
@@ -187,6 +188,7 @@ public class ShopTests : EngineTest, IDisposable
         Assert.True(reward.isPayment);
         Assert.Equal(new[] { "weekly_offer_2" }, GameFSM.gameData.specialOffersCampaingsIdConsumed);
         Assert.False(window.gameObject.activeSelf);
+        Assert.False(button.gameObject.activeSelf);
     }
 
     [Fact]
