@@ -20,8 +20,12 @@ public abstract class EngineTest : IDisposable
         Application.persistentDataPath = dataPath;
     }
 
+    /// <summary>
+    /// A cloud backup that the game set going is let finish first: its state is static, as in the game.
+    /// </summary>
     public void Dispose()
     {
+        EngineLoop.RunUntil(() => !OnlineSaveManager.IsUploading, 300);
         EngineLoop.Reset();
         Directory.Delete(dataPath, true);
     }

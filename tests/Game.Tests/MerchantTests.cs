@@ -10,7 +10,7 @@ using Xunit;
 /// merchant, the event offers and their reward rows; the start loads the event and the offers from
 /// the server stand-in's collections.
 /// </summary>
-public class MerchantTests : EngineTest, IDisposable
+public class MerchantTests : EngineTest
 {
     const string Halloween = """
         {"id":"halloween","m_liveMatchesType":"RANDOM","m_liveMatchesId":"halloween-matches","m_rouletteId":"halloween-carnival",
@@ -43,15 +43,6 @@ public class MerchantTests : EngineTest, IDisposable
         // Unity IAP keeps its store for the whole process; each test starts a new game.
         foreach (string field in new[] { "unityStoreController", "unityStoreExtensionProvider" })
             typeof(ShopManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-    }
-
-    /// <summary>
-    /// A cloud backup that the game set going is let finish: its state is static, as in the game.
-    /// </summary>
-    void IDisposable.Dispose()
-    {
-        EngineLoop.RunUntil(() => !OnlineSaveManager.IsUploading, 300);
-        Dispose();
     }
 
     static long Ms(double hours)

@@ -13,7 +13,7 @@ using Xunit;
 /// paid and then refused by the receipt check; the grants are reached by calling behind the check.
 /// Then the shop windows, the weekly offer and its buttons, the remote settings and the gift.
 /// </summary>
-public class ShopTests : EngineTest, IDisposable
+public class ShopTests : EngineTest
 {
     const string OfferEntry = """
         {"scriptData":{"entry":{"windowLayout":4,"percentageOfSavings":40,
@@ -28,15 +28,6 @@ public class ShopTests : EngineTest, IDisposable
         // Unity IAP keeps its store for the whole process; each test starts a new game.
         foreach (string field in new[] { "unityStoreController", "unityStoreExtensionProvider" })
             typeof(ShopManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
-    /// <summary>
-    /// A cloud backup that a test set going is let finish: its state is static, as in the game.
-    /// </summary>
-    void IDisposable.Dispose()
-    {
-        EngineLoop.RunUntil(() => !OnlineSaveManager.IsUploading, 300);
-        Dispose();
     }
 
     void Boot(bool online = false)
