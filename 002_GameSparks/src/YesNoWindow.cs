@@ -38,6 +38,22 @@ public class YesNoWindow : FENLAREXWindow
 		Open();
 	}
 
+	public override void Open()
+	{
+		transform.localScale = UnityEngine.Vector3.one;
+		base.Open();
+	}
+
+	/// <summary>
+	/// A closed question stays active, shrunk to nothing, so that its opener still finds the button labels it sets before opening it.
+	/// </summary>
+	public override void Close(bool _withAnimation = true)
+	{
+		base.Close(_withAnimation);
+		transform.localScale = UnityEngine.Vector3.zero;
+		gameObject.SetActive(true);
+	}
+
 	private void OnYes(UnityEngine.GameObject _source)
 	{
 		Answer(true);

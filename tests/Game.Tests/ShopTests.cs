@@ -273,6 +273,7 @@ public class ShopTests : EngineTest
         Assert.Equal(coins, old.shopItemsBtn.Select(button => button.rewardText.text));
         old.shopItemsBtn[4].buyButton.onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => failed == "com.game.hardcoinpack4", 5));
+        old.closeBtn.onClick.Invoke();
 
         CityHud.Instance.vipButton.onClick.Invoke();
         old.subscriptionInfoWindow.subscribeButton.onClick.Invoke();
