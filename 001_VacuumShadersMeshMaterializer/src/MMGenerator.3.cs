@@ -134,7 +134,9 @@ namespace VacuumShaders.MeshMaterializer
       //Create flat mesh
       if(mmMeshDisplace.isEnabled || mmIndirectLighting.isEnabled || mmAmbientOcclusion.isEnabled)
       {
-        newMesh = CopyMeshAsFlat(ref newMesh);
+        Mesh unflattened = newMesh;
+        newMesh = CopyMeshAsFlat(ref unflattened);
+        UnityEngine.Object.DestroyImmediate(unflattened);
       }
       else
       {

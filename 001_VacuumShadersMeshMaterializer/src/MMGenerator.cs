@@ -292,11 +292,12 @@ namespace VacuumShaders.MeshMaterializer
                 // The out arrays are overwritten for every renderer. Their contents are gathered
                 // into the _All lists so the caller receives results from all meshes.
                 meshes[i] = MaterializeMesh(renderers[i], out _buildInfo, out _buildInfoFull, _data);
-                // A failed renderer leaves a null slot in meshes and adds no build info of its
-                // own.
+                // A failed renderer leaves a null slot in meshes; its build info tells why.
                 if (meshes[i] == null)
                 {
                     callback = _callback;
+                    _buildInfo_All.AddRange(_buildInfo);
+                    _buildInfoFull_All.AddRange(_buildInfoFull);
                     continue; /**** Continue with other meshes */
                 }
 
