@@ -181,8 +181,12 @@ public class OnlineSaveManager : MonoBehaviour {
                     } else {
                         SetUploadConfirmed(_objectToSave.GetType());
                     }
+                } else if (!_filename.Contains(batchId)) {
+                    //a later batch has begun: this upload can no longer match
+                    UploadCompleteMessage.Listener -= actionUpLoadComplete;
                 }
             } else {
+                UploadCompleteMessage.Listener -= actionUpLoadComplete;
                 IsUploading = false;
                 ReescheduleBatch(3);
             }

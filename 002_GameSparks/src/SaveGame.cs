@@ -77,10 +77,15 @@ public class SaveGame<T> where T : new() {
                         File.Move(filePath, oldFilePath);
                     }
                 } catch (Exception) {
-                    //i dont need to do anything since the original file wont be modified until this stage is reached
+                    //the original file wont be modified until this stage is reached: the new one is dropped below
+                    throw;
                 }
 
-            } catch (Exception) {
+            } catch (Exception e) {
+                Fabric.Crashlytics.Crashlytics.RecordCustomException("ERROR SAVING FILE", e.ToString(), e.StackTrace);
+                if (File.Exists(filePath)) {
+                    File.Delete(filePath);
+                }
             }
 
         });
@@ -282,6 +287,7 @@ public class SaveGame<T> where T : new() {
                     continue;
                 }
 
+                trying = false;
                 try {
                     bytes = DataEncryptor.ConvertToPlainTest(_fileBytes, converionMode);
                     auxSavegame = Deserialize(bytes);

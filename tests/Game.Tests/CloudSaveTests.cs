@@ -88,7 +88,7 @@ public class CloudSaveTests : EngineTest
     public void AFailedUploadIsRetriedWithinSeconds()
     {
         Boot();
-        // The game state is stored, the task manager's upload is refused: the batch fails with one listener left.
+        // The game state is stored, the task manager's upload is refused: the batch fails.
         int urls = 0;
         GSServer.On("GetUploadUrlRequest", r => urls++ == 0 ? """{"url":"http://localhost/upload/1"}""" : """{"error":{"url":"REFUSED"}}""");
         OnlineSaveManager.SoftForce();
