@@ -477,7 +477,10 @@ public class JumpWithPushAction : JumpBaseAction
 
         // No strike if the target has moved away.
         if (distance > 1)
+        {
+            EndAction();
             return;
+        }
 
         //If somehow the executer dies when the target is in front (and not fucking dieing) it wont interact with him
         //and that way have a perfect attackResult datas, just as good as it would happen if the executer did not die.
@@ -513,13 +516,14 @@ public class JumpWithPushAction : JumpBaseAction
             Target.ChangeStateToPush(attackResult, toMove, 0, true);
 
             // Subscribed after ChangeStateToPush. Leaving PushedState, or going from EndStepState
-            // to Idle, ends the action. Any other state change also calls EndAction, but without
-            // unsubscribing.
+            // to Idle, ends the action.
             Target.Fsm.OnStateChange += Target_Fsm_OnStateChange;
         }
         else
         {
             pushEnded = true;
+
+            EndAction();
         }
     }
 
@@ -540,6 +544,8 @@ public class JumpWithPushAction : JumpBaseAction
 
             pushEnded = true;
         }
+        else
+            return;
 
         EndAction();
     }

@@ -127,8 +127,8 @@ public class ForceMoveActionController : ActionController //forcedmove
 
         if (!_toggle)
         {
-            Executer.MyAnimator.SetFloat("movementForward", 0, 0.3f, Time.deltaTime);
-            Executer.MyAnimator.SetFloat("movementSide", 0, 0.3f, Time.deltaTime);
+            Executer.MyAnimator.SetFloat("movementForward", 0);
+            Executer.MyAnimator.SetFloat("movementSide", 0);
         }
     }
 

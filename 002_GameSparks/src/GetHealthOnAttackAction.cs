@@ -29,6 +29,10 @@ public class GetHealthOnAttackAction : PassiveActionController
 	void OnDestroy()
 	{
 		CombatManager.OnCombatStarted -= OnCombatStarted;
+		if ( CombatManager.Instance != null )
+		{
+			CombatManager.Instance.OnLastDeathState -= OnLastDeathState;
+		}
 	}
 
 	AbstractFighter.AttackResult HandleExecuterAttack(AbstractFighter.AttackResult attackResult)

@@ -29,6 +29,8 @@ public class HitActionController : ActionController
         {
             Executer.MyAnimator.SetInteger(animationSelectorParameter, (int)Executer.MemorableDeathExecuter);
             Executer.MyAnimator.SetTrigger(memorableDeathExecuterParamater);
+            // No lunge here: an armed run attack keeps the executer where it stands.
+            targetPositionWhenAttackWithRun = Executer.MyTransform.position;
         }
         else
         {

@@ -60,10 +60,11 @@ public class LeirsPowerPassiveAction : PassiveActionController
 		{
 			m_skillsUsedCount++;
 			// Extra damage waits for the skill action to finish so it lands after the skill's own
-			// effects.
+			// effects; the count restarts at once so skills landing meanwhile add no more bonuses.
 			if( m_skillsUsedCount >= SKILLS_TO_APPLY_EXTRA_ATTACK )
 			{
 				_action.OnActionFinishes += SkillActionFinishes;
+				m_skillsUsedCount = 0;
 			}
 			else
 			{

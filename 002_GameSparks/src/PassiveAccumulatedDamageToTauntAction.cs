@@ -19,7 +19,9 @@ public class PassiveAccumulatedDamageToTauntAction : PassiveActionController
 		base.StartExecutingAction(_callback);
 		m_attackApplied = false;
 		SubscribeToAttacks( true );
+		CombatManager.OnCombatStarted -= OnCombatStarted;
 		CombatManager.OnCombatStarted += OnCombatStarted;
+		CombatManager.Instance.OnLastDeathState -= OnLastDeathState;
 		CombatManager.Instance.OnLastDeathState += OnLastDeathState;
 
 		ActionController actTemp = CombatManager.Instance.SkillsManager.GetActiveSkillIfExist(Executer, Executer, m_tauntSkill);
@@ -61,11 +63,10 @@ public class PassiveAccumulatedDamageToTauntAction : PassiveActionController
 		// Hits worth under 1 percent of max life are raised to a floor. Example: maxLife 1000,
 		// taunt 20 gives 10 then 1000/20 = 50 stored.
 		int percent = CalculateDamageToAdd(_totalDamage) * 100 / maxLife;
-		if(percent < 1)
+		// Skipped at a zero percentage, which adds nothing to the attack anyway.
+		if(percent < 1 && percentajeToApply != 0)
 		{
 			_totalDamage = ( maxLife / 100 );
-			// Divides by percentajeToApply, which the early zero check in CalculateDamageToAdd
-			// does not cover.
 			_totalDamage = Mathf.CeilToInt(_totalDamage * 100) / percentajeToApply;
 		}
 
@@ -91,6 +92,11 @@ public class PassiveAccumulatedDamageToTauntAction : PassiveActionController
 	{
 		m_totalDamageToAdded = 0;
 		SubscribeToAttacks(false);
+		CombatManager.OnCombatStarted -= OnCombatStarted;
+		if ( CombatManager.Instance != null )
+		{
+			CombatManager.Instance.OnLastDeathState -= OnLastDeathState;
+		}
 	}
 
 	AbstractFighter.AttackResult HandleExecuterAttack( AbstractFighter.AttackResult _attackResult )
@@ -204,7 +210,7 @@ public class PassiveAccumulatedDamageToTauntAction : PassiveActionController
 		FighterStats.StatEntry lifeData = Executer.MyStats.GetStat(StatType.HEALTH);
 		int maxLife = lifeData.GetTotalIntValue();
 
-		int percent = Mathf.CeilToInt(CalculateDamageToAdd(m_totalDamageToAdded) * 100 / maxLife);
+		int percent = Mathf.CeilToInt(CalculateDamageToAdd(m_totalDamageToAdded) * 100f / maxLife);
 
 		return string.Format( "{0}", percent.ToString());
 	}

@@ -100,9 +100,9 @@ public class PassiveAreaActionHelper : MonoBehaviour
 			//Check area for executer or stepTarget
 			if (_force || stepTarget == Executer)
 			{
-				// Looks at the executer's own side only when it is a player and the skill targets
-				// allies; otherwise the non-player side.
-				bool isPlayer = Executer.IsPlayer && skillApplyToAllies;
+				// Looks at the executer's own side when the skill targets allies; otherwise the
+				// opposing side.
+				bool isPlayer = Executer.IsPlayer == skillApplyToAllies;
 				var fighters = CombatManager.Instance.GetFighters(isPlayer);
 
 				foreach (AbstractFighter fighter in fighters)
@@ -111,9 +111,6 @@ public class PassiveAreaActionHelper : MonoBehaviour
 					if (distance <= skillArea)
 					{
 						skillsManager.ApplyPassiveSkill(Skill, Executer, this.m_skillLevel, fighter, true, false);
-						// Stops after the first fighter in range, so only one is applied per
-						// check.
-						break;
 					}
 				}
 			}

@@ -248,7 +248,7 @@ public class ThorHammerThrowActionController : ActionController
 
         List<AbstractFighter> enemiesAttacked = new List<AbstractFighter>();
         // The target is added before walking the line, and the line includes its end cell, so the
-        // target itself can count twice. A lone target then gives a count of 2.
+        // walk skips fighters already counted.
         enemiesAttacked.Add(_target);
         IEnumerable<HexCoord> line = HexKit.Line(myHexCoord, targetHexCoord, true);
 
@@ -257,7 +257,7 @@ public class ThorHammerThrowActionController : ActionController
         {
             FENLAREXGridCell cell = grid.GetCell(hex);
             AbstractFighter fighter = cell.GetFighterIfAny(!_executer.IsPlayer);
-            if (fighter != null)
+            if (fighter != null && !enemiesAttacked.Contains(fighter))
             {
                 enemiesAttacked.Add(fighter);
             }

@@ -70,7 +70,7 @@ public class TrapAction : ActionController
 
             m_weapon.gameObject.SetActive(true);
         }
-        Executer.FighterMovementRotation.LookAtPoint(m_originalForward, true);
+        Executer.FighterMovementRotation.LookAtPoint(Executer.transform.position + m_originalForward, true);
 
         base.EndAction();
     }
@@ -96,7 +96,7 @@ public class TrapAction : ActionController
         }
         else if (m_animationEventCounter == 3)
         {
-            Executer.FighterMovementRotation.LookAtPoint(m_originalForward, false);
+            Executer.FighterMovementRotation.LookAtPoint(Executer.transform.position + m_originalForward, false);
             if (m_weapon)
             {
                 m_weapon.gameObject.SetActive(true);
