@@ -8,12 +8,13 @@ using UnityEngine;
 public class AIExample22_DisplayAsParent : MonoBehaviour
 {
     /// <summary>
-    /// SubObject is not marked Serializable, so the initializer keeps this field non-null.
+    /// SubObject is Serializable, so its field is saved with the scene; the initializer keeps this
+    /// field non-null.
     /// </summary>
     [Inspect, DisplayAsParent]
     public SubObject myObject = new SubObject();
 
-    [AdvancedInspector]
+    [System.Serializable, AdvancedInspector]
     public class SubObject
     {
         [Inspect]

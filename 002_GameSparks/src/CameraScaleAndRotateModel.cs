@@ -44,12 +44,13 @@ public class CameraScaleAndRotateModel: MonoBehaviour {
         Vector2 firstFingerTouch = Vector2.zero;
         Vector2 secondFingerTouch = Vector2.zero;
 
-        // The gesture flags reset only once every finger is lifted, so lifting one of two fingers
-        // keeps the last gesture state.
+        // The gesture flags and the rotation speed reset only once every finger is lifted, so
+        // lifting one of two fingers keeps the last gesture state.
         if (twoFingers && Input.touchCount == 0) {
             twoFingers = false;
             IsPinching = false;
             IsRotating = false;
+            RotationSpeed = 0;
         }
         if(Input.touchCount == 2) {
             twoFingers = true;

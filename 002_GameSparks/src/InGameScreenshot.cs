@@ -94,7 +94,7 @@ public class InGameScreenshot : MonoBehaviour {
 
         yield return new WaitForEndOfFrame();
 
-        var fileInfo = new System.IO.FileInfo(m_path);
+        var fileInfo = new System.IO.FileInfo(path);
         // Creates the parent folder only when neither the file nor its folder exists yet.
         if (!fileInfo.Exists && !fileInfo.Directory.Exists) {
             System.IO.Directory.CreateDirectory(fileInfo.Directory.ToString());
@@ -102,7 +102,7 @@ public class InGameScreenshot : MonoBehaviour {
 
         //save screenshot as PNG
         byte[] bytes = screenShot.EncodeToPNG();
-        System.IO.File.WriteAllBytes(m_path, bytes);
+        System.IO.File.WriteAllBytes(path, bytes);
 
         yield return new WaitForEndOfFrame();
 

@@ -22,9 +22,9 @@ public class PridenorDemoUI : MonoBehaviour
                 foreach (JSONNode voucherValue in voucher["values"].AsArray)
                 {
                     string type = (string)voucherValue["type"];
-                    // Quantity arrives as text; double.Parse throws on non-numeric input and uses
-                    // the current culture's decimal separator.
-                    double amount = double.Parse((string)voucherValue["quantity"]);
+                    // Quantity arrives as text; double.Parse throws on non-numeric input and reads
+                    // a point as the decimal separator whatever the device's culture.
+                    double amount = double.Parse((string)voucherValue["quantity"], System.Globalization.CultureInfo.InvariantCulture);
                     double currentAmount = 0;
                     if (amounts.ContainsKey(type))
                     {

@@ -61,16 +61,15 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 continue;
             }
             totalVertexCount += skinnedMeshList[i].sharedMesh.vertexCount;
-            totalBones = Mathf.Max (totalBones, skinnedMeshList[i].bones.Length);
+            totalBones += skinnedMeshList[i].bones.Length;
             var sharedMesh = skinnedMeshList[i].sharedMesh;
             if (sharedMesh != null)
             {
                 totalSubmeshsesCount += sharedMesh.subMeshCount;
             }
         }
-        // Leaves room for a few extra slots beyond the largest single bone list. Bones are
-        // deduplicated by name into these slots, so more distinct names than this would overflow
-        // the arrays.
+        // Leaves room for every renderer's bones together, plus a few extra slots. Bones are
+        // deduplicated by name into these slots, so the slots of shared names stay empty.
         totalBones += 5;
 
         BoneWeight[] _boneWeights = new BoneWeight[totalVertexCount];
@@ -284,7 +283,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
         tempMesh.UploadMeshData (true);
         smr.sharedMesh = tempMesh;
 
-        smr.lightProbeUsage = UnityEngine.Rendering.LightProbeUsage.BlendProbes;
+        smr.lightProbeUsage = useLightProbes ? UnityEngine.Rendering.LightProbeUsage.BlendProbes : UnityEngine.Rendering.LightProbeUsage.Off;
         // Skinned bounds follow the animated bones, so the combined mesh is not culled when bones
         // move outside the bind-pose bounds.
         smr.updateWhenOffscreen = true;

@@ -132,9 +132,10 @@ public class PridenorTests : EngineTest
 
         sdk.onRedeemComplete("[\"V1\",\"V2\"]");
         sdk.onRedeemFailed("expired");
+        sdk.onRedeemComplete("");
         sdk.onEnableContent("{\"device\":{}}");
         sdk.onEnableContent("{\"app\":{\"vouchers\":{\"V3\":{}}},\"device\":{}}");
 
-        Assert.Equal(new[] { "complete V1,V2", "failed expired", "failed Unexpected invalid content: app data", "complete V3" }, recorder.log);
+        Assert.Equal(new[] { "complete V1,V2", "failed expired", "complete none", "failed Unexpected invalid content: app data", "complete V3" }, recorder.log);
     }
 }

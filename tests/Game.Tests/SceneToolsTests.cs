@@ -32,6 +32,7 @@ public class SceneToolsTests : EngineTest
         Input.SetTouches();
         EngineLoop.Run();
         Assert.False(model.IsRotating);
+        Assert.Equal(0f, model.RotationSpeed);
     }
 
     static SkinnedMeshRenderer Part(Transform parent, string name, Material material, Transform[] bones, BoneWeight[] weights)
@@ -79,6 +80,12 @@ public class SceneToolsTests : EngineTest
         Assert.Equal(4, mesh.bindposes.Length);
         EngineLoop.Run();
         Assert.Null(root.transform.Find("Arm"));
+
+        // Three parts with three bones each and none shared: nine bones, more than the largest list plus five.
+        AddInactive<SkinnedMeshCombiner>("Crowd", out GameObject crowd);
+        for (int p = 0; p < 3; p++) Part(crowd.transform, "Part" + p, skin, Enumerable.Range(0, 3).Select(b => new GameObject("Bone" + p + b).transform).ToArray(), new[] { W(0, 1, 2) });
+        crowd.SetActive(true);
+        Assert.Equal(9, crowd.transform.Find(SkinnedMeshCombiner.SKIN_MESH_NAME).GetComponent<SkinnedMeshRenderer>().sharedMesh.bindposes.Length);
     }
 
     static byte[] FirstPixel(string pngPath)

@@ -234,15 +234,15 @@ public class Pridenor : MonoBehaviour {
 		}
 		try {
 			List<string> redeemedVoucherCodes = null;
-			// An empty payload produces no callback at all.
+			// An empty payload means no redeeming was required: the listener gets a null list.
 			if (redeemedVoucherCodesJson != string.Empty) {
 				var redeemedVoucherCodesJsonParsed = JSON.Parse(redeemedVoucherCodesJson).AsArray;
 				redeemedVoucherCodes = new List<string>();
 				foreach (var voucherCodeNode in redeemedVoucherCodesJsonParsed) {
                     redeemedVoucherCodes.Add (voucherCodeNode.Value);
 				}
-				contentListener.redeemComplete(redeemedVoucherCodes);
 			}
+			contentListener.redeemComplete(redeemedVoucherCodes);
 		} catch (Exception e) {
 			contentListener.redeemFailed("Unexpected invalid content: " + e.Message);
 		}
