@@ -597,7 +597,7 @@ public class ClanChestChallengeController : MonoBehaviour
         FENLAREXOnlineManager.Instance.CreateClanChestChallenge(tier1, tier2, tier3, endDate, (success, challengeID, context) =>
         {
             // A failure is ignored only when a saved challenge exists. Otherwise it falls through
-            // to the context check and the refresh.
+            // to the context check; only a success refreshes.
             if (!success && GameFSM.gameData.m_currentClanChestChallenge != null)
                 return;
 
@@ -607,7 +607,8 @@ public class ClanChestChallengeController : MonoBehaviour
                 return;
             }
 
-            RefreshChallenge();
+            if (success)
+                RefreshChallenge();
         }, forceCreate);
     }
 

@@ -3,6 +3,7 @@ using GameSparks.Api.Requests;
 using GameSparks.Core;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -177,9 +178,9 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 	public void CreateClanChestChallenge(uint tier1, uint tier2, uint tier3, DateTime nextDayOfWeek, Action<bool, string, string> callback, bool force = false)
 	{
 		LogEventRequest_CREATE_CLAN_TASK request = new LogEventRequest_CREATE_CLAN_TASK();
-		// The end date goes out as a culture-dependent full date/time string ("F"), so its text
-		// follows the device's current culture.
-		request.Set_endDate(nextDayOfWeek.ToString("F"));
+		// The end date goes out as a full date/time string ("F") in the invariant culture, so its
+		// text is the same on every device.
+		request.Set_endDate(nextDayOfWeek.ToString("F", CultureInfo.InvariantCulture));
 		request.Set_scoreToWinTier1(tier1);
 		request.Set_scoreToWinTier2(tier2);
 		request.Set_scoreToWinTier3(tier3);

@@ -245,12 +245,12 @@ public class OrbManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Rebuilt through Add so scrambled entries are created too, though existing scrambled values
-	/// are added onto rather than cleared.
+	/// Both copies are cleared and rebuilt through Add, so they end equal.
 	/// </summary>
 	public void OverwriteResources(Dictionary<string, int> _orbs)
 	{
 		quantities.Clear();
+		scrambledData.Clear();
 
 		foreach (KeyValuePair<string, int> orb in _orbs)
 		{

@@ -140,6 +140,12 @@ public class SeasonEventMerchantWindowChest : MonoBehaviour
                 return;
             }
 
+            // A failed load brings no chest to snapshot.
+            if (obj == null)
+            {
+                return;
+            }
+
             thumbnail.TakeSnapshot(obj.name, obj, "DEFAULT");
         }));
     }

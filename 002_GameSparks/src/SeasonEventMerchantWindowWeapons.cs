@@ -12,6 +12,8 @@ public class SeasonEventMerchantWindowWeapons : MonoBehaviour
         {
             if (this == null)
             {
+                if (obj != null)
+                    Destroy(obj.gameObject);
                 return;
             }
 
@@ -24,7 +26,7 @@ public class SeasonEventMerchantWindowWeapons : MonoBehaviour
             // Items created for a hidden entry are destroyed instead of being left in the scene.
             if (!gameObject.activeSelf)
             {
-                Destroy(obj);
+                Destroy(obj.gameObject);
                 return;
             }
 

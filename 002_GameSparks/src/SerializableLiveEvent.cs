@@ -398,7 +398,7 @@ public class SerializableLiveEvent : CollectionEntry
     public MatchSnapshot GenerateStageMatchSnapshot(int _stageIndex, MatchsFactory.GenerationDataForSnapshots _generationData = null)
     {
         // Returns null until SetChainedMatch has run, so callers must handle a missing snapshot.
-        if (!m_chainedMatch.IsConfigured)
+        if (m_chainedMatch == null || !m_chainedMatch.IsConfigured)
         {
             return null;
         }

@@ -124,5 +124,10 @@ public class ClanChestTests : EngineTest
         Assert.True(Shown("m_insufficientMembers"));
         Assert.False(Shown("m_barGameObject"));
         Assert.Equal((1, 0), (attempts, created));
+
+        GSServer.On("CREATE_CLAN_TASK", r => { attempts++; return """{"error":{"task":"FAILED"}}"""; });
+        controller.Initialize();
+        EngineLoop.Run(30);
+        Assert.Equal(2, attempts);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using GameSparks.Core;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,6 +108,7 @@ public class LiveEventTests : EngineTest
         Assert.Equal("Combats/Trial2Hq", trial.GetStage(1).combatPath);
         MatchSnapshot match = trial.GenerateStageMatchSnapshot(1);
         Assert.Equal(("Combats/Trial2Hq", 4), (match.combatPath, match.rivalLevel));
+        Assert.Null(JsonConvert.DeserializeObject<SerializableLiveEvent>(Dated(Trial, -48, -24, 24)).GenerateStageMatchSnapshot(1));
 
         string error = null;
         Assert.True(trial.IsValid(ref error));

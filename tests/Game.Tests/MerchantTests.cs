@@ -146,6 +146,10 @@ public class MerchantTests : EngineTest
         EngineLoop.Run(1);
         window.Open();
         Assert.Equal(new[] { "Scythe", "PumpkinMace" }, Weapons(window));
+
+        window.weaponTemplate.Initialize("Seasons/Halloween/Weapons/Scythe");
+        EngineLoop.Run(1);
+        Assert.Null(GameObject.Find("/Scythe"));
     }
 
     static string[] Weapons(SeasonEventMerchantWindow window)

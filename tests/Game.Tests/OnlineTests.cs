@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GameSparks.Core;
 using UnityEngine;
 using Xunit;
@@ -118,11 +119,13 @@ public class OnlineTests : EngineTest
         Boot();
         Serve("CREATE_CLAN_TASK", """{"scriptData":{"challengeId":"c1"}}""");
         var end = new DateTime(2030, 1, 6);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 
         var (ok, id, error) = Await<(bool, string, string)>(cb => online.CreateClanChestChallenge(100, 200, 300, end, (a, b, c) => cb((a, b, c)), true));
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
         Assert.Equal((true, "c1", ""), (ok, id, error));
-        Assert.Equal("""{"eventKey":"CREATE_CLAN_TASK","endDate":"EE","scoreToWinTier1":100,"scoreToWinTier2":200,"scoreToWinTier3":300,"force":1}""".Replace("EE", end.ToString("F")),
+        Assert.Equal("""{"eventKey":"CREATE_CLAN_TASK","endDate":"EE","scoreToWinTier1":100,"scoreToWinTier2":200,"scoreToWinTier3":300,"force":1}""".Replace("EE", end.ToString("F", CultureInfo.InvariantCulture)),
             sent["CREATE_CLAN_TASK"]);
     }
 

@@ -93,6 +93,9 @@ public class SaveTests : EngineTest
         GameData loaded = LoadFromDisk(ConversionMode.CompressedAndEncrypted);
         Assert.Equal(6, loaded.orbs[GreenBig]);
         Assert.Equal(6, loaded.scrambledOrbs[GreenBig].GetUnsafeValue());
+
+        OrbManager.Instance.OverwriteResources(new System.Collections.Generic.Dictionary<string, int> { { GreenBig, 2 } });
+        Assert.Equal(2, OrbManager.Instance.GetAllOrbsScrambled()[GreenBig].GetUnsafeValue());
     }
 
     [Fact]
