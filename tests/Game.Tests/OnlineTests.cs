@@ -119,10 +119,11 @@ public class OnlineTests : EngineTest
         Boot();
         Serve("CREATE_CLAN_TASK", """{"scriptData":{"challengeId":"c1"}}""");
         var end = new DateTime(2030, 1, 6);
+        CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 
         var (ok, id, error) = Await<(bool, string, string)>(cb => online.CreateClanChestChallenge(100, 200, 300, end, (a, b, c) => cb((a, b, c)), true));
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = culture;
 
         Assert.Equal((true, "c1", ""), (ok, id, error));
         Assert.Equal("""{"eventKey":"CREATE_CLAN_TASK","endDate":"EE","scoreToWinTier1":100,"scoreToWinTier2":200,"scoreToWinTier3":300,"force":1}""".Replace("EE", end.ToString("F", CultureInfo.InvariantCulture)),
