@@ -91,10 +91,9 @@ public class ClanBuilding : Building {
 		if (donationsParameters != null) {
 			string fakeId = donationsParameters.GenerateFakeIdForBonusData();
 			BonusData bonusData = GameFSM.gameData.GetDonationBonusData(fakeId);
-			if (bonusData != null) {
-				// The out values are set only when a bonus under this resource's id exists; they
-				// are not re-checked for expiry here, so the remaining seconds can be zero or
-				// negative.
+			// The out values are set only when a bonus under this resource's id exists and has
+			// not expired.
+			if (bonusData != null && GetBonusRemainingSeconds(bonusData) > 0) {
 				activeBonus = bonusData;
 				isDonationActive = true;
 				_timeLeftInSeconds = (float)GetBonusRemainingSeconds(bonusData);
@@ -114,9 +113,9 @@ public class ClanBuilding : Building {
 		if (!IsSomeDonationActive())
 			return bonusData;
 
-		// Element 0 is returned as the first active donation; this relies on the list order kept
-		// by gameData.
-		bonusData = GameFSM.gameData.clanDonationsBonuses[0];
+		// The first unexpired entry is returned as the first active donation; this relies on the
+		// list order kept by gameData.
+		bonusData = GameFSM.gameData.clanDonationsBonuses.Find(_bonus => GetBonusRemainingSeconds(_bonus) > 0);
 
 		return bonusData;
 	}

@@ -275,9 +275,14 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
                  FENLAREXBuyHardWindow.Instance.Open("BUY_RESOURCES_SIMPLE_MESSAGE", PaidWithHardCoins, null, diff);
             }
         }
-        else if (FENLAREXResourcesManager.Instance.TrySubstract(new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, specialCalculatedCost)))
+        else
         {
-            Refresh(new FENLAREXResourcesCollection[0], true);
+            // The hard-coin refresh is charged, renewed and tracked as the free one, when affordable.
+            FENLAREXResourcesCollection[] specialCosts = { new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, specialCalculatedCost) };
+            if (ResourcesCollection<ResourceTypes>.AllPositives(FENLAREXResourcesManager.Instance.GetResourcesDiff(specialCosts)))
+            {
+                Refresh(specialCosts, false);
+            }
         }
     }
 

@@ -73,7 +73,7 @@ public class Forge : Building
 
 	public int GetMaxWeaponLevel()
     {
-		return GetMaxWeaponLevel(GetLevel());
+		return GetMaxWeaponLevel(GetLevel() - 1);
     }
 	
 	public List<EquipableItemData> GetItemListForForgeItems(bool _isMainItem)
@@ -216,7 +216,7 @@ public class Forge : Building
 	/// <summary>
 	/// Walks levels upward while experience covers the next requirement; on return _exp holds the
 	/// leftover experience inside the reached level. The result is clamped to the weapon's max
-	/// forge level, but _exp is not adjusted by that clamp.
+	/// forge level, and then _exp is 0, as past the max there is no level to fill.
 	/// </summary>
 	public int GetNewLevelFromExp(ref int _exp, EquipableItemData _weapon)
 	{
@@ -240,6 +240,7 @@ public class Forge : Building
 		int maxLevelFromWeapon = GetMaxLevelFromWeapon(_weapon);
 		if (tempLevel > maxLevelFromWeapon)
 		{
+			_exp = 0;
 			return maxLevelFromWeapon;
 		}
 		else
@@ -259,7 +260,7 @@ public class Forge : Building
 		int exp = _exp + _weapon.GetXpCurrentLevel();
 		int maxLevelFromWeapon = GetMaxLevelFromWeapon(_weapon);
 		// Unlike the ref overload, zero exp skips the loop entirely, and the break at max level
-		// stops further level gains.
+		// stops further level gains unless realNewLevel asks for the level past it.
 		while (exp > 0)
 		{
 			exp -= requiredExp;
@@ -267,7 +268,7 @@ public class Forge : Building
 			if (exp >= 0)
 			{
 				newLevel += 1;
-				if (newLevel >= maxLevelFromWeapon)
+				if (newLevel >= maxLevelFromWeapon && !realNewLevel)
 					break;
 				requiredExp = forgeWeaponsScriptable.GetExpToASelectLevel(_weapon, newLevel);
 			}

@@ -145,7 +145,8 @@ public class Infirmary : ActionBuilding
 		
 		currentGladiator = _gladiator;
 		Task<TaskTypes> task = TaskManager<TaskTypes>.Instance.CreateTask(_gladiator, _time, TaskTypes.HEALING, true, taskProperty as HealingTaskProperty, false, this);
-		_taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
+		if (_taskBar != null)
+			_taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
 		if (_paidWithHardCoins)
 		{
 			int hardCoinsUsed = FENLAREXBuyHardWindow.Instance.hardButton.TotalHardCost;

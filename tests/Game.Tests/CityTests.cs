@@ -62,6 +62,10 @@ public class CityTests : EngineTest
         EngineLoop.Run();
         Assert.True(fighter.IsHealed());
         Assert.True(fighter.IsIdle());
+
+        // Healing started without a task bar.
+        Building<Infirmary>().DoAction(Hurt(0.5f), "City");
+        Assert.Equal(TaskTypes.HEALING, fighter.GetCurrentAction());
     }
 
     [Fact]
@@ -172,6 +176,7 @@ public class CityTests : EngineTest
         Assert.Equal(18, clan.GetCalculatedMaxRequestOrbs());
 
         clan.RegisterDonation(ResourceTypes.GOLD, 1);
+        clan.RegisterDonation(ResourceTypes.FORGESTONE, 1);
         float secondsLeft;
         BonusData bonus;
         Assert.True(clan.IsDonationActive(ResourceTypes.GOLD, DateTime.UtcNow, out secondsLeft, out bonus));
@@ -180,8 +185,9 @@ public class CityTests : EngineTest
         Assert.Equal(0.9f * 0.8f, factor, 4);
 
         GSServer.AdvanceClock(TimeSpan.FromHours(8.5));
-        clan.IsDonationActive(ResourceTypes.GOLD, DateTime.UtcNow, out secondsLeft, out bonus);
+        Assert.False(clan.IsDonationActive(ResourceTypes.GOLD, DateTime.UtcNow, out secondsLeft, out bonus));
         Assert.True(secondsLeft <= 0);
+        Assert.Equal(ResourceTypes.FORGESTONE, clan.GetFirstActiveDonation().associatedResource);
         Building<Infirmary>().GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out factor);
         Assert.Equal(0.9f, factor, 4);
     }
@@ -230,6 +236,15 @@ public class CityTests : EngineTest
         Assert.Equal(8, Resource(ResourceTypes.FORGESTONE));
         Assert.Equal(2, Resource(ResourceTypes.FORGE_TRANSMUTATION_STONE_R2));
         Assert.Equal(new[] { sword }, GameFSM.gameData.armory.GetAllItems());
+
+        Forge forge = Building<Forge>();
+        Assert.Equal(10, forge.GetMaxWeaponLevel());
+        forge.BuildingData.level = 3;
+        Assert.Equal(50, forge.GetMaxWeaponLevel());
+        // Three level 5 daggers pass 4725 XP: level 4's 1600 and two more of 1600 past the max of 5.
+        List<EquipableItemData> more = new List<EquipableItemData> { Item("Dagger", 5), Item("Dagger", 5), Item("Dagger", 5) };
+        Assert.True(forge.WillForgeAtMaxLevel(Item("Sword", 4), more));
+        Assert.False(forge.WillForgeAtMaxLevel(Item("Sword", 4), more.Take(1).ToList()));
     }
 
     [Fact]
@@ -273,8 +288,11 @@ public class CityTests : EngineTest
         // The hard-coin refresh: 200 gold worth 2 hard coins, plus the window's added cost.
         window.specialAddedCost = 3;
         window.Open();
+        List<string> log = new List<string>();
+        Application.logMessageReceived += (message, stackTrace, type) => log.Add(message);
         Click(window.specialRefreshBtn);
         Assert.Equal(45, Resource(ResourceTypes.HARD_COIN));
+        Assert.Contains("Event removeResource: type=HARD_COIN quantity=5 reason=Gladiator source=RefreshList", log);
         string[] third = roster();
         Assert.Empty(third.Intersect(second));
 
