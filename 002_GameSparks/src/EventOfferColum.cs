@@ -31,6 +31,7 @@ public class EventOfferColum : MonoBehaviour
     protected string inAppPurchaseId;
 
     protected List<GameObject> instantiatedRewards;
+    private Vector2? randomMaskSize;
 
     private void OnEnable()
     {
@@ -100,6 +101,7 @@ public class EventOfferColum : MonoBehaviour
         if (highlightContentItems.Count > 0)
         {
             highlightSection.SetActive(true);
+            randomMaskTransform.sizeDelta = randomMaskSize ?? randomMaskTransform.sizeDelta;
 
             // Left padding roughly centres one or two highlight items; with three or more the
             // padding keeps whatever value it last had, including one set by an earlier Init.
@@ -127,7 +129,8 @@ public class EventOfferColum : MonoBehaviour
         {
             highlightSection.SetActive(false);
             // With no highlight section the random area's mask grows to 512 by 563 to fill the
-            // freed space. It is not reset when a later offer does have highlights.
+            // freed space; its own size is kept for a later offer that does have highlights.
+            randomMaskSize = randomMaskSize ?? randomMaskTransform.sizeDelta;
             randomMaskTransform.sizeDelta = new Vector2(512, 563);
         }
 

@@ -24,7 +24,7 @@ public class EventOffersWindow : FENLAREXWindow
         if (IsOpened)
         {
             double remainingTime = (currentEventOffer.EndDateTime - TimeManager.Instance.GetServerTime()).TotalSeconds;
-            TimeText.text = GetPendingTime(remainingTime);
+            TimeText.text = GetPendingTime(Math.Max(0, remainingTime));
 
             // While a transaction is pending, clicking the background cannot close the window,
             // which prevents leaving in the middle of a purchase.
@@ -121,8 +121,8 @@ public class EventOffersWindow : FENLAREXWindow
 
     public void ImageDonwloaded(Texture2D _image)
     {
-        // A download that finishes after the window has closed is ignored.
-        if (this != null && !IsOpened)
+        // A download that finishes after the window has closed or been destroyed is ignored.
+        if (this == null || !IsOpened)
         {
             return;
         }

@@ -64,15 +64,15 @@ public class GameOfferColumnFeaturedItem : MonoBehaviour {
         Rarity rarity = consumableItemPrefab.GetConsumableItemDefinition().rarity;
         this.TakeSnaptshot(consumableData, itemThumbnail);
         this.itemQuantityText.text = string.Format("x{0}",_item.quantityOrRolls.ToString()) ;
-        // First sets every star on, then sets the first rarity+1 stars off; with rarity value 2,
-        // stars 0 to 2 end up off.
+        // First sets every star off, then sets the first rarity+1 stars on; with rarity value 2,
+        // stars 0 to 2 end up on.
         for(int i=0; i < rarityStars.Length; i++) {
-            this.rarityStars[i].color = this.starColorOn;
+            this.rarityStars[i].color = this.starColorOff;
         }
         // GetHashCode of an enum gives its underlying value; a value at or above the star count
         // throws an index error.
         for(int i = 0; i < rarity.GetHashCode() + 1; i++) {
-            this.rarityStars[i].color = this.starColorOff;
+            this.rarityStars[i].color = this.starColorOn;
         }
         if(consumableItemPrefab.GetConsumableItemDefinition().IsBooster()) {
             ConsumableBoosterPrefab consumableItemPrefabBooster = FENLAREXConsumableItemManager.Instance.GetConsumablePrefab<ConsumableBoosterPrefab>(consumableData.objPath);
