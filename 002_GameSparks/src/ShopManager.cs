@@ -516,7 +516,8 @@ public abstract class ShopManager : MonoBehaviour, IStoreListener
 		// Send error message
 		if (OnGHPurchaseFailed != null) OnGHPurchaseFailed(product, errorMessage);
 
-		if (purchaseInfoPanel != null && GladiatorShopWindows.Instance != null && GladiatorShopWindows.Instance.isActiveAndEnabled)
+		if (purchaseInfoPanel != null && ((GladiatorShopWindows.Instance != null && GladiatorShopWindows.Instance.isActiveAndEnabled)
+			|| (GladiatorOffersShopWindows.Instance != null && GladiatorOffersShopWindows.Instance.isActiveAndEnabled)))
 			purchaseInfoPanel.SendMsgFailed(errorMessage);
 	}
 
