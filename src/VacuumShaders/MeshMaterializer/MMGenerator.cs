@@ -280,7 +280,7 @@ namespace VacuumShaders.MeshMaterializer
             {
                 if (callback != null && renderers[i] != null)
                 {
-                    callback(renderers[i].name + " ", (float)i / (float)renderers.Length);
+                    callback(renderers[i].name + " ", (float)i / renderers.Length);
                 }
                 // The callback is cleared during each per-mesh conversion, so nested calls cannot
                 // report their own progress over the group bar. It is restored on both the failure
@@ -449,7 +449,7 @@ namespace VacuumShaders.MeshMaterializer
             // A temporary GameObject stores the terrain's original transform so it can be restored
             // after generation. The terrain itself is then moved to the origin, because height
             // sampling varies with its position.
-            terrainOriginalTransform = (new GameObject("terrainOriginalTransform")).transform;
+            terrainOriginalTransform = new GameObject("terrainOriginalTransform").transform;
             terrainOriginalTransform.position = _terrain.transform.position;
             terrainOriginalTransform.rotation = _terrain.transform.rotation;
             terrainOriginalTransform.localScale = _terrain.transform.localScale;
@@ -560,7 +560,7 @@ namespace VacuumShaders.MeshMaterializer
                             {
                                 // Progress is reported before the increment, so the first chunk is
                                 // shown as index 0 with a fraction of 0.
-                                callback("Generating chunk [" + (currentChunk + 1) + " of " + chunkMeshes.Length + "]  ", (1f + currentChunk) / (float)(mmTerrainToMesh.chunkCountHorizontal * mmTerrainToMesh.chunkCountVertical));
+                                callback("Generating chunk [" + (currentChunk + 1) + " of " + chunkMeshes.Length + "]  ", (1f + currentChunk) / (mmTerrainToMesh.chunkCountHorizontal * mmTerrainToMesh.chunkCountVertical));
                             }
 
                             currentChunk++;
@@ -575,7 +575,7 @@ namespace VacuumShaders.MeshMaterializer
                 // On an exception the detailed build info is replaced by the exception message
                 // alone. Generation stops, but the terrain is still restored and the partial
                 // chunkMeshes array is returned.
-                _buildInfoFull = new string[] { "MaterializeTerrain: " + e.Message }; ;
+                _buildInfoFull = new string[] { "MaterializeTerrain: " + e.Message };
             }
 
             #region PARENT POSITION RESTORE     ***** Due to errors in terrain.terrainData.GetHeight() method values varry is terrain is not {0,0,0} position
