@@ -147,7 +147,7 @@ public class CityHud : MonoBehaviour
 		return writeTextWindow;
 	}
 
-	// The live event screen (issue 13): its modules show the current event, and a season event (random
+	// The live event screen: its modules show the current event, and a season event (random
 	// daily combats) its combat frame. Its button shows while the event runs, and the season merchant's
 	// while a season event with a carnival runs.
 	public RebornButton liveEventButton;

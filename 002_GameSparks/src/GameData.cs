@@ -132,7 +132,7 @@ public class GameData : OnlineResource
         return hq != null ? hq.level : 1;
     }
 
-    // The city (issue 10): its buildings and gladiators, the gladiators on offer for hire, the armory
+    // The city: its buildings and gladiators, the gladiators on offer for hire, the armory
     // and the forge's wildcards, the clan donations' timed bonuses, the general bonuses (VIP) and the perks.
     public List<BuildingData> buildings = new List<BuildingData>();
     public List<FighterData> fighters = new List<FighterData>();
@@ -286,7 +286,7 @@ public class GameData : OnlineResource
         lastDeviceNameModifier = _deviceName;
     }
 
-    // The live events (issue 13): the player's progress in each event run by the event's data id, the
+    // The live events: the player's progress in each event run by the event's data id, the
     // run of the current event, and the tutorials completed (an event may require one).
     public Dictionary<string, LiveEventData> liveEventsData = new Dictionary<string, LiveEventData>();
     public string currentLiveEventDataId;
