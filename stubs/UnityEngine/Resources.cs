@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads the data assets shipped under
-// 002_GameSparks/Resources (copied beside the program as Resources/). A ScriptableObject is a .json
+// Resources/ (copied beside the program). A ScriptableObject is a .json
 // file of its serialized fields (an asset of a subclass names it in "m_Script"), a TextAsset any file, a
 // prefab a .prefab file (JSON: each component's type name with its serialized fields; another file asked
 // for as a prefab is a blank object); art that is not shipped is a blank asset.
