@@ -206,12 +206,12 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
 
             foreach (var fighter in sortedArray)
             {
-                var i = Instantiate(defaultInfo);
-                i.name = "Hire " + fighter.Data.name;
-                i.transform.SetParent(defaultInfo.transform.parent, false);
-                i.Initialize(myBuilding as GladiatorResidence, fighter);
+                var hireInfo = Instantiate(defaultInfo);
+                hireInfo.name = "Hire " + fighter.Data.name;
+                hireInfo.transform.SetParent(defaultInfo.transform.parent, false);
+                hireInfo.Initialize(myBuilding as GladiatorResidence, fighter);
 
-                fightersInfoArray.Add(i);
+                fightersInfoArray.Add(hireInfo);
             }
         }
 
@@ -236,16 +236,16 @@ public class FENLAREXGladiatorHireWindow : FENLAREXGladiatorsActionWindow
     /// </summary>
     private void Refresh(FENLAREXResourcesCollection[] _refreshCosts, bool _paidWithHardCoins)
     {
-        var brt = myBuilding as GladiatorResidence;
+        var residence = myBuilding as GladiatorResidence;
 
-        if (brt != null)
+        if (residence != null)
         {
             if (_refreshCosts != null)
             {
                 // Resources are subtracted before the roster is renewed; tracking is skipped for
                 // hard-coin payments because PaidWithHardCoins records the hard coin spend itself.
                 FENLAREXResourcesManager.Instance.TrySubstract(_refreshCosts);
-                brt.ForceRenovateFightersRoster();
+                residence.ForceRenovateFightersRoster();
 
                 // Tracking
                 if (!_paidWithHardCoins)
