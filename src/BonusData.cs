@@ -40,8 +40,7 @@ public class BonusData
     {
         // A null property formats as empty, so an id like "b1_X_2_" ends with an underscore; ids
         // with and without a property never collide.
-        string bonusId = string.Format("{0}_{1}_{2}_{3}", _buildingId, _bonusType, _randomIndex, _randomProperty);
-        return bonusId;
+        return string.Format("{0}_{1}_{2}_{3}", _buildingId, _bonusType, _randomIndex, _randomProperty);
     }
 
     public void RefreshValue(SculptorStatue _statue)
