@@ -33,13 +33,11 @@ public class ClanBuilding : Building {
 	/// parameterless overload.
 	/// </summary>
 	public int GetMaxCapacity( int _currentLevel ) {
-		int maxArmyCapability = maxCapacityForLevel[_currentLevel];
-		return maxArmyCapability;
+		return maxCapacityForLevel[_currentLevel];
 	}
 
 	public int GetMaxCapacity() {
-		int maxArmyCapability = maxCapacityForLevel[GetLevel() - 1];
-		return maxArmyCapability;
+		return maxCapacityForLevel[GetLevel() - 1];
 	}
 
 	public override void InitializeBuilding(BuildingData _buildingData) {
@@ -304,8 +302,7 @@ public class ClanBuilding : Building {
 		public string GenerateFakeIdForBonusData() {
 			// The string form of both enums builds the id, so renaming an enum member changes the
 			// id saved for donations.
-			string fakeKey = string.Format( "{0}_{1}", associatedResource, bonusType );
-			return fakeKey;
+			return string.Format( "{0}_{1}", associatedResource, bonusType );
 		}
 	}
 
