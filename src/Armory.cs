@@ -31,8 +31,7 @@ public class Armory : Building {
         if  (itemCapacity  < totalCapacity && isVisiting == false)
         {
             // Adds only the shortfall, e.g. 8 slots held against 12 for the level adds 4.
-            int fix = totalCapacity - itemCapacity;
-            GameFSM.gameData.AddArmorySlots(fix);
+            GameFSM.gameData.AddArmorySlots(totalCapacity - itemCapacity);
         }
     }
 

@@ -139,7 +139,6 @@ public class EventOffersCityButton : MonoBehaviour
 
     private bool MustShowButton()
     {
-        bool result = true;
-        return result;
+        return true;
     }
 }
