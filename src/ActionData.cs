@@ -95,8 +95,7 @@ public class JumpBaseAction : ActionController
         {
             // Measured time between the movement start and end events sets how long the lerp
             // takes. A zero result would make the progress step divide by zero.
-            float timeBetweenEvents = animationNotifier.MeasureTimeBetweenTwoEventsInCurrentState("MovementStartEvent", "MovementEndEvent");
-            movementTime = timeBetweenEvents;
+            movementTime = animationNotifier.MeasureTimeBetweenTwoEventsInCurrentState("MovementStartEvent", "MovementEndEvent");
             
             int distanceToTarget = HexCoord.Distance(Executer.GetPoint(), validTargetPoint);
             
@@ -921,11 +920,11 @@ public class ModifyLifeAction : ActionController
 
         // Action.value is a fraction of max life; a positive result heals and anything else calls
         // DoDamage, so zero takes the damage path.
-        float field = Target.MyLifeModule.maxLife * Action.value;
+        float lifeChange = Target.MyLifeModule.maxLife * Action.value;
 
         SkillScriptableObject skill = context["Skill"] as SkillScriptableObject;
 
-        if (field > 0)
+        if (lifeChange > 0)
         {
             if (specialParticleSystem != null)
             {
@@ -938,13 +937,13 @@ public class ModifyLifeAction : ActionController
             if(Target.MyLifeModule.GetPercentage() < 1)
                 FENLAREXLabelManager.Instance.SetNextImageForLabel(Target.transform, skill.spriteIcon, FENLAREXLabelManager.NextLabelImageType.LIFE);
 
-            Target.MyLifeModule.AddLife(field);
+            Target.MyLifeModule.AddLife(lifeChange);
         }
         else
         {
             FENLAREXLabelManager.Instance.SetNextImageForLabel(Target.transform, skill.spriteIcon, FENLAREXLabelManager.NextLabelImageType.DAMAGE);
 
-            Target.MyLifeModule.DoDamage(field);
+            Target.MyLifeModule.DoDamage(lifeChange);
         }
 
         TryPlayAnimHelper(this, false);
