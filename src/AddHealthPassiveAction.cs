@@ -37,7 +37,6 @@ public class AddHealthPassiveAction : PassiveActionController
     {
         // Scales with the executer's max life, not the target's: a value of 0.1 with 200 max life
         // heals 20.
-        float health = this.Action.value * Executer.MyLifeModule.maxLife;
-        return health;
+        return this.Action.value * Executer.MyLifeModule.maxLife;
     }
 }
