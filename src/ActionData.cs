@@ -1034,11 +1034,11 @@ public class ModifyNextAttackDamageAction : StatsBoostAction
         {
             foreach (ActionController action in actions)
             {
-                ModifyNextAttackDamageAction projectileAtr = action as ModifyNextAttackDamageAction;
+                ModifyNextAttackDamageAction nextAttackAction = action as ModifyNextAttackDamageAction;
                 
                 // The cast assumes every returned action is a ModifyNextAttackDamageAction; any
                 // other type gives null here.
-                if(projectileAtr.stepsCounter > 0)
+                if(nextAttackAction.stepsCounter > 0)
                 {
                     value = int.MinValue;
                     break;

@@ -9,7 +9,7 @@ public class CameraScaleAndRotateModel: MonoBehaviour {
     public float scaleFactorOnInit;
 
     public const int NORMALIZED_FACTOR = 100;
-    public const int MAX_PITCH_DISTANCE = 100;
+    public const int MAX_PINCH_DISTANCE = 100;
     public const float MIN_PINCH_UMBRAL = 8f;
 
     /// <summary>
@@ -79,8 +79,8 @@ public class CameraScaleAndRotateModel: MonoBehaviour {
                 // Only growth is capped. For example, a raw change of 20 px becomes 2 here and
                 // adds 0.02 to ScaleFactor in ScaleModel.
                 pinchDistanceDelta *= pinchSpeed;
-                if(pinchDistanceDelta > MAX_PITCH_DISTANCE) {
-                    pinchDistanceDelta = MAX_PITCH_DISTANCE;
+                if(pinchDistanceDelta > MAX_PINCH_DISTANCE) {
+                    pinchDistanceDelta = MAX_PINCH_DISTANCE;
                 }
 
                 float fingerMovementX = firstFingerTouch.x - firstTouch.deltaPosition.x;
