@@ -188,7 +188,7 @@ public class Forge : Building
 
 			// Example: 500 excess gold worth 50 hard coins, with one stone worth 10, adds 5 forge
 			// stones.
-			int forgeStones = Mathf.RoundToInt((float)diffInHard / (float)stoneToCoinConversion);
+			int forgeStones = Mathf.RoundToInt((float)diffInHard / stoneToCoinConversion);
 
 			totalForgePointCost += forgeStones;
 			totalGoldCost = maxCapacityGold;
