@@ -95,8 +95,7 @@ public class Forge : Building
 
     public List<CityFighter> GetAllFighters()
     {
-		List<CityFighter> _fighters = CityManager.Instance.GetAllFighters();
-		return _fighters;
+		return CityManager.Instance.GetAllFighters();
 	}
 
 	public int GetExpFromWeapon(EquipableItemData _weapon)
@@ -203,9 +202,7 @@ public class Forge : Building
     {
 		EquipableItemPrefab itemPrefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_weapon.objPath);
 		FighterStatModifierSO.SerializableFighterStatModifier _statModifierMain = itemPrefab.equipmentInfo.GetMainStat();
-		float resultRaw = _statModifierMain.GetValue(_weapon.GetForgeLevel());
-		int result = (int)resultRaw;
-		return result;
+		return (int)_statModifierMain.GetValue(_weapon.GetForgeLevel());
 	}
 
 	public int GetLevelFromWeapon(EquipableItemData _weapon)
@@ -292,9 +289,7 @@ public class Forge : Building
 	{
 		EquipableItemPrefab itemPrefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_weapon.objPath);
 		FighterStatModifierSO.SerializableFighterStatModifier _statModifierMain = itemPrefab.equipmentInfo.GetMainStat();
-		float resultRaw = _statModifierMain.GetValue(_nextLevel);
-		int result = (int)resultRaw;
-		return result;
+		return (int)_statModifierMain.GetValue(_nextLevel);
 	}
 
 	public bool CanForge(EquipableItemData _item)
