@@ -90,8 +90,7 @@ public class ForceMoveActionController : ActionController //forcedmove
         Quaternion desiredDirection = Quaternion.LookRotation(targetDistance * walkForwardsFactor);
         Executer.MyTransform.rotation = Quaternion.Lerp(Executer.MyTransform.rotation, desiredDirection, Time.deltaTime * 20f);
 
-        float umbral = DEFAULT_TARGET_UMBRAL;
-        if (distance < umbral)
+        if (distance < DEFAULT_TARGET_UMBRAL)
         {
             EndAction();
         }
