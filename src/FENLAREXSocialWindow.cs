@@ -54,7 +54,6 @@ public class FENLAREXSocialWindow : FENLAREXWindow
     /// </summary>
     public void OnCickButtonHandler(GameObject _target)
     {
-        string url = _target.GetComponent<FENLAREXSocialWindowButton>().GetUrl();
-        Application.OpenURL(url);
+        Application.OpenURL(_target.GetComponent<FENLAREXSocialWindowButton>().GetUrl());
     }
 }
