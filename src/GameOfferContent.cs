@@ -32,9 +32,7 @@ public class GameOfferContent : CollectionEntry {
     /// Always returns true.
     /// </summary>
     public bool Validate() {
-        bool validate = true;
-
-        return validate;       
+        return true;
     }
 
     public void ConfigureLayout() {
