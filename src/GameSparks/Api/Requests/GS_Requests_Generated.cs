@@ -18,7 +18,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 
         public LogEventRequest_FAME_LB Set_SCORE1(long value)
@@ -45,7 +45,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 
         public LogEventRequest_FAME_LB_LOCAL Set_SCORE1(long value)
@@ -118,7 +118,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 
 		public LogChallengeEventRequest_FAME_LB_LOCAL SetChallengeInstanceId(string challengeInstanceId)

@@ -15,7 +15,7 @@ namespace GameSparks.Api.Requests{
 
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 		
 		/// <summary>

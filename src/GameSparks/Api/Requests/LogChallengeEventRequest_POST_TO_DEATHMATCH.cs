@@ -16,7 +16,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response) 
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 		
 		public  LogChallengeEventRequest_POST_TO_DEATHMATCH SetChallengeInstanceId(string challengeInstanceId)

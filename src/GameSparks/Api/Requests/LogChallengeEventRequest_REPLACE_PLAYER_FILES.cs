@@ -15,7 +15,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response) 
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 		
 		public  LogChallengeEventRequest_REPLACE_PLAYER_FILES SetChallengeInstanceId(string challengeInstanceId)

@@ -17,7 +17,7 @@ namespace GameSparks.Api.Requests{
 
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 		
 		/// <summary>

@@ -16,7 +16,7 @@ namespace GameSparks.Api.Requests{
 
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 		
 	}

@@ -15,7 +15,7 @@ namespace GameSparks.Api.Requests{
 
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 		
 		public LogEventRequest_POST_MATCHMAKING_2_0 Set_SCORE1( long value )

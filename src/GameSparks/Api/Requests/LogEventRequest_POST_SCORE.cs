@@ -15,7 +15,7 @@ namespace GameSparks.Api.Requests{
 
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse((GSData)response);
+			return new LogEventResponse(response);
 		}
 		
 		public LogEventRequest_POST_SCORE Set_SCORE( long value )
