@@ -16,7 +16,7 @@ namespace GameSparks.Api.Requests{
 		
 		protected override GSTypedResponse BuildResponse(GSObject response) 
 		{
-			return new LogChallengeEventResponse(response as GSData);
+			return new LogChallengeEventResponse(response);
 		}
 		
 		public LogChallengeEventRequest_UPDATE_ONGOING_MATCH_SIMULATION_DATA SetChallengeInstanceId(string challengeInstanceId)

@@ -12,7 +12,7 @@ namespace GameSparks.Api.Requests{
 
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse(response as GSData);
+			return new LogEventResponse(response);
 		}
 
 		public LogEventRequest_CLAN_WARS_FIND_PLAYERS Set_teamId( string value )

@@ -12,7 +12,7 @@ namespace GameSparks.Api.Requests{
 
 		protected override GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogEventResponse(response as GSData);
+			return new LogEventResponse(response);
 		}
 
 		public LogEventRequest_GET_LAST_LEADERBOARD Set_shortCode( string value )
