@@ -95,8 +95,7 @@ public class Forge : Building
 
     public List<CityFighter> GetAllFighters()
     {
-		List<CityFighter> _fighters = CityManager.Instance.GetAllFighters();
-		return _fighters;
+		return CityManager.Instance.GetAllFighters();
 	}
 
 	public int GetExpFromWeapon(EquipableItemData _weapon)
@@ -188,7 +187,7 @@ public class Forge : Building
 
 			// Example: 500 excess gold worth 50 hard coins, with one stone worth 10, adds 5 forge
 			// stones.
-			int forgeStones = Mathf.RoundToInt((float)diffInHard / (float)stoneToCoinConversion);
+			int forgeStones = Mathf.RoundToInt((float)diffInHard / stoneToCoinConversion);
 
 			totalForgePointCost += forgeStones;
 			totalGoldCost = maxCapacityGold;
@@ -203,9 +202,7 @@ public class Forge : Building
     {
 		EquipableItemPrefab itemPrefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_weapon.objPath);
 		FighterStatModifierSO.SerializableFighterStatModifier _statModifierMain = itemPrefab.equipmentInfo.GetMainStat();
-		float resultRaw = _statModifierMain.GetValue(_weapon.GetForgeLevel());
-		int result = (int)resultRaw;
-		return result;
+		return (int)_statModifierMain.GetValue(_weapon.GetForgeLevel());
 	}
 
 	public int GetLevelFromWeapon(EquipableItemData _weapon)
@@ -292,9 +289,7 @@ public class Forge : Building
 	{
 		EquipableItemPrefab itemPrefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_weapon.objPath);
 		FighterStatModifierSO.SerializableFighterStatModifier _statModifierMain = itemPrefab.equipmentInfo.GetMainStat();
-		float resultRaw = _statModifierMain.GetValue(_nextLevel);
-		int result = (int)resultRaw;
-		return result;
+		return (int)_statModifierMain.GetValue(_nextLevel);
 	}
 
 	public bool CanForge(EquipableItemData _item)
