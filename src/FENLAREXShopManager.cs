@@ -96,7 +96,7 @@ public class FENLAREXShopManager : ShopManager
 
     /// <summary>
     /// Bundle purchase. In the City with the presentation window or minigame active, it returns
-    /// early at line 88 and skips SaveAndRegisterPurchase.
+    /// early and skips SaveAndRegisterPurchase.
     /// </summary>
     public override void DoNewOffersPurchaseActions(BravoShopItem _item, string _verificationMsg)
     {
