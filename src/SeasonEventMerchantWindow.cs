@@ -145,7 +145,7 @@ public class SeasonEventMerchantWindow : FENLAREXWindow
         // The template must be active while cloning so the clone starts active; it is hidden again
         // afterwards so only clones show.
         weaponTemplate.gameObject.SetActive(true);
-        SeasonEventMerchantWindowWeapons tmpOption = Instantiate(weaponTemplate) as SeasonEventMerchantWindowWeapons;
+        SeasonEventMerchantWindowWeapons tmpOption = Instantiate(weaponTemplate);
         // Clones share the template's parent so they land in the same layout group.
         tmpOption.transform.SetParent(weaponTemplate.transform.parent);
         tmpOption.transform.localPosition = Vector3.zero;

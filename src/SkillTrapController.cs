@@ -42,7 +42,7 @@ public class SkillTrapController : TrapController
     public static SkillTrapController InstanceTrap (
     SkillTrapController skillTrapPrefab, AbstractFighter executer, float damageModifier, DamageCondition.DamageConditionSerializable damageConditionModifier, HexCoord hexCoord, Quaternion rotation)
 	{
-        var skillTrap = Instantiate(skillTrapPrefab, hexCoord.Position3D(), rotation) as SkillTrapController;
+        var skillTrap = Instantiate(skillTrapPrefab, hexCoord.Position3D(), rotation);
         skillTrap.m_materialPropertyBlock = new MaterialPropertyBlock();
         // Reads the renderer's current block so that writing it back later keeps its existing
         // values.

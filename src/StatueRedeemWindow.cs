@@ -334,7 +334,7 @@ public class StatueRedeemWindow : FENLAREXWindow
             SoundManager.Instance.Play2DSound(startBreakingSound);
             // The particle instance is kept so Exit can destroy it; Exit assumes this callback
             // already ran.
-            cachedParticles = MonoBehaviour.Instantiate(particles) as ParticleSystem;
+            cachedParticles = MonoBehaviour.Instantiate(particles);
             cachedParticles.transform.SetParent(particlesAnchor, false);
             cachedParticles.transform.position = particlesAnchor.position;
             cachedParticles.transform.MoveToLayer(particlesAnchor.gameObject.layer);

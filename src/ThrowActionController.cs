@@ -30,7 +30,7 @@ public class ThrowActionController : ActionController
         ThrowableObject tempThrowablePrefab = Resources.Load<ThrowableObject>(string.Format("{0}/{1}", throwablesPath, throwablePrefabName));
         if (tempThrowablePrefab != null)
         {
-            newThrowable = Instantiate(tempThrowablePrefab, this.Executer.MyTransform.position, Quaternion.identity) as ThrowableObject;
+            newThrowable = Instantiate(tempThrowablePrefab, this.Executer.MyTransform.position, Quaternion.identity);
             weaponAnchor.GetChild(0).GetComponent<Renderer>().enabled = false;
             newThrowable.transform.SetParent(weaponAnchor, false);
             newThrowable.transform.localPosition = Vector3.zero;
