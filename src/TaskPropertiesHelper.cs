@@ -8,7 +8,7 @@ using UnityEngine;
 public class TaskPropertiesHelper : MonoBehaviour {
     public static TaskProperties<T> GetActionBuildingTaskProperty<T> (SegmentTypes segmentType, TaskProperties<T> defaultTask, TaskProperties<T> testBTask) where T : struct, System.IConvertible {
         if (segmentType == SegmentTypes.B) {
-            if (testBTask == (TaskProperties<T>)null) {
+            if (testBTask == null) {
                 if (Application.isPlaying == false) {
                     // The generator has an empty body, so testBTask stays null and null is
                     // returned in the editor.
