@@ -212,9 +212,7 @@ public class SaveGame<T> where T : new() {
         string extension = fileMode != ConversionMode.Plain ? SAVEGAME_COMPRESSED_EXTENSION : SAVEGAME_PLAIN_EXTENSION;
         string randomization = !_randomId ? string.Empty : "_" + Guid.NewGuid();
 
-        string result = string.Format("{0}{1}_{2}{3}.{4}", basePath, _fileName, userSuffix, randomization, extension);
-
-        return result;
+        return string.Format("{0}{1}_{2}{3}.{4}", basePath, _fileName, userSuffix, randomization, extension);
     }
 
     public static void Delete(string _fileName, bool _plain) {
@@ -249,8 +247,7 @@ public class SaveGame<T> where T : new() {
 
     public static T Deserialize(byte[] _object) {
         string text = Encoding.UTF8.GetString(_object);
-        T deserializedObject = JsonConvert.DeserializeObject<T>(text, GetSerializationSettings(TypeNameHandling.Auto));
-        return deserializedObject;
+        return JsonConvert.DeserializeObject<T>(text, GetSerializationSettings(TypeNameHandling.Auto));
     }
 
     public static T Deserialize(string _object) {
