@@ -269,9 +269,8 @@ public class SerializableLiveEvent : CollectionEntry
         int seed = 0;
         if (m_usedRandomSeed)
         {
-            DateTime utcTime = DateTime.Now;
             // The cast keeps only the low 32 bits of the tick count, so the seed can be negative.
-            seed = (int)utcTime.Ticks;
+            seed = (int)DateTime.Now.Ticks;
         }
         else
         {
@@ -391,8 +390,7 @@ public class SerializableLiveEvent : CollectionEntry
         LiveEventData eventData = GameFSM.gameData.GetLiveEventData(GetEventDataID());
         // Stage choice depends on the headquarters level saved when the player joined, so later
         // level-ups do not change the stages of this run.
-        SerializableChainedMatch.Stage stage = m_chainedMatch.GetStage(_stageIndex, eventData.playerHqLevelWhenJoined);
-        return stage;
+        return m_chainedMatch.GetStage(_stageIndex, eventData.playerHqLevelWhenJoined);
     }
 
     public MatchSnapshot GenerateStageMatchSnapshot(int _stageIndex, MatchsFactory.GenerationDataForSnapshots _generationData = null)
@@ -404,8 +402,7 @@ public class SerializableLiveEvent : CollectionEntry
         }
 
         LiveEventData eventData = GameFSM.gameData.GetLiveEventData(GetEventDataID());
-        MatchSnapshot snapshot = m_chainedMatch.GenerateMatchSnapshot(_stageIndex, eventData.playerHqLevelWhenJoined, _generationData);
-        return snapshot;
+        return m_chainedMatch.GenerateMatchSnapshot(_stageIndex, eventData.playerHqLevelWhenJoined, _generationData);
     }
 
     public SerializableChainedMatch GetChainedMatch()
@@ -478,15 +475,13 @@ public class SerializableLiveEvent : CollectionEntry
         // Both public and private checks share MeetConditions; public and private requirement
         // lists are separate arrays.
         _error = null;
-        bool canAccess = MeetConditions(m_publicPreRequeriemtns, out _error);
-        return canAccess;
+        return MeetConditions(m_publicPreRequeriemtns, out _error);
     }
 
     public bool MeetPrivatePreRequiremenets(out string _error)
     {
         _error = null;
-        bool canAccess = MeetConditions(m_privatePreRequeriemtns, out _error);
-        return canAccess;
+        return MeetConditions(m_privatePreRequeriemtns, out _error);
     }
 
     public bool IsValid(ref string error)

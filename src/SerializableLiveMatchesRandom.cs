@@ -211,8 +211,7 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
             TimeSpan timeSpan = TimeManager.Instance.GetServerTime() - liveEvent.StartDateTime;
             // For example, 30 hours after start with a 24-hour reset gives 1.25, so day index 1. A
             // reset of 0 divides by zero and gives infinity.
-            float fDay = (float)timeSpan.TotalHours / m_hoursToResetDaylyCombats;
-            dayIndex = Mathf.FloorToInt(fDay);
+            dayIndex = Mathf.FloorToInt((float)timeSpan.TotalHours / m_hoursToResetDaylyCombats);
         }
 
         return dayIndex;
