@@ -463,8 +463,7 @@ public class ShopOffersManager : MonoBehaviour
         // Reward contents are scaled to the player's tweaked fighter metalevel.
         int fighterSize = GameFSM.gameData.GetFightersTweakedMetalevel();
 
-        RewardsRegistry reward = m_rewardGenerator.GenerateReward(chestReward, fighterSize, chestModelPath, false, true);
-        return reward;
+        return m_rewardGenerator.GenerateReward(chestReward, fighterSize, chestModelPath, false, true);
     }
 
     private void DownloadSpecialOffer()
