@@ -228,8 +228,6 @@ public class PassiveAccumulatedDamageToTauntAction : PassiveActionController
 		}
 
 		// Rounds up: 55 stored at 20 percent gives 11; any positive store adds at least 1.
-		int valueFinal = Mathf.CeilToInt(damageAccumulated * percentajeToApply / 100);
-
-		return valueFinal;
+		return Mathf.CeilToInt(damageAccumulated * percentajeToApply / 100);
 	}
 }

@@ -86,8 +86,7 @@ public class StatModifyWithHealthAction : PassiveActionController
 
 		float multiplier = inverseMultiplierForHealth.Evaluate(percent);
 
-		float final = (1) + (multiplier * Action.value);
-		return final;
+		return 1 + multiplier * Action.value;
 	}
 
 	public override string GetReadableEffect(bool _positive)

@@ -102,8 +102,7 @@ public class ThorStormActionController : ActionController
             skillLevel = Executer.Data.GetSkillLevel(skill.ID());
         }
 
-        int area = (int)skill.GetArea(skillLevel);
-        return area;
+        return (int)skill.GetArea(skillLevel);
     }
 
     private List<AbstractFighter> GetEnemiesInsideAttackArea(int area)
