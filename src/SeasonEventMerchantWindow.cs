@@ -145,13 +145,13 @@ public class SeasonEventMerchantWindow : FENLAREXWindow
         // The template must be active while cloning so the clone starts active; it is hidden again
         // afterwards so only clones show.
         weaponTemplate.gameObject.SetActive(true);
-        SeasonEventMerchantWindowWeapons tmpOption = Instantiate(weaponTemplate);
+        SeasonEventMerchantWindowWeapons weapon = Instantiate(weaponTemplate);
         // Clones share the template's parent so they land in the same layout group.
-        tmpOption.transform.SetParent(weaponTemplate.transform.parent);
-        tmpOption.transform.localPosition = Vector3.zero;
-        tmpOption.transform.localScale = Vector3.one;
-        tmpOption.Initialize(weaponPath);
-        garbage.Add(tmpOption.gameObject);
+        weapon.transform.SetParent(weaponTemplate.transform.parent);
+        weapon.transform.localPosition = Vector3.zero;
+        weapon.transform.localScale = Vector3.one;
+        weapon.Initialize(weaponPath);
+        garbage.Add(weapon.gameObject);
         weaponTemplate.gameObject.SetActive(false);
     }
 

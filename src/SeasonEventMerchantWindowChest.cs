@@ -99,7 +99,7 @@ public class SeasonEventMerchantWindowChest : MonoBehaviour
         window.Close();
 
         // The merchant reopens when the buy window finishes, which runs Initialize again.
-        FENLAREXBuyHardWindow.Instance.Open("SPECIAL_SEASON_KEY_MESSAGE", (bool obj) => window.Open(), null, new ResourcesCollection<ResourceTypes>[] { buyCost });
+        FENLAREXBuyHardWindow.Instance.Open("SPECIAL_SEASON_KEY_MESSAGE", (bool _paid) => window.Open(), null, new ResourcesCollection<ResourceTypes>[] { buyCost });
 
     }
 
@@ -124,29 +124,29 @@ public class SeasonEventMerchantWindowChest : MonoBehaviour
     /// </summary>
     public void CreateRender(string _path)
     {
-        StartCoroutine(CreateRenderFromPath(_path, (GameObject obj) =>
+        StartCoroutine(CreateRenderFromPath(_path, (GameObject _chest) =>
         {
             // The load is asynchronous, so the chest may be gone or hidden by the time it arrives;
             // the unused instance is then destroyed.
             if (this == null)
             {
-                Destroy(obj);
+                Destroy(_chest);
                 return;
             }
 
             if(!gameObject.activeSelf)
             {
-                Destroy(obj);
+                Destroy(_chest);
                 return;
             }
 
             // A failed load brings no chest to snapshot.
-            if (obj == null)
+            if (_chest == null)
             {
                 return;
             }
 
-            thumbnail.TakeSnapshot(obj.name, obj, "DEFAULT");
+            thumbnail.TakeSnapshot(_chest.name, _chest, "DEFAULT");
         }));
     }
 

@@ -8,17 +8,17 @@ public class SeasonEventMerchantWindowWeapons : MonoBehaviour
     public void Initialize(string _path)
     {
         var itemData = new EquipableItemData(_path);
-        FENLAREXEquipableItemManager.Instance.CreateItemAsync(itemData, (EquipableItem obj) =>
+        FENLAREXEquipableItemManager.Instance.CreateItemAsync(itemData, (EquipableItem _item) =>
         {
             if (this == null)
             {
-                if (obj != null)
-                    Destroy(obj.gameObject);
+                if (_item != null)
+                    Destroy(_item.gameObject);
                 return;
             }
 
             // A null item has nothing to snapshot or destroy.
-            if (obj == null)
+            if (_item == null)
             {
                 return;
             }
@@ -26,11 +26,11 @@ public class SeasonEventMerchantWindowWeapons : MonoBehaviour
             // Items created for a hidden entry are destroyed instead of being left in the scene.
             if (!gameObject.activeSelf)
             {
-                Destroy(obj.gameObject);
+                Destroy(_item.gameObject);
                 return;
             }
 
-            GetComponent<Thumbnail>().TakeSnapshot(obj.name, obj.gameObject, THUMBNAIL_NAME);
+            GetComponent<Thumbnail>().TakeSnapshot(_item.name, _item.gameObject, THUMBNAIL_NAME);
         });
     }
 
