@@ -45,10 +45,10 @@ public class StatueInventoryWindow : FENLAREXWindow
         // Fill Grid with Statues
         foreach (StatueSO statue in FighterManager.Instance.statueTypesAvailables)
         {
-            StatueInfoGroup obj = Object.Instantiate(this.defaultStatueGroup);
-            obj.transform.SetParent(this.grid, false);
-            obj.Initialize(statue);
-            this.statueCategories.Add(obj);
+            StatueInfoGroup statueGroup = Object.Instantiate(this.defaultStatueGroup);
+            statueGroup.transform.SetParent(this.grid, false);
+            statueGroup.Initialize(statue);
+            this.statueCategories.Add(statueGroup);
         }
 
         this.defaultStatueGroup.gameObject.SetActive(false);

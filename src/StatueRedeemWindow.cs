@@ -303,11 +303,11 @@ public class StatueRedeemWindow : FENLAREXWindow
             myOwner.closeButton.gameObject.SetActive(false);
         }
 
-        void FighterInstantiatedCallback(GameObject _obj, FighterData _data)
+        void FighterInstantiatedCallback(GameObject _gladiator, FighterData _data)
         {
             StatueRedeemWindow statueRedeeemWindow = owner as StatueRedeemWindow;
 
-            gladiatorObj = _obj;
+            gladiatorObj = _gladiator;
             data = _data;
 
             statueRedeeemWindow.objRenderer.ShowPlane = true;
