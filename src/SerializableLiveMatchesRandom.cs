@@ -228,10 +228,10 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
         TimeSpan timeSpan = liveEvent.EndDateTime - TimeManager.Instance.GetServerTime();
         // Whole reset periods.
         int days = (int)(timeSpan.TotalHours / m_hoursToResetDaylyCombats);
-        // Despite the name, the value is in seconds.
-        double hours = timeSpan.TotalSeconds;
-        hours -= days * (3600 * m_hoursToResetDaylyCombats);
-        return hours;
+        // Seconds to the end, less the whole reset periods.
+        double seconds = timeSpan.TotalSeconds;
+        seconds -= days * (3600 * m_hoursToResetDaylyCombats);
+        return seconds;
     }
 
     public string GetCombatDecoration()
