@@ -461,9 +461,9 @@ public class ShopOffersManager : MonoBehaviour
     public RewardsRegistry CreateReward(ChestReward.ChestRewardInfo chestReward, string chestModelPath)
     {
         // Reward contents are scaled to the player's tweaked fighter metalevel.
-        int fighterSize = GameFSM.gameData.GetFightersTweakedMetalevel();
+        int metalevel = GameFSM.gameData.GetFightersTweakedMetalevel();
 
-        return m_rewardGenerator.GenerateReward(chestReward, fighterSize, chestModelPath, false, true);
+        return m_rewardGenerator.GenerateReward(chestReward, metalevel, chestModelPath, false, true);
     }
 
     private void DownloadSpecialOffer()
