@@ -29,8 +29,8 @@ public class PassiveAreaActionHelper : MonoBehaviour
 	public static void CreatePassiveAreaActionHelper(AbstractFighter _executer, PassiveSkillSO _skill)
 	{
 		// Fighters without data use skill level 0.
-		int enemyLevel = ( _executer.HasData() ) ? _executer.Data.GetSkillLevel( _skill.ID(), true ) : 0;
-		CreatePassiveAreaActionHelper( _executer, _skill, enemyLevel );
+		int skillLevel = ( _executer.HasData() ) ? _executer.Data.GetSkillLevel( _skill.ID(), true ) : 0;
+		CreatePassiveAreaActionHelper( _executer, _skill, skillLevel );
 	}
 
 	public static void CreatePassiveAreaActionHelper(AbstractFighter _executer, PassiveSkillSO _skill,int skillLevel )

@@ -182,8 +182,8 @@ public class ThorHammerThrowActionController : ActionController
         m_attackedEnemies.Add(enemy);
 
         float damage = enemy.CalculateDamage(Executer, AttackTypes.SKILL, false, this.Action.value);
-        bool isEnemyAttack = enemy.CanBeInterrupted();
-        enemy.ApplyDamage(Executer, AttackTypes.SKILL, damage, false, isEnemyAttack, AbstractFighter.HIT_ANIMATIONS.Front, DamageTypes.NONE, null);
+        bool canEnemyBeInterrupted = enemy.CanBeInterrupted();
+        enemy.ApplyDamage(Executer, AttackTypes.SKILL, damage, false, canEnemyBeInterrupted, AbstractFighter.HIT_ANIMATIONS.Front, DamageTypes.NONE, null);
         SoundManager.Instance.Play3DSound(m_hitSound, m_weaponAnchor.transform.position);
         PlayThunderEffect(enemy.transform.position);
     }
