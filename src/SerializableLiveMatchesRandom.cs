@@ -211,8 +211,7 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
             TimeSpan timeSpan = TimeManager.Instance.GetServerTime() - liveEvent.StartDateTime;
             // For example, 30 hours after start with a 24-hour reset gives 1.25, so day index 1. A
             // reset of 0 divides by zero and gives infinity.
-            float fDay = (float)timeSpan.TotalHours / (float)m_hoursToResetDaylyCombats;
-            dayIndex = Mathf.FloorToInt(fDay);
+            dayIndex = Mathf.FloorToInt((float)timeSpan.TotalHours / m_hoursToResetDaylyCombats);
         }
 
         return dayIndex;
@@ -229,10 +228,10 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
         TimeSpan timeSpan = liveEvent.EndDateTime - TimeManager.Instance.GetServerTime();
         // Whole reset periods.
         int days = (int)(timeSpan.TotalHours / m_hoursToResetDaylyCombats);
-        // Despite the name, the value is in seconds.
-        double hours = timeSpan.TotalSeconds;
-        hours -= days * (3600 * m_hoursToResetDaylyCombats);
-        return hours;
+        // Seconds to the end, less the whole reset periods.
+        double seconds = timeSpan.TotalSeconds;
+        seconds -= days * (3600 * m_hoursToResetDaylyCombats);
+        return seconds;
     }
 
     public string GetCombatDecoration()

@@ -303,11 +303,11 @@ public class StatueRedeemWindow : FENLAREXWindow
             myOwner.closeButton.gameObject.SetActive(false);
         }
 
-        void FighterInstantiatedCallback(GameObject _obj, FighterData _data)
+        void FighterInstantiatedCallback(GameObject _gladiator, FighterData _data)
         {
             StatueRedeemWindow statueRedeeemWindow = owner as StatueRedeemWindow;
 
-            gladiatorObj = _obj;
+            gladiatorObj = _gladiator;
             data = _data;
 
             statueRedeeemWindow.objRenderer.ShowPlane = true;
@@ -334,7 +334,7 @@ public class StatueRedeemWindow : FENLAREXWindow
             SoundManager.Instance.Play2DSound(startBreakingSound);
             // The particle instance is kept so Exit can destroy it; Exit assumes this callback
             // already ran.
-            cachedParticles = MonoBehaviour.Instantiate(particles) as ParticleSystem;
+            cachedParticles = MonoBehaviour.Instantiate(particles);
             cachedParticles.transform.SetParent(particlesAnchor, false);
             cachedParticles.transform.position = particlesAnchor.position;
             cachedParticles.transform.MoveToLayer(particlesAnchor.gameObject.layer);
