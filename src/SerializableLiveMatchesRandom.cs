@@ -169,18 +169,18 @@ public class SerializableLiveMatchesRandom : SerializableLiveMatches
     }
 
     /// <summary>
-    /// Returns one banner from the collection at random
+    /// Returns one skin config from the collection at random
     /// </summary>
     public SkinConfigScriptableObject GetRandomSkinConfig()
     {
-        SkinConfigScriptableObject bannerSO = null;
+        SkinConfigScriptableObject skinConfig = null;
 
         if (FighterSkinColorsOverride != null && FighterSkinColorsOverride.Length > 0)
         {
-            bannerSO = FighterSkinColorsOverride[UnityEngine.Random.Range(0, FighterSkinColorsOverride.Length)];
+            skinConfig = FighterSkinColorsOverride[UnityEngine.Random.Range(0, FighterSkinColorsOverride.Length)];
         }
 
-        return bannerSO;
+        return skinConfig;
     }
 
     /// <summary>
