@@ -359,14 +359,14 @@ public partial class FENLAREXOnlineManager : MonoBehaviour
 	/// The three handlers below forward to the controller singleton, which must exist before any
 	/// challenge message arrives.
 	/// </summary>
-	private void OnChallengeChanged(ChallengeChangedMessage obj)
+	private void OnChallengeChanged(ChallengeChangedMessage message)
 	{
-		ClanChestChallengeController.Instance.ChallengeChanged(obj);
+		ClanChestChallengeController.Instance.ChallengeChanged(message);
 	}
 
-	private void OnChallengeExpires(ChallengeExpiredMessage obj)
+	private void OnChallengeExpires(ChallengeExpiredMessage message)
 	{
-		ClanChestChallengeController.Instance.ChallengeExpires(obj);
+		ClanChestChallengeController.Instance.ChallengeExpires(message);
 	}
 
 	private void OnScriptMessasge(ScriptMessage message)
