@@ -15,8 +15,7 @@ public class GameVarsDataDownloader : FileDownloader<GameVarsData, FileBundle> {
         JsonSerializerSettings settings = new JsonSerializerSettings() {
             TypeNameHandling = TypeNameHandling.Auto
         };
-        GameVarsData data = JsonConvert.DeserializeObject<GameVarsData>(fileBundles[_index].defaultFile.text, settings);
-        return data;
+        return JsonConvert.DeserializeObject<GameVarsData>(fileBundles[_index].defaultFile.text, settings);
     }
 
     public override GameVarsData CallbackProcessing(FileData _fileData, int _index) {

@@ -38,9 +38,7 @@ public class GroupUnlockStatueSO : StatueSO
     {
         var table = FighterManager.Instance.fighterTypeUnlockTable;
         // Ignores hqLevel; the configured group alone decides the content.
-        FighterTypeUnlockSO.UnlockGroupSerializableContent classAvailable = table.SearchUnlockGroup(m_unlockGroup);
-
-        return classAvailable;
+        return table.SearchUnlockGroup(m_unlockGroup);
     }
 
     public FighterTypeUnlockSO.UnlockGroup GetUnlockGroup() { return m_unlockGroup;}
