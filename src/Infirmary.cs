@@ -273,18 +273,17 @@ public class Infirmary : ActionBuilding
 			vipPlayerTimeEffect = vipGeneralBonus.bonusValue;
 		}
 
-		float result = reductionTimeEffect * vipPlayerTimeEffect;
-		return result;
+		return reductionTimeEffect * vipPlayerTimeEffect;
 
 	}
 
-	private void AddTransactionAnalyticsData(ResourceTypes m_resourceType, int quantity)
+	private void AddTransactionAnalyticsData(ResourceTypes resourceType, int quantity)
 	{
-		string resourceTypeName = m_resourceType.ToString();
+		string resourceTypeName = resourceType.ToString();
 		if (!m_mergedAnalyticsData.ContainsKey(resourceTypeName))
 		{
 			RecollectionAnalyticsData analyticsData = new RecollectionAnalyticsData();
-			analyticsData.Type = m_resourceType;
+			analyticsData.Type = resourceType;
 			m_mergedAnalyticsData.Add(resourceTypeName, analyticsData);
 		}
 
