@@ -262,7 +262,7 @@ public class MerchantFreeChestVIPController : MonoBehaviour
 		if (showLockedMessage)
 		{
 			// Show error text.
-			string timeToOpenErrorText = (string)RebornLocalization.Get(OPEN_CHEST_TIME_ERROR_KEY);
+			string timeToOpenErrorText = RebornLocalization.Get(OPEN_CHEST_TIME_ERROR_KEY);
 			ErrorMessageManager.Instance.ShowError(timeToOpenErrorText);
 		}
 		else
