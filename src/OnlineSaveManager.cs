@@ -108,8 +108,8 @@ public class OnlineSaveManager : MonoBehaviour {
             return;
         }
 
-        FENLAREXOnlineManager gfs = FENLAREXOnlineManager.Instance;
-        bool availableOnlineMode = gfs.IsAvailable() && gfs.IsLogged() && gfs.InternetAvailable;
+        FENLAREXOnlineManager onlineManager = FENLAREXOnlineManager.Instance;
+        bool availableOnlineMode = onlineManager.IsAvailable() && onlineManager.IsLogged() && onlineManager.InternetAvailable;
 
         if (!availableOnlineMode) {
             return;
@@ -156,8 +156,7 @@ public class OnlineSaveManager : MonoBehaviour {
                 if (message.UploadData != null && message.UploadData.FileName.Contains(_filename) && message.UploadData.FileName.Contains(batchId)) {
                     saveEntries[_objectToSave.GetType()].newId = message.UploadId;
                     UploadCompleteMessage.Listener -= actionUpLoadComplete;
-                    bool lastOfBatch = IsLastOfBatch();
-                    if (lastOfBatch) {
+                    if (IsLastOfBatch()) {
                         //Perform last upload
                         FENLAREXOnlineManager.Instance.UploadUserInfo(GameFSM.userSaveGame.GetUserInfo(), (LogEventResponse _userInfoResponse) => {
                             FENLAREXOnlineManager.Instance.ReplaceBatchUpload(batchId, (LogEventResponse _response) => {
