@@ -96,18 +96,14 @@ public class OrbManager : MonoBehaviour
 	{
 		string[] split = _orb.Split('_');
 		string color = split[0];
-		OrbColor orbColor = (OrbColor)Enum.Parse(typeof(OrbColor), color);
-
-		return orbColor;
+		return (OrbColor)Enum.Parse(typeof(OrbColor), color);
 	}
 
 	public static OrbSize GetOrbSize(string _orb)
 	{
 		string[] split = _orb.Split('_');
 		string size = split[1];
-		OrbSize orbSize = (OrbSize)Enum.Parse(typeof(OrbSize), size);
-
-		return orbSize;
+		return (OrbSize)Enum.Parse(typeof(OrbSize), size);
 	}
 
 	public static string GetLocalizedColor(OrbColor _color)
@@ -130,9 +126,7 @@ public class OrbManager : MonoBehaviour
 				break;
 		}
 
-		string localized = RebornLocalization.Get(key);
-
-		return localized;
+		return RebornLocalization.Get(key);
 	}
 
 	public static string GetLoclaizedSize(OrbSize _size)
@@ -152,9 +146,7 @@ public class OrbManager : MonoBehaviour
 				break;
 		}
 
-		string localized = RebornLocalization.Get(key);
-
-		return localized;
+		return RebornLocalization.Get(key);
 	}
 
 	public static string GetLoclaizedDescription(OrbColor _color, bool _short)
@@ -177,9 +169,7 @@ public class OrbManager : MonoBehaviour
 				break;
 		}
 
-		string localized = RebornLocalization.Get(key);
-
-		return localized;
+		return RebornLocalization.Get(key);
 	}
 
 	#region Public Functions
@@ -423,9 +413,7 @@ public class OrbManager : MonoBehaviour
 		OrbColor color = OrbManager.GetOrbColor(_key);
 		OrbSize size = OrbManager.GetOrbSize(_key);
 
-		OrbCollection orbCollection = new OrbCollection(color, size, _value);
-
-		return orbCollection;
+		return new OrbCollection(color, size, _value);
 	}
 
 	public bool HasEnoughOrbs(OrbCollection[] _orbs)
