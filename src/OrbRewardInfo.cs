@@ -2,8 +2,7 @@ public class OrbRewardInfo : ChestRewardInfo {
 	public override void Initialize ( RewardCollection _reward, bool _showThumbnailOnInitialize, bool _checkForErrors ) {
 		base.Initialize ( _reward, _showThumbnailOnInitialize, _checkForErrors ) ;
 		OrbReward _orbReward = Reward.rewardType as OrbReward ;
-		string orbName = OrbManager.Instance.orbsDefinition.GetLocalizedName ( _orbReward.orbColor, _orbReward.orbSize ) ;
-		nameTxt.text = orbName ;
+		nameTxt.text = OrbManager.Instance.orbsDefinition.GetLocalizedName ( _orbReward.orbColor, _orbReward.orbSize ) ;
 		// ArabicFix takes no text argument, so it works on what nameTxt already holds and must
 		// come after the name is assigned.
 		nameTxt.ArabicFix () ;
