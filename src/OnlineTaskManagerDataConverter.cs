@@ -23,12 +23,12 @@ public class OnlineTaskManagerDataConverter : JsonConverter {
         if (reader.TokenType == JsonToken.Null) {
             return null;
         }
-        JObject o = JObject.Load(reader);
+        JObject json = JObject.Load(reader);
         OnlineTaskManagerData data = new OnlineTaskManagerData();
-        data.SetUploadId((string)o["uploadId"]);
-        data.SetLastDeviceNameModifier((string)o["lastDeviceNameModifier"]);
-        if (o["tasks"] != null) {
-            data.tasks = o["tasks"].ToObject<List<Task<TaskTypes>>>(serializer);
+        data.SetUploadId((string)json["uploadId"]);
+        data.SetLastDeviceNameModifier((string)json["lastDeviceNameModifier"]);
+        if (json["tasks"] != null) {
+            data.tasks = json["tasks"].ToObject<List<Task<TaskTypes>>>(serializer);
         }
         return data;
     }
