@@ -91,7 +91,6 @@ public class GetHealthOnAttackAction : PassiveActionController
 	float GetHealthQuantity()
 	{
 		// Example: value 0.1 with executer maxLife 500 adds 50 life.
-		float lifeToAdd = Action.value * Executer.MyLifeModule.maxLife;
-		return lifeToAdd;
+		return Action.value * Executer.MyLifeModule.maxLife;
 	}
 }

@@ -139,10 +139,10 @@ public class HitBoostAction : PassiveActionController
 			_offset = 0;
 		}
 
-		float temp = 1f + ((counter + _offset) * Action.value);
+		float multiplier = 1f + ((counter + _offset) * Action.value);
 		// Stack growth stops at clampMaxValue, 3 by default.
-		temp = Mathf.Clamp(temp, 0f, clampMaxValue);
+		multiplier = Mathf.Clamp(multiplier, 0f, clampMaxValue);
 
-		return temp;
+		return multiplier;
 	}
 }
