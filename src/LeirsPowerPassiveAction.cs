@@ -29,24 +29,23 @@ public class LeirsPowerPassiveAction : PassiveActionController
 
 	public override string GetReadableEffect(bool _positive)
 	{
-		float n = 0;
+		float remainingSkills = 0;
 		if( _positive )
 		{
-			n = SKILLS_TO_APPLY_EXTRA_ATTACK - m_skillsUsedCount;
+			remainingSkills = SKILLS_TO_APPLY_EXTRA_ATTACK - m_skillsUsedCount;
 		}
 		else
 		{
-			n = 0f;
+			remainingSkills = 0f;
 		}
 
-		return n.ToString();
+		return remainingSkills.ToString();
 	}
 
 	void DoExtraDamage( AbstractFighter enemy )
 	{
 		FENLAREXLabelManager.Instance.SetNextImageForLabel( enemy.transform, m_skillReadyIcon, FENLAREXLabelManager.NextLabelImageType.DAMAGE );
-		float actionValue = Action.value;
-		float final = enemy.CalculateDamage( Executer, AttackTypes.SKILL, false, actionValue );
+		float final = enemy.CalculateDamage( Executer, AttackTypes.SKILL, false, Action.value );
 		bool interruptible = enemy.CanBeInterrupted();
 		enemy.ApplyDamage( Executer, AttackTypes.SKILL, final, false, interruptible, AbstractFighter.HIT_ANIMATIONS.Front, DamageTypes.NONE, null );
 
@@ -100,8 +99,7 @@ public class LeirsPowerPassiveAction : PassiveActionController
 			}
 			else
 			{
-				Sprite spriteIcon = PassiveSkillSO.spriteIcon;
-				m_assignedUIFeedback.icon.sprite = spriteIcon;
+				m_assignedUIFeedback.icon.sprite = PassiveSkillSO.spriteIcon;
 				m_assignedUIFeedback.valueText.text = ( x3IndicatorOfAbility - 1.0f ).ToString();
 			}
 
