@@ -93,21 +93,20 @@ public class ModifyStatWhenSkillUsedAction : PassiveActionController
 		}
 
 		// Only the bonus part is clamped, so the multiplier ranges from 1 to 1 + m_clampMaxValue.
-		float temp = 0f + ((counter + _offset) * Action.value);
-		temp = Mathf.Clamp(temp, 0f, m_clampMaxValue);
+		float bonus = 0f + ((counter + _offset) * Action.value);
+		bonus = Mathf.Clamp(bonus, 0f, m_clampMaxValue);
 
-		float final = 1f + temp;
-		return final;
+		return 1f + bonus;
 	}
 
 	public override string GetReadableEffect(bool _positive)
 	{
-		float n = GetNewValue(0);
+		float multiplier = GetNewValue(0);
 		float final = 0f;
 		// GetNewValue is always at least 1, so this branch always runs.
-		if (n > 0.0f)
+		if (multiplier > 0.0f)
 		{
-			final = n - 1f;
+			final = multiplier - 1f;
 		}
 
 		return final.ToString();
