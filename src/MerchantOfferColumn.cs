@@ -54,19 +54,19 @@ public class MerchantOfferColumn : MonoBehaviour
         CreateReward(_offer);
         // The chest loads asynchronously, so the callback checks whether this column was destroyed
         // or hidden meanwhile and discards the model in that case.
-        StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(chestModelPath, obj =>
+        StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(chestModelPath, chestModel =>
         {
             if (this == null)
             {
-                Destroy(obj);
+                Destroy(chestModel);
                 return;
             }
             if (!this.gameObject.activeSelf)
             {
-                Destroy(obj);
+                Destroy(chestModel);
                 return;
             }
-            chestThumbnail.TakeSnapshot(obj.name, obj);
+            chestThumbnail.TakeSnapshot(chestModel.name, chestModel);
         }));
         
         // Must come before the button is shown so the button already points at the matching in-app
@@ -124,10 +124,10 @@ public class MerchantOfferColumn : MonoBehaviour
     public void SetTimer()
     {
         // Remaining time is measured against server time, not the device clock.
-        TimeSpan calc = GameFSM.gameData.offerExpireDate.Subtract(TimeManager.Instance.GetServerTime());
+        TimeSpan timeLeft = GameFSM.gameData.offerExpireDate.Subtract(TimeManager.Instance.GetServerTime());
         // Once the offer expires the column is disabled, offers are re-checked and the repeating
         // timer stops so this runs only once.
-        if (calc.TotalSeconds < 0)
+        if (timeLeft.TotalSeconds < 0)
         {
             DisabledOfferColumn();
             GameFSM.gameData.CheckOffers(TimeManager.Instance.GetServerTime());
@@ -135,7 +135,7 @@ public class MerchantOfferColumn : MonoBehaviour
         }
         else
         {
-            timer.text = Reborn.TaskManaging.Task<ResourceTypes>.GetFormatedDate((float)calc.TotalSeconds);
+            timer.text = Reborn.TaskManaging.Task<ResourceTypes>.GetFormatedDate((float)timeLeft.TotalSeconds);
         }
     }
 
