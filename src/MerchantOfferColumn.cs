@@ -124,10 +124,10 @@ public class MerchantOfferColumn : MonoBehaviour
     public void SetTimer()
     {
         // Remaining time is measured against server time, not the device clock.
-        TimeSpan timeLeft = GameFSM.gameData.offerExpireDate.Subtract(TimeManager.Instance.GetServerTime());
+        TimeSpan calc = GameFSM.gameData.offerExpireDate.Subtract(TimeManager.Instance.GetServerTime());
         // Once the offer expires the column is disabled, offers are re-checked and the repeating
         // timer stops so this runs only once.
-        if (timeLeft.TotalSeconds < 0)
+        if (calc.TotalSeconds < 0)
         {
             DisabledOfferColumn();
             GameFSM.gameData.CheckOffers(TimeManager.Instance.GetServerTime());
@@ -135,7 +135,7 @@ public class MerchantOfferColumn : MonoBehaviour
         }
         else
         {
-            timer.text = Reborn.TaskManaging.Task<ResourceTypes>.GetFormatedDate((float)timeLeft.TotalSeconds);
+            timer.text = Reborn.TaskManaging.Task<ResourceTypes>.GetFormatedDate((float)calc.TotalSeconds);
         }
     }
 
